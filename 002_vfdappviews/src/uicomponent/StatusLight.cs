@@ -1,0 +1,102 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace vfd.app.views.uicomponent
+{
+    public class StatusLight : PictureBox
+    {
+        // 이미지 객체
+        private Bitmap _bOn,_bOff;
+
+        // 디자이너에 설정될 컨테이너 객체
+        private System.ComponentModel.IContainer components;
+
+        #region 생성자 & 소멸자
+
+
+        public static StatusLight GetStatusLight(Size i_size,Color i_On,Color i_Off)
+        {
+            StatusLight B = new StatusLight();
+           
+            // Size must be set before SetColor, because the bitmaps are drawn at the current Size;
+            // a later resize leaves the images at the old dimensions.
+            B.Size = i_size;
+            B.SetColor(i_On, i_Off);
+
+            return B;
+        }
+        private  StatusLight()
+        {
+           
+            
+            InitializeComponent();
+
+           
+        }
+        #endregion
+
+        #region 이미지 관련 메소드
+
+
+        public void SetColor(Color i_cOn,Color i_cOff)
+        {
+            _bOn= _makeImg(i_cOn);
+            _bOff= _makeImg(i_cOff);
+        }
+        private Bitmap _makeImg(Color i_cOn)
+        {
+            Bitmap B;
+            Graphics G;
+
+            // The bitmap takes the control's current Size, and the ellipse fills DisplayRectangle,
+            // so the circle fits whatever size was set.
+            B = new Bitmap(Size.Width, Size.Height);
+            G = Graphics.FromImage(B);
+            G.FillEllipse(new SolidBrush(i_cOn),DisplayRectangle);      
+            return B;
+            
+        }
+        #endregion
+
+        #region 제어 메소드
+
+
+
+        public void ShowLight(bool i_bShow)
+        {
+            // The image is swapped rather than redrawn, so turning the lamp on or off draws
+            // nothing.
+            this.Image	=	(i_bShow? _bOn: _bOff );
+        }
+
+        public bool LightStatus(Image i_imag)
+        {
+            // This compares object references, so only the exact bitmap from the last SetColor
+            // counts as on; an equal-looking copy, or an image from before SetColor was called
+            // again, returns false.
+            if (i_imag != _bOn) 
+            {
+                return false;
+            }
+            return true;
+        }
+
+        protected override void Dispose( bool disposing )
+        {
+            if( disposing )
+            {
+                if (components != null) 
+                {
+                    components.Dispose();
+                }
+            }
+            base.Dispose( disposing );
+        }
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+        }
+        #endregion
+    }
+}
