@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading;
 using NorsaVan.app.controllers;
-using NorsaVan.app.models.VFD_DataStructure;
+using static NorsaVan.app.models.VFD_DataStructure;
 using NorsaVan.app.views;
 
 namespace VFD_API

@@ -3,10 +3,6 @@ using System.Collections;
 using System.Threading;
 using NorsaVan.app.models;
 using NorsaVan.app.views;
-using NorsaVan.app.models.utils.code;
-using NorsaVan.app.models.utils.pLogText;
-using NorsaVan.app.mets;
-using NorsaVan.app.supports;
 
 namespace NorsaVan.app.controllers
 {

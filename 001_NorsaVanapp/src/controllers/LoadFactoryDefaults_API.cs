@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using NorsaVan.app.models;
 using NorsaVan.app.views;
-using NorsaVan.app.models.utils.timer;
-using NorsaVan.app.models.utils.code;
-using NorsaVan.app.models.utils.pLogText;
-using NorsaVan.app.mets;
 
 namespace NorsaVan.app.controllers
 {

@@ -3,7 +3,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using VFD_DataStructure;
+using static NorsaVan.app.models.VFD_DataStructure;
 using System.Data.SQLite;
 using System.Text;
 

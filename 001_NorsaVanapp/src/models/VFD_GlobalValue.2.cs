@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Threading;
 using System.IO.Ports;
-using VFD_DataStructure;
+using static NorsaVan.app.models.VFD_DataStructure;
 
 namespace NorsaVan.app.models
 {

@@ -1,5 +1,4 @@
 using NorsaVan.app.models;
-using NorsaVan.comp;
 using System.Collections.Generic;
 
 namespace NorsaVan.app.views
