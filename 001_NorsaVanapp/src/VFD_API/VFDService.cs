@@ -717,6 +717,7 @@ namespace VFD_API
 
 		public void SaveConnectObj(ConnectMethod connectmethod, object connectdata)
 		{
+			Configuration_worker.SetConfigurationCallback(this);
 			Configuration_worker.SaveConnectObj(connectmethod, connectdata);
 		}
 

@@ -456,9 +456,7 @@ namespace NorsaVan.app.models
                             VFD_CommunicationCore.SPort.ReadTimeout = 3000;
                             VFD_CommunicationCore.SPort.WriteTimeout = 3000;
                             VFD_DataStructure.ComPort cp = (VFD_DataStructure.ComPort)connect_data;
-                            // The port name comes from Configuration_API.conn_comport, not from
-                            // cp. cp supplies only the baud rate and the frame code.
-                            VFD_CommunicationCore.SPort.PortName = Configuration_API.conn_comport;
+                            VFD_CommunicationCore.SPort.PortName = cp.PortNumber;
                             VFD_CommunicationCore.SPort.BaudRate = Convert.ToInt32(cp.BaudRate);
                             // cp.ExtraSetting uses the same four-character code as com_parameter,
                             // for example "8N2R".
@@ -547,6 +545,7 @@ namespace NorsaVan.app.models
             catch(Exception ex) 
             {
                 Console.WriteLine(ex);
+                VFD_GlobalValue.tryConnect = false;
                 VFD_CommunicationCore.SPort.Close();
                 return VFD_DataStructure.ConnectStatus.ConnectError;
             }
