@@ -124,7 +124,7 @@ namespace vfd.app.views
             if (int.TryParse(txtKeypadValue.Text, out iInput))
             {
                 // clear special characters
-                PageManager.GetPageManagerInst().MainForm.KeypadInst.KeyPadLCDCallbackHandler(VFDService.ELCD.SPTC_NONE, false);
+                PageManager.GetPageManagerInst().MainForm.KeypadInst.KeyPadLCDCallbackHandler(VFDService.ELCD.NO, false);
                 PageManager.GetPageManagerInst().MainForm.KeypadInst.KeyPadLCDCallbackHandler((VFDService.ELCD)iInput, true);
             }
         }
@@ -137,7 +137,7 @@ namespace vfd.app.views
         {
             // A second click while the worker is running cancels it instead of starting another
             // run.
-            int iMax = (int)VFDService.ELCD.SPTC_NONE;
+            int iMax = (int)VFDService.ELCD.RPM;
             if (backgroundWorker1.IsBusy)
             {
                 backgroundWorker1.CancelAsync();
@@ -146,8 +146,7 @@ namespace vfd.app.views
             
             Dictionary<string, object> dic = new Dictionary<string, object>();
             dic.Add("ACTION", "LEDTEST");
-            // Runs through twice the SPTC_NONE ordinal; for example, an ordinal of 20 gives 40
-            // steps.
+            // RPM is the highest lamp bit, so twice it steps through every combination of the lamps.
             dic.Add("MAX", iMax * 2);
             backgroundWorker1.RunWorkerAsync(dic);
 

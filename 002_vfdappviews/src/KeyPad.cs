@@ -293,11 +293,11 @@ namespace vfd.app.views
                     {
                         this.pbRev.BackColor = (VFDService.ELCD.REV == (i_e & VFDService.ELCD.REV) && i_bOn) ? _dicLCD["rev"].on : _dicLCD["rev"].off;
                         this.pbExt.BackColor = (VFDService.ELCD.EXT == (i_e & VFDService.ELCD.EXT) && i_bOn) ? _dicLCD["ext"].on : _dicLCD["ext"].off;
-                        this.pbErr.BackColor = (VFDService.ELCD.ERR == (i_e & VFDService.ELCD.ERR) && i_bOn) ? _dicLCD["err"].on : _dicLCD["err"].off;
+                        this.pbErr.BackColor = (VFDService.ELCD.CAN_ERR == (i_e & VFDService.ELCD.CAN_ERR) && i_bOn) ? _dicLCD["err"].on : _dicLCD["err"].off;
                         this.pbRun.BackColor = (VFDService.ELCD.RUN == (i_e & VFDService.ELCD.RUN) && i_bOn) ? _dicLCD["run"].on : _dicLCD["run"].off;
-                        this.pbFault.BackColor = (VFDService.ELCD.FAULT == (i_e & VFDService.ELCD.FAULT) && i_bOn) ? _dicLCD["fault"].on : _dicLCD["fault"].off;
+                        this.pbFault.BackColor = (VFDService.ELCD.Fault == (i_e & VFDService.ELCD.Fault) && i_bOn) ? _dicLCD["fault"].on : _dicLCD["fault"].off;
 
-                        this._lTrendTouchPoints["run"].ForeColor = (VFDService.ELCD.RUMM == (i_e & VFDService.ELCD.RUMM) && i_bOn) ? _dicPointLight["run"].on : _dicPointLight["run"].off;
+                        this._lTrendTouchPoints["run"].ForeColor = (VFDService.ELCD.CAN_RUN == (i_e & VFDService.ELCD.CAN_RUN) && i_bOn) ? _dicPointLight["run"].on : _dicPointLight["run"].off;
                         this._lTrendTouchPoints["lore"].ForeColor = (VFDService.ELCD.LORE == (i_e & VFDService.ELCD.LORE) && i_bOn) ? _dicPointLight["lore"].on : _dicPointLight["lore"].off;
                         this._lTrendTouchPoints["hz"].ForeColor = (VFDService.ELCD.HZ == (i_e & VFDService.ELCD.HZ) && i_bOn) ? _dicPointLight["hz"].on : _dicPointLight["hz"].off;
                         this._lTrendTouchPoints["rpm"].ForeColor = (VFDService.ELCD.RPM == (i_e & VFDService.ELCD.RPM) && i_bOn) ? _dicPointLight["rpm"].on : _dicPointLight["rpm"].off;
@@ -306,13 +306,13 @@ namespace vfd.app.views
 
                 case "EVO6000":
                     {
-                        _lTrendTouchPoints["ColonUp"].ForeColor = (VFDService.ELCD.RUMM == (i_e & VFDService.ELCD.RUMM) && i_bOn) ? _dicPointLight["ColonUp"].on : _dicPointLight["ColonUp"].off;
+                        _lTrendTouchPoints["ColonUp"].ForeColor = (VFDService.ELCD.CAN_RUN == (i_e & VFDService.ELCD.CAN_RUN) && i_bOn) ? _dicPointLight["ColonUp"].on : _dicPointLight["ColonUp"].off;
                         _lTrendTouchPoints["run"].ForeColor = (VFDService.ELCD.LORE == (i_e & VFDService.ELCD.LORE) && i_bOn) ? _dicPointLight["run"].on : _dicPointLight["run"].off;
                         _lTrendTouchPoints["rev"].ForeColor = (VFDService.ELCD.REV == (i_e & VFDService.ELCD.REV) && i_bOn) ? _dicPointLight["rev"].on : _dicPointLight["rev"].off;
                         _lTrendTouchPoints["ext"].ForeColor = (VFDService.ELCD.EXT == (i_e & VFDService.ELCD.EXT) && i_bOn) ? _dicPointLight["ext"].on : _dicPointLight["ext"].off;
-                        _lTrendTouchPoints["fault"].ForeColor = (VFDService.ELCD.FAULT == (i_e & VFDService.ELCD.FAULT) && i_bOn) ? _dicPointLight["fault"].on : _dicPointLight["fault"].off;
+                        _lTrendTouchPoints["fault"].ForeColor = (VFDService.ELCD.Fault == (i_e & VFDService.ELCD.Fault) && i_bOn) ? _dicPointLight["fault"].on : _dicPointLight["fault"].off;
                         _lTrendTouchPoints["hz"].ForeColor = (VFDService.ELCD.RUN == (i_e & VFDService.ELCD.RUN) && i_bOn) ? _dicPointLight["hz"].on : _dicPointLight["hz"].off;
-                        _lTrendTouchPoints["rpm"].ForeColor = (VFDService.ELCD.ERR == (i_e & VFDService.ELCD.ERR) && i_bOn) ? _dicPointLight["rpm"].on : _dicPointLight["rpm"].off;
+                        _lTrendTouchPoints["rpm"].ForeColor = (VFDService.ELCD.CAN_ERR == (i_e & VFDService.ELCD.CAN_ERR) && i_bOn) ? _dicPointLight["rpm"].on : _dicPointLight["rpm"].off;
                         _lTrendTouchPoints["ColonLow"].ForeColor = (VFDService.ELCD.HZ == (i_e & VFDService.ELCD.HZ) && i_bOn) ? _dicPointLight["ColonLow"].on : _dicPointLight["ColonLow"].off;
                     }
                     break;
@@ -321,11 +321,11 @@ namespace vfd.app.views
                     {
                         this.pbRev.BackColor = (VFDService.ELCD.REV == (i_e & VFDService.ELCD.REV) && i_bOn) ? _dicLCD["rev"].on : _dicLCD["rev"].off;
                         this.pbExt.BackColor = (VFDService.ELCD.EXT == (i_e & VFDService.ELCD.EXT) && i_bOn) ? _dicLCD["ext"].on : _dicLCD["ext"].off;
-                        this.pbErr.BackColor = (VFDService.ELCD.ERR == (i_e & VFDService.ELCD.ERR) && i_bOn) ? _dicLCD["err"].on : _dicLCD["err"].off;
+                        this.pbErr.BackColor = (VFDService.ELCD.CAN_ERR == (i_e & VFDService.ELCD.CAN_ERR) && i_bOn) ? _dicLCD["err"].on : _dicLCD["err"].off;
                         this.pbRun.BackColor = (VFDService.ELCD.RUN == (i_e & VFDService.ELCD.RUN) && i_bOn) ? _dicLCD["run"].on : _dicLCD["run"].off;
-                        this.pbFault.BackColor = (VFDService.ELCD.FAULT == (i_e & VFDService.ELCD.FAULT) && i_bOn) ? _dicLCD["fault"].on : _dicLCD["fault"].off;
+                        this.pbFault.BackColor = (VFDService.ELCD.Fault == (i_e & VFDService.ELCD.Fault) && i_bOn) ? _dicLCD["fault"].on : _dicLCD["fault"].off;
 
-                        this._lTrendTouchPoints["run"].ForeColor = (VFDService.ELCD.RUMM == (i_e & VFDService.ELCD.RUMM) && i_bOn) ? _dicPointLight["run"].on : _dicPointLight["run"].off;
+                        this._lTrendTouchPoints["run"].ForeColor = (VFDService.ELCD.CAN_RUN == (i_e & VFDService.ELCD.CAN_RUN) && i_bOn) ? _dicPointLight["run"].on : _dicPointLight["run"].off;
                         this._lTrendTouchPoints["lore"].ForeColor = (VFDService.ELCD.LORE == (i_e & VFDService.ELCD.LORE) && i_bOn) ? _dicPointLight["lore"].on : _dicPointLight["lore"].off;
                         this._lTrendTouchPoints["hz"].ForeColor = (VFDService.ELCD.HZ == (i_e & VFDService.ELCD.HZ) && i_bOn) ? _dicPointLight["hz"].on : _dicPointLight["hz"].off;
                         this._lTrendTouchPoints["rpm"].ForeColor = (VFDService.ELCD.RPM == (i_e & VFDService.ELCD.RPM) && i_bOn) ? _dicPointLight["rpm"].on : _dicPointLight["rpm"].off;

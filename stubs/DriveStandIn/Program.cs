@@ -1,7 +1,8 @@
-// The drive stand-in's command line: plays a drive on a pty linked as a serial port until stopped.
+// The drive stand-in's command line: plays a drive on a pty linked as a serial port until stopped (Ctrl+C or SIGTERM).
 //   mono DriveStandIn.exe [--port /dev/ttyUSB7] [--model EVO8000] [--fault CODE] [--burnin]
 using System;
-using System.Threading;
+using Mono.Unix;
+using Mono.Unix.Native;
 
 namespace DriveStandIn
 {
@@ -29,12 +30,11 @@ namespace DriveStandIn
             Drive drive = new Drive(model) { BurnIn = burnIn };
             if (fault != 0)
                 drive.Fault(fault);
-            ManualResetEvent stop = new ManualResetEvent(false);
-            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            UnixSignal[] stop = { new UnixSignal(Signum.SIGINT), new UnixSignal(Signum.SIGTERM) };
             using (new PtyLink(port, drive))
             {
                 Console.WriteLine("drive {0} on {1}", model, port);
-                stop.WaitOne();
+                UnixSignal.WaitAny(stop);
             }
             return 0;
         }

@@ -94,6 +94,8 @@ namespace NorsaVan.app.controllers
         /// <returns></returns>
         public ConnectStatus DefaultConnectionExist()
         {
+            if (EnableSimulateMode)
+                return SimulateConnectionMode;
             //This is for keypad type
             VFD_GlobalValue.useKeyPad = false;
             String[] ports = System.IO.Ports.SerialPort.GetPortNames();

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using vfd.app.models;
-using vfd.app.tool;
-using vfd.app.tool.device;
 using vfd.app.views.uicomponent;
 
 namespace vfd.app.views.pages
@@ -130,7 +128,7 @@ namespace vfd.app.views.pages
                     confirmbox.EventResult += delegate(ConfirmMessageBox.CMResult i_cmr, ConfirmMessageBox i_inst2)
                     {
                         this.pmMgr.CloseModel(i_inst2);
-                        if (i_cmr == ConfirmMessageBox.CMResult.YES)
+                        if (i_cmr == ConfirmMessageBox.CMResult.CMR_OK)
                         {
                             ucb.DeleteSelected();
                             // The list row is removed on YES even for a blank keyword, but the

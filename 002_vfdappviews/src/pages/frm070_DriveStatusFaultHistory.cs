@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using VFD_API.VFDService;
+using static VFD_API.VFDService;
 using vfd.app.models;
 using vfd.app.views.uicomponent;
 

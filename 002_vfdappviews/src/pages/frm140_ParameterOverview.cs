@@ -1,5 +1,5 @@
 using NorsaVan.app.models;
-using NorsaVan.app.models.VFD_DataStructure;
+using static NorsaVan.app.models.VFD_DataStructure;
 using System;
 using System.Collections.Generic;
 using System.Data;

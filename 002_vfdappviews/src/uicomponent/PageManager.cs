@@ -33,12 +33,12 @@ namespace vfd.app.views.uicomponent
 
 		/// <summary>
 		/// Turns a type's full name into a relative folder path with the leading "vfd" segment
-		/// removed; "vfd.app.X" becomes "app\X".
+		/// removed; "vfd.app.X" becomes "app\X" (with the platform's separator).
 		/// </summary>
 		public static string TranslateFullNameToPath(string i_sFullName)
 		{
-			string sRet = i_sFullName.Replace('.','\\');
-			if (sRet.StartsWith("vfd\\"))
+			string sRet = i_sFullName.Replace('.', Path.DirectorySeparatorChar);
+			if (sRet.StartsWith("vfd" + Path.DirectorySeparatorChar))
 			{
 				sRet = sRet.Substring(4);
 
@@ -122,7 +122,7 @@ namespace vfd.app.views.uicomponent
 
 		protected void setPageCenterPosition(UserControlBase i_f)
 		{
-			Size parentSize = _frmMain.Size;
+			Size parentSize = _frmMain.ClientSize;
 			Size childSize  = i_f.Size;
 			i_f.Location = new Point((parentSize.Width - childSize.Width)/ 2, 
 				(parentSize.Height - childSize.Height) / 2);
@@ -222,7 +222,7 @@ namespace vfd.app.views.uicomponent
 			if (_frmMain.Controls.Contains(_block) == false)
 			{
 				_block.Location = new Point(0, 0);
-				_block.Size = _frmMain.Size;
+				_block.Size = _frmMain.ClientSize;
 				addTop(_block);
 			}
 			// The overlay shows a snapshot of the form taken at this moment, so controls beneath
@@ -254,7 +254,7 @@ namespace vfd.app.views.uicomponent
 				{
 
 					_blockWaiting.Location = new Point(0, 0);
-					_blockWaiting.Size = _frmMain.Size;
+					_blockWaiting.Size = _frmMain.ClientSize;
 					_blockWaiting.SetBackground(bm);
 					_blockWaiting.SetImageFolder(ResourceImageFolder(_blockWaiting));
 					addTop(_blockWaiting);
@@ -592,7 +592,7 @@ namespace vfd.app.views.uicomponent
 			var cs = models.VFDAPIService.GetInst().DefaultConnectionExist();
 			switch (cs)
 			{
-				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.STATUS_OK:
+				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.ConnectSuccess:
 				{
 					if(NorsaVan.app.models.VFD_GlobalValue.VirtualComPort == false)
 					{
@@ -604,7 +604,7 @@ namespace vfd.app.views.uicomponent
 						cm.EventResult += (ConfirmMessageBox.CMResult i_cmr, ConfirmMessageBox i_inst) =>
 						{
 							CloseModel(i_inst);
-							if(ConfirmMessageBox.CMResult.Ok == i_cmr)
+							if(ConfirmMessageBox.CMResult.CMR_OK == i_cmr)
 							{
 								ShowPage(typeof(vfd.app.views.pages.frm010_Main).Name);
 							}
@@ -617,13 +617,13 @@ namespace vfd.app.views.uicomponent
 					}
 					break;
 				}
-				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.STATUS_ERROR:
+				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.ConnectError:
 				{
 					var cm = GetUicomponent("ConfirmMessageBox") as ConfirmMessageBox;
 					cm.EventResult += (ConfirmMessageBox.CMResult i_cmr, ConfirmMessageBox i_inst) =>
 					{
 						CloseModel(i_inst);
-						if (ConfirmMessageBox.CMResult.Ok == i_cmr)
+						if (ConfirmMessageBox.CMResult.CMR_OK == i_cmr)
 						{
 							ShowPage(typeof(vfd.app.views.pages.frm130_DriveConnectionManualSetting).Name);
 						}
@@ -640,7 +640,7 @@ namespace vfd.app.views.uicomponent
 					cm.EventResult += (ConfirmMessageBox.CMResult i_cmr, ConfirmMessageBox i_inst) =>
 					{
 						CloseModel(i_inst);
-						if (ConfirmMessageBox.CMResult.Ok == i_cmr)
+						if (ConfirmMessageBox.CMResult.CMR_OK == i_cmr)
 						{
 							ShowPage(typeof(vfd.app.views.pages.frm110_DriveConnectionAutoDetect).Name);
 						}
@@ -663,18 +663,18 @@ namespace vfd.app.views.uicomponent
 			var cs = models.VFDAPIService.GetInst().DefaultConnectionExist();
 			switch (cs)
 			{
-				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.STATUS_OK:
+				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.ConnectSuccess:
 				{
 					bRet = true;
 					break;
 				}
-				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.STATUS_ERROR:
+				case NorsaVan.app.models.VFD_DataStructure.ConnectStatus.ConnectError:
 				{
 					var cm = GetUicomponent("ConfirmMessageBox") as ConfirmMessageBox;
 					cm.EventResult += (ConfirmMessageBox.CMResult i_cmr, ConfirmMessageBox i_inst) =>
 					{
 						CloseModel(i_inst);
-						if (ConfirmMessageBox.CMResult.Ok == i_cmr)
+						if (ConfirmMessageBox.CMResult.CMR_OK == i_cmr)
 						{
 							ShowPage(typeof(vfd.app.views.pages.frm130_DriveConnectionManualSetting).Name);
 						}
@@ -691,7 +691,7 @@ namespace vfd.app.views.uicomponent
 					cm.EventResult += (ConfirmMessageBox.CMResult i_cmr, ConfirmMessageBox i_inst) =>
 					{
 						CloseModel(i_inst);
-						if (ConfirmMessageBox.CMResult.Ok == i_cmr)
+						if (ConfirmMessageBox.CMResult.CMR_OK == i_cmr)
 						{
 							ShowPage(typeof(vfd.app.views.pages.frm110_DriveConnectionAutoDetect).Name);
 						}

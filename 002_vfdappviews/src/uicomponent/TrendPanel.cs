@@ -5,7 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
 using VFD_API;
-using vfd.app.views.pages.frm030_Trend;
+using static vfd.app.views.pages.frm030_Trend;
 using TrendChannel = NorsaVan.app.models.VFD_DataStructure.TrendChannel;
 using SignalInfo = NorsaVan.app.models.VFD_DataStructure.SignalInfo;
 

@@ -1,0 +1,107 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using vfd.app.models;
+using vfd.app.views.uicomponent;
+
+namespace vfd.app.views
+{
+    /// <summary>
+    /// The main window. PageManager owns its Controls: the current page sits at index 0, dialogs
+    /// and overlays above it. The keypad and the signal-info panel are windows of their own.
+    /// </summary>
+    public class frmMain : Form
+    {
+        private SignalInfo _signalInfo;
+
+        public KeyPad KeypadInst { get; private set; }
+
+        public SignalInfo SignalInfoPanel
+        {
+            get
+            {
+                if (null == _signalInfo)
+                {
+                    _signalInfo = new SignalInfo();
+                }
+                return _signalInfo;
+            }
+        }
+
+        public frmMain()
+        {
+            Text = "VFD";
+            ClientSize = new Size(800, 641);
+            StartPosition = FormStartPosition.CenterScreen;
+            KeyPreview = true;
+            Icon = new Icon("VFD.ico");
+            FormClosing += frmMain_FormClosing;
+            Resize += frmMain_Resize;
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            PageManager pmMgr = PageManager.GetPageManagerInst();
+            if (null != pmMgr && null != pmMgr.GetTopUserControl() && pmMgr.HandleHotKey(keyData))
+            {
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
+        /// A page that supports it fills the maximized window and returns to its size after.
+        /// </summary>
+        private void frmMain_Resize(object sender, EventArgs e)
+        {
+            PageManager pmMgr = PageManager.GetPageManagerInst();
+            pages.frmBase page = null == pmMgr ? null : pmMgr.GetTopUserControl() as pages.frmBase;
+            if (null != page && page.SupportMax)
+            {
+                page.SetMaxPage(FormWindowState.Maximized == WindowState);
+            }
+        }
+
+        public void LaunchSignalInfo(bool i_bShow)
+        {
+            if (i_bShow)
+            {
+                SignalInfoPanel.Show();
+            }
+            else if (null != _signalInfo)
+            {
+                _signalInfo.Hide();
+            }
+        }
+
+        /// <summary>
+        /// Shows the keypad of the connected drive's model (nothing when that model has no keypad
+        /// resources) or hides it.
+        /// </summary>
+        public void LaunchKeyPad(bool i_bShow)
+        {
+            if (i_bShow)
+            {
+                if (null == KeypadInst || KeypadInst.IsDisposed)
+                {
+                    KeypadInst = KeyPad.GetKeyPad(VFDAPIService.GetInst().GetVFDModel());
+                }
+                if (null != KeypadInst)
+                {
+                    KeypadInst.Show();
+                }
+            }
+            else if (null != KeypadInst)
+            {
+                KeypadInst.Hide();
+            }
+        }
+
+        private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            VFDAPIService.GetInst().LunchKeyPadSetup(false);
+            VFDAPIService.GetInst().StopMonitor();
+            VFDAPIService.GetInst().StopTrend();
+        }
+    }
+}

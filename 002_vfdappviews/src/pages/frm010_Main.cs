@@ -1,0 +1,83 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using vfd.app.views.uicomponent;
+
+namespace vfd.app.views.pages
+{
+    /// <summary>
+    /// The hub: opens every screen (the drive screens after a working connection) and exits.
+    /// Every Back button returns here.
+    /// </summary>
+    public class frm010_Main : frmBase
+    {
+        private Label lblTitle;
+        private ImageButton btnConfiguration;
+        private ImageButton btnExit;
+
+        public frm010_Main()
+        {
+            InitializeComponent();
+        }
+
+        private ImageButton addButton(string i_sName, int i_nX, int i_nY, EventHandler i_click)
+        {
+            ImageButton btn = new ImageButton { Name = i_sName, Location = new Point(i_nX, i_nY), Size = new Size(200, 60), TabIndex = Controls.Count };
+            btn.Click += i_click;
+            Controls.Add(btn);
+            return btn;
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.lblTitle = new Label { Name = "lblTitle", AutoSize = true, Location = new Point(38, 25), BackColor = Color.Transparent, ForeColor = Color.White, Font = new Font("Microsoft Sans Serif", 24F, FontStyle.Bold), Text = "lblTitle" };
+            this.Controls.Add(this.lblTitle);
+            this.btnConfiguration = addButton("btnConfiguration", 180, 120, btnConfiguration_Click);
+            this.btnExit = addButton("btnExit", 420, 440, btnExit_Click);
+            this.Name = "frm010_Main";
+            this.Size = new Size(800, 600);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        protected override bool handleFrmHotKey(Keys keyData)
+        {
+            bool blHandled = true;
+            switch (keyData)
+            {
+                case Keys.C:
+                    btnConfiguration_Click(null, null);
+                    break;
+                case Keys.X:
+                    btnExit_Click(null, null);
+                    break;
+                default:
+                    blHandled = false;
+                    break;
+            }
+            return blHandled;
+        }
+
+        private void btnConfiguration_Click(object sender, EventArgs e)
+        {
+            pmMgr.ShowPage(typeof(frm020_Configuration).Name);
+        }
+
+        private void btnExit_Click(object sender, EventArgs e)
+        {
+            ConfirmMessageBox cm = pmMgr.GetUicomponent(typeof(ConfirmMessageBox).Name) as ConfirmMessageBox;
+            cm.EventResult += (ConfirmMessageBox.CMResult i_cmr, ConfirmMessageBox i_inst) =>
+            {
+                pmMgr.CloseModel(i_inst);
+                if (ConfirmMessageBox.CMResult.CMR_OK == i_cmr)
+                {
+                    pmMgr.Close();
+                }
+            };
+            cm.Message = pmMgr.GetTranslateString("frm010_Main_ExitMessage");
+            cm.Title = pmMgr.GetTranslateString("frm010_Main_ExitTitle_text");
+            pmMgr.DoModel(cm);
+        }
+    }
+}
