@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using vfd.app.models;
 using vfd.app.views.uicomponent;
+using VFD_API;
 
 namespace vfd.app.views
 {
@@ -76,25 +77,40 @@ namespace vfd.app.views
 
         /// <summary>
         /// Shows the keypad of the connected drive's model (nothing when that model has no keypad
-        /// resources) or hides it.
+        /// resources) joined to the drive: its keys go to the drive, the drive's display and lamps
+        /// come back; or hides it and stops the polling.
         /// </summary>
         public void LaunchKeyPad(bool i_bShow)
         {
-            if (i_bShow)
+            VFDService service = VFDAPIService.GetInst();
+            if (!i_bShow)
             {
-                if (null == KeypadInst || KeypadInst.IsDisposed)
-                {
-                    KeypadInst = KeyPad.GetKeyPad(VFDAPIService.GetInst().GetVFDModel());
-                }
+                service.LunchKeyPadSetup(false);
                 if (null != KeypadInst)
                 {
-                    KeypadInst.Show();
+                    KeypadInst.Hide();
                 }
+                return;
             }
-            else if (null != KeypadInst)
+            if (null == KeypadInst || KeypadInst.IsDisposed)
             {
-                KeypadInst.Hide();
+                KeypadInst = KeyPad.GetKeyPad(service.GetVFDModel());
+                if (null == KeypadInst)
+                {
+                    return;
+                }
+                KeyPad keypad = KeypadInst;
+                keypad.Show();
+                keypad.EventBtnPress += service.EventBtnPressHandler;
+                // Both arrive on the polling timer's thread.
+                service.EventKeyPadDisplayCallback += (string i_sDisplay) => keypad.BeginInvoke((MethodInvoker)(() => keypad.EventKeyPadDisplayCallbackHandler(i_sDisplay)));
+                service.EventKeyPadLCDCallback += (VFDService.ELCD i_e, bool i_bOn) => keypad.BeginInvoke((MethodInvoker)(() => keypad.KeyPadLCDCallbackHandler(i_e, i_bOn)));
             }
+            service.ChangeKpBtn();
+            KeypadInst.Show();
+            // The keypad starts polling when activated, which a desktop without a window manager
+            // never does.
+            service.LunchKeyPadSetup(true);
         }
 
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)

@@ -37,6 +37,9 @@ namespace DriveStandIn
         private readonly Thread _thread;
         private volatile bool _stop;
 
+        /// <summary>The drive answering on the line; null: the line is silent (unplugged).</summary>
+        public Drive Drive { get; set; }
+
         /// <summary>The name the program opens, e.g. /dev/ttyUSB7.</summary>
         public string PortName { get; private set; }
 
@@ -56,11 +59,12 @@ namespace DriveStandIn
             File.Delete(portName);
             if (symlink(Marshal.PtrToStringAnsi(ptsname(_master)), portName) != 0)
                 throw new IOException("cannot link " + portName + ": " + Marshal.GetLastWin32Error());
-            _thread = new Thread(() => Serve(drive)) { IsBackground = true, Name = "drive " + portName };
+            Drive = drive;
+            _thread = new Thread(Serve) { IsBackground = true, Name = "drive " + portName };
             _thread.Start();
         }
 
-        private void Serve(Drive drive)
+        private void Serve()
         {
             List<byte> buffer = new List<byte>();
             byte[] chunk = new byte[4096];
@@ -79,6 +83,7 @@ namespace DriveStandIn
                         buffer.Add(chunk[i]);
                     lastByte = DateTime.Now;
                 }
+                Drive drive = Drive;
                 if (drive == null)
                 {
                     buffer.Clear();

@@ -14,12 +14,12 @@ namespace VFD.Tests
     {
         public const string Port = "/dev/ttyUSB7";
         public readonly Drive Drive = new Drive();
-        private readonly PtyLink _link;
+        public readonly PtyLink Link;
 
         public Bench()
         {
             Assert.NotNull(AppData.Folder);
-            _link = new PtyLink(Port, Drive);
+            Link = new PtyLink(Port, Drive);
         }
 
         public static ComPort Settings(string port = Port)
@@ -53,7 +53,7 @@ namespace VFD.Tests
 
         public void Dispose()
         {
-            _link.Dispose();
+            Link.Dispose();
         }
     }
 }

@@ -885,7 +885,9 @@ namespace NorsaVan.app.models
             }
             catch(Exception)
             {
-                VFD_GlobalValue.ParameterProperty[parameters].value = 0;
+                // A keypad-only poll (address 0) or a poll before ResetChannel has no entry here.
+                if (VFD_GlobalValue.ParameterProperty != null && VFD_GlobalValue.ParameterProperty.ContainsKey(parameters))
+                    VFD_GlobalValue.ParameterProperty[parameters].value = 0;
             }
         }
 

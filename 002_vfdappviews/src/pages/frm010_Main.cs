@@ -13,6 +13,7 @@ namespace vfd.app.views.pages
     {
         private Label lblTitle;
         private ImageButton btnConfiguration;
+        private ImageButton btnKeypad;
         private ImageButton btnExit;
 
         public frm010_Main()
@@ -34,6 +35,7 @@ namespace vfd.app.views.pages
             this.lblTitle = new Label { Name = "lblTitle", AutoSize = true, Location = new Point(38, 25), BackColor = Color.Transparent, ForeColor = Color.White, Font = new Font("Microsoft Sans Serif", 24F, FontStyle.Bold), Text = "lblTitle" };
             this.Controls.Add(this.lblTitle);
             this.btnConfiguration = addButton("btnConfiguration", 180, 120, btnConfiguration_Click);
+            this.btnKeypad = addButton("btnKeypad", 180, 440, btnKeypad_Click);
             this.btnExit = addButton("btnExit", 420, 440, btnExit_Click);
             this.Name = "frm010_Main";
             this.Size = new Size(800, 600);
@@ -49,6 +51,9 @@ namespace vfd.app.views.pages
                 case Keys.C:
                     btnConfiguration_Click(null, null);
                     break;
+                case Keys.K:
+                    btnKeypad_Click(null, null);
+                    break;
                 case Keys.X:
                     btnExit_Click(null, null);
                     break;
@@ -62,6 +67,14 @@ namespace vfd.app.views.pages
         private void btnConfiguration_Click(object sender, EventArgs e)
         {
             pmMgr.ShowPage(typeof(frm020_Configuration).Name);
+        }
+
+        private void btnKeypad_Click(object sender, EventArgs e)
+        {
+            if (pmMgr.HasConnection())
+            {
+                pmMgr.LaunchKeyPad(true);
+            }
         }
 
         private void btnExit_Click(object sender, EventArgs e)

@@ -152,6 +152,8 @@ namespace vfd.app.views.uicomponent
 		{
 			pictureBox1.Location = new Point(0, 0);
 			pictureBox1.Size = Size;
+			// The digit is drawn to the cell's size, so the bitmap takes that size too.
+			_display = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
 			InputChar(_charCur, _hasDP);
 		}
 
