@@ -6,7 +6,7 @@ STANDIN=$PWD/stubs/DriveStandIn/bin/Debug/net48
 mono "$STANDIN/DriveStandIn.exe" "$@" &
 DRIVE=$!
 sleep 2
-export MONO_IOMAP=all LD_PRELOAD="$STANDIN/libptyshim.so" APPDATA="${APPDATA:-$HOME/.local/share}"
+export MONO_IOMAP=all LD_PRELOAD="$STANDIN/libptyshim.so" APPDATA="${APPDATA:-$HOME/.local/share}" PATH="$PWD/stubs/shell:$PATH"
 if [ -n "$DISPLAY" ]; then
     mono 002_vfdappviews/bin/Debug/net48/vfd.exe
 else
