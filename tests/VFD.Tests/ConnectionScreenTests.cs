@@ -54,19 +54,21 @@ namespace VFD.Tests
             _screens.Click("btnConnect");
             _screens.Until(() => _screens.Find<Label>("lblResult").Text.Contains("Software version: 0.18"));
             _screens.Click("btnSave");
+            _screens.Run(() => _screens.Find<TextBox>("txtName").Text = "spare");
+            _screens.Click("btnSave");
 
             _screens.Run(() => _screens.Pages.ShowPage("frm020_Configuration"));
             _screens.Click("btnOpen");
             ListBox list = _screens.Find<ListBox>("lstItems");
-            Assert.Contains("by hand", _screens.Run(() => list.Items.Cast<string>().ToList()));
-            _screens.Run(() => list.SelectedItem = "by hand");
+            Assert.Contains("spare", _screens.Run(() => list.Items.Cast<string>().ToList()));
+            _screens.Run(() => list.SelectedItem = "spare");
             _screens.Click("btnDelete");
             Assert.IsType<ConfirmMessageBox>(_screens.Top);
             _screens.Click("btnOK");
 
-            Assert.DoesNotContain("by hand", _screens.Run(() => list.Items.Cast<string>().ToList()));
-            Assert.DoesNotContain("by hand", VFDAPIService.GetInst().GetConnectionSavedName());
-            _screens.Run(() => list.SelectedItem = list.Items[0]);
+            Assert.DoesNotContain("spare", _screens.Run(() => list.Items.Cast<string>().ToList()));
+            Assert.DoesNotContain("spare", VFDAPIService.GetInst().GetConnectionSavedName());
+            _screens.Run(() => list.SelectedItem = "by hand");
             _screens.Click("btnOpen");
             Assert.IsType<frm130_DriveConnectionManualSetting>(_screens.Top);
             Assert.Equal(Bench.Port, _screens.Find<ComboBox>("cmbPort").SelectedItem);

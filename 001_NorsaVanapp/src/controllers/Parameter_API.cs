@@ -584,7 +584,7 @@ namespace NorsaVan.app.controllers
         {
             // Each call replaces the shared codes field, so only the last group asked for is kept.
             codes = new List<string>();
-            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "group" }, new List<string>() { parameter_group });
+            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "parameter_group_code" }, new List<string>() { parameter_group });
             for (int i = 0; i < Table.Rows.Count; ++i)
             {
                 // Column 1 of the parameters table is taken as the code by position.
@@ -596,7 +596,7 @@ namespace NorsaVan.app.controllers
         private List<string> GetEditCodes(string parameter_group)
         {
             codes = new List<string>();
-            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "group" }, new List<string>() { parameter_group });
+            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "parameter_group_code" }, new List<string>() { parameter_group });
             for (int i = 0; i < Table.Rows.Count; ++i)
             {
                 codes.Add(Convert.ToString(Table.Rows[i][1]));
@@ -607,7 +607,7 @@ namespace NorsaVan.app.controllers
         private List<string> GetModifiedCodes(string parameter_group)
         {
             codes = new List<string>();
-            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "group" },new List<string>(){ parameter_group });
+            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "parameter_group_code" },new List<string>(){ parameter_group });
             for (int i = 0; i < Table.Rows.Count; ++i)
             {
                 codes.Add(Convert.ToString(Table.Rows[i][1]));
@@ -618,7 +618,7 @@ namespace NorsaVan.app.controllers
         private List<string> GetAutoTuneCodes(string parameter_group)
         {
             codes = new List<string>();
-            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "group" },new List<string>(){ parameter_group });
+            DataTable Table = VFD_Database.findData(VFD_Database.Table.PARAMETERS, new List<string>() { "parameter_group_code" },new List<string>(){ parameter_group });
             for (int i = 0; i < Table.Rows.Count; ++i)
             {
                 codes.Add(Convert.ToString(Table.Rows[i][1]));

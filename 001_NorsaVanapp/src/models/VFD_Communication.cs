@@ -606,9 +606,10 @@ namespace NorsaVan.app.models
 
             string[] portname = SerialPort.GetPortNames();
             // With no serial ports on the machine there is nothing to talk to, so an empty list is
-            // returned. readParameter stays set on this path.
+            // returned.
             if (portname.Length == 0)
             {
+                VFD_GlobalValue.readParameter = false;
                 return camboxParameter;
             }
 
@@ -651,10 +652,12 @@ namespace NorsaVan.app.models
                                         if (num2 - num1 > (long)VFD_GlobalValue.TimeOut)
                                         {
                                             Thread.Sleep(10);
-                                            // If CheckConnect fails, the method returns early and
-                                            // readParameter stays true.
+                                            // If CheckConnect fails, the method returns early.
                                             if (!CheckConnect()) //if(false) 就當機
+                                            {
+                                                VFD_GlobalValue.readParameter = false;
                                                 return camboxParameter;
+                                            }
                                             Console.WriteLine("重傳");
                                             Packet_again.Clear();
                                             VFD_CommunicationCore.SPort.DiscardInBuffer();
@@ -938,17 +941,18 @@ namespace NorsaVan.app.models
             }
             
             // Once ReadAll has run, the value is divided by the cached scale factor: with a factor
-            // of 0.01, 60.00 becomes 6000. The address must then be in the cache, or the lookup
-            // throws.
-            if (ParameterDot != null)
+            // of 0.01, 60.00 becomes 6000. An address ReadAll did not read (a hidden parameter) is
+            // written unscaled.
+            if (ParameterDot != null && ParameterDot.ContainsKey(parameter))
             {
                 double tmpdot = ParameterDot[parameter];
-                value /= tmpdot;
+                // In decimal, so that 1.15 / 0.1 is 11.5 and not 11.4999...
+                value = (double)((decimal)value / (decimal)tmpdot);
             }
 
-            // The cast to short truncates toward zero and wraps outside −32768..32767. Any
-            // fractional part left after scaling is dropped.
-            byte[] buf = myComCore.GetRTU_W_Packet(VFD_GlobalValue.VFD_Address, (short)parameter, (short)value);
+            // Rounded to the nearest count, halves away from zero: 1.15 at a factor of 0.1 is
+            // written as 12. The cast to short wraps outside −32768..32767.
+            byte[] buf = myComCore.GetRTU_W_Packet(VFD_GlobalValue.VFD_Address, (short)parameter, (short)Math.Round(value, MidpointRounding.AwayFromZero));
 
             for (int attmpt = 0; attmpt < 3; attmpt++)
             {

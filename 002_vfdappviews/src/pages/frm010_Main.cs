@@ -13,6 +13,7 @@ namespace vfd.app.views.pages
     {
         private Label lblTitle;
         private ImageButton btnConfiguration;
+        private ImageButton btnParameters;
         private ImageButton btnKeypad;
         private ImageButton btnExit;
 
@@ -35,6 +36,7 @@ namespace vfd.app.views.pages
             this.lblTitle = new Label { Name = "lblTitle", AutoSize = true, Location = new Point(38, 25), BackColor = Color.Transparent, ForeColor = Color.White, Font = new Font("Microsoft Sans Serif", 24F, FontStyle.Bold), Text = "lblTitle" };
             this.Controls.Add(this.lblTitle);
             this.btnConfiguration = addButton("btnConfiguration", 180, 120, btnConfiguration_Click);
+            this.btnParameters = addButton("btnParameters", 420, 120, btnParameters_Click);
             this.btnKeypad = addButton("btnKeypad", 180, 440, btnKeypad_Click);
             this.btnExit = addButton("btnExit", 420, 440, btnExit_Click);
             this.Name = "frm010_Main";
@@ -50,6 +52,9 @@ namespace vfd.app.views.pages
             {
                 case Keys.C:
                     btnConfiguration_Click(null, null);
+                    break;
+                case Keys.P:
+                    btnParameters_Click(null, null);
                     break;
                 case Keys.K:
                     btnKeypad_Click(null, null);
@@ -67,6 +72,14 @@ namespace vfd.app.views.pages
         private void btnConfiguration_Click(object sender, EventArgs e)
         {
             pmMgr.ShowPage(typeof(frm020_Configuration).Name);
+        }
+
+        private void btnParameters_Click(object sender, EventArgs e)
+        {
+            if (pmMgr.HasConnection())
+            {
+                pmMgr.ShowPage(typeof(frm060_Parameters).Name);
+            }
         }
 
         private void btnKeypad_Click(object sender, EventArgs e)

@@ -87,7 +87,7 @@ namespace vfd.app.views.pages
         {
             if (pmMgr.HasConnection())
             {
-                fetchingData(VFD_DataStructure.ParameterType.PT_Overview, null);
+                fetchingData(VFD_DataStructure.ParameterType.OverView, null);
             }
         }
 
@@ -131,7 +131,7 @@ namespace vfd.app.views.pages
                         // not stacked over the search dialog.
                         pmMgr.CloseModel(null);
 
-                        fetchingData(VFD_DataStructure.ParameterType.PT_Overview, i_sKeyword);
+                        fetchingData(VFD_DataStructure.ParameterType.OverView, i_sKeyword);
                     }
                     else
                     {
@@ -147,7 +147,7 @@ namespace vfd.app.views.pages
         {
             if (pmMgr.HasConnection())
             {
-                fetchingData(VFD_DataStructure.ParameterType.PT_ReadAll, null);
+                fetchingData(VFD_DataStructure.ParameterType.ReadAll, null);
             }
         }
 
@@ -155,7 +155,7 @@ namespace vfd.app.views.pages
         {
             if (pmMgr.HasConnection())
             {
-                fetchingData(VFD_DataStructure.ParameterType.PT_Modified, null);
+                fetchingData(VFD_DataStructure.ParameterType.Modify, null);
             }
         }
 
@@ -332,7 +332,7 @@ namespace vfd.app.views.pages
 
                             pmMgr.CloseModel(i_instConfirm);
 
-                            fetchingData(VFD_DataStructure.ParameterType.PT_Overview, null);
+                            fetchingData(VFD_DataStructure.ParameterType.OverView, null);
                         }
                     };
 
@@ -352,14 +352,15 @@ namespace vfd.app.views.pages
         /// </summary>
         private void frm060_Parameters_EventLoadFactoryDefaultsInfo(VFD_DataStructure.Info info)
         {
-            if (VFD_API.VFDService.IsInfoComplete(info))
+            bool bFailed = VFD_API.VFDService.HasInfoError(info);
+            if (VFD_API.VFDService.IsInfoComplete(info) || bFailed)
             {
                 // Unsubscribing on completion keeps a later restore from adding a second handler,
                 // which would make every report arrive twice.
                 GetVFDService().EventLoadFactoryDefaultsInfo -= _HandlerLoadFactoryDefaultsInfo;
 
                 ConfirmMessageBox ucbConfirm = this.pmMgr.GetTopUserControl() as ConfirmMessageBox;
-                ucbConfirm.Message = this.pmMgr.GetTranslateString("frm060_Parameters_LoadFactoryDefaultCompleteMessage");
+                ucbConfirm.Message = this.pmMgr.GetTranslateString(bFailed ? "common_WritingParametersFailed" : "frm060_Parameters_LoadFactoryDefaultCompleteMessage");
                 // After completion only OK remains, and its click reaches the _completeRestore
                 // branch of the confirmation handler.
                 ucbConfirm.ShowButton(ConfirmMessageBox.ButtonType.BT_Cancel, false);
@@ -400,7 +401,7 @@ namespace vfd.app.views.pages
         protected void fetchingHistory()
         {
             dicFetchingHistory.Clear();
-            dicFetchingHistory["TYPE"] = VFD_DataStructure.ParameterType.PT_History;
+            dicFetchingHistory["TYPE"] = VFD_DataStructure.ParameterType.History;
             bwPrepareHistory.RunWorkerAsync();
         }
 

@@ -309,7 +309,7 @@ namespace vfd.app.views.pages
             bool bRet = true;
 
             ParameterType eType = (ParameterType)_dicData[TYPE];
-            if (ParameterType.PT_AutoTune == eType)
+            if (ParameterType.AutoTune == eType)
             {
                 bRet = false;
             }
@@ -348,19 +348,19 @@ namespace vfd.app.views.pages
 
             switch (_curType)
             {
-                case ParameterType.PT_ReadAll:
+                case ParameterType.ReadAll:
                     {
                         lblTitle.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_title_readall");
                         break;
                     }
 
-                case ParameterType.PT_Modify:
+                case ParameterType.Modify:
                     {
                         lblTitle.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_title_modify");
                         break;
                     }
 
-                case ParameterType.PT_AutoTune:
+                case ParameterType.AutoTune:
                     {
                         lblTitle.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_title_autotune");
                         break;
@@ -425,7 +425,7 @@ namespace vfd.app.views.pages
             txtSearch.TextChanged += ehSearchTextChange;
 
             // checking edit parameter
-            if (_curType == ParameterType.PT_Unknown && _dicData[KEYWORD] == null)
+            if (_curType == ParameterType.OverView && _dicData[KEYWORD] == null)
             {
                 DataTable dt_group_list = VFDAPIService.GetInst().GetEditParameterList();
                 int count_num = 0;
@@ -469,7 +469,7 @@ namespace vfd.app.views.pages
                 // In the unfiltered overview, only codes from GetEditParameterList or from the
                 // hidden H1/H2 list can be edited. If the edit list is empty, every row is
                 // editable.
-                if(_curType == ParameterType.PT_Unknown && _dicData[KEYWORD] == null && edit_params.Count > 0)     // if edit condition, we can edit parameters only edit parameter
+                if(_curType == ParameterType.OverView && _dicData[KEYWORD] == null && edit_params.Count > 0)     // if edit condition, we can edit parameters only edit parameter
                 {
                     if(!edit_params.ContainsKey(_dtOrigin.Rows[e.RowIndex][1].ToString()))
                     {
@@ -1468,60 +1468,60 @@ namespace vfd.app.views.pages
             {
                 if (VFD_GlobalValue.LCID == "1028")
                 {
-                    System.Diagnostics.Process.Start("8000.pdf");
+                    Util.OpenDocument("8000.pdf");
                 }
                 else if (VFD_GlobalValue.LCID == "2052")
                 {
-                    System.Diagnostics.Process.Start("8000_2052.pdf");
+                    Util.OpenDocument("8000_2052.pdf");
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start("8000_1033.pdf");
+                    Util.OpenDocument("8000_1033.pdf");
                 }
             }
             else if (VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6800") || VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6801") || VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6803"))
             {
                 if (VFD_GlobalValue.LCID == "1028")
                 {
-                    System.Diagnostics.Process.Start("6800.pdf");
+                    Util.OpenDocument("6800.pdf");
                 }
                 else if (VFD_GlobalValue.LCID == "2052")
                 {
-                    System.Diagnostics.Process.Start("6800_2052.pdf");
+                    Util.OpenDocument("6800_2052.pdf");
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start("6800_1033.pdf");
+                    Util.OpenDocument("6800_1033.pdf");
                 }
             }
             else if(VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6000"))
             {
                 if (VFD_GlobalValue.LCID == "1028")
                 {
-                    System.Diagnostics.Process.Start("6000.pdf");
+                    Util.OpenDocument("6000.pdf");
                 }
                 else if (VFD_GlobalValue.LCID == "2052")
                 {
-                    System.Diagnostics.Process.Start("6000_2052.pdf");
+                    Util.OpenDocument("6000_2052.pdf");
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start("6000_1033.pdf");
+                    Util.OpenDocument("6000_1033.pdf");
                 }
             }
             else
             {
                 if (VFD_GlobalValue.LCID == "1028")
                 {
-                    System.Diagnostics.Process.Start("8000.pdf");
+                    Util.OpenDocument("8000.pdf");
                 }
                 else if (VFD_GlobalValue.LCID == "2052")
                 {
-                    System.Diagnostics.Process.Start("8000_2052.pdf");
+                    Util.OpenDocument("8000_2052.pdf");
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start("8000_1033.pdf");
+                    Util.OpenDocument("8000_1033.pdf");
                 }
             }
         }

@@ -122,6 +122,22 @@ namespace vfd.app.models
         }
 
         /// <summary>
+        /// Opens a document with the desktop's handler. Mono's shell execute never reaches its
+        /// xdg-open fallback (Mono 6.8), so where it fails the opener is started directly.
+        /// </summary>
+        public static void OpenDocument(string i_sFile)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(i_sFile);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                System.Diagnostics.Process.Start("xdg-open", i_sFile);
+            }
+        }
+
+        /// <summary>
         /// 取得輸出目錄路徑
         /// </summary>
         /// <returns>輸出目錄路徑</returns>

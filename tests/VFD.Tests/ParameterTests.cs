@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using NorsaVan.app.models;
+using VFD_API;
+using Xunit;
+using static NorsaVan.app.models.VFD_DataStructure;
+
+namespace VFD.Tests
+{
+    public class ParameterTests : IClassFixture<Bench>
+    {
+        private static readonly List<string> Columns = new List<string> { "Group", "Parameter", "Description", "Working Value", "Information", "Default" };
+        private readonly Bench _bench;
+        private readonly VFDService _service;
+
+        public ParameterTests(Bench bench)
+        {
+            _bench = bench;
+            _service = bench.Connect();
+            // As frm060_Parameters does when it is built.
+            _service.InitTableColumn(Columns);
+        }
+
+        private Dictionary<string, string[]> List(ParameterType type)
+        {
+            DataTable table = _service.GetParameter(type, null).Data_Table;
+            return table.Rows.Cast<DataRow>().ToDictionary(row => (string)row["Parameter"], row => new[] { (string)row["Working Value"], (string)row["Default"], (string)row["Information"] });
+        }
+
+        [Fact]
+        public void EachListShowsTheDrivesValuesAndModifiedOnlyTheChangedOnes()
+        {
+            Dictionary<string, string[]> overview = List(ParameterType.OverView);
+            Assert.Equal(new[] { "0", "0", "V/f Control" }, overview["A1-02"]);
+            Assert.Equal(new[] { "60", "0", "" }, overview["U1-00"]);
+            Dictionary<string, string[]> readAll = List(ParameterType.ReadAll);
+            Assert.Equal(new[] { "3", "3", "" }, readAll["C1-01"]);
+            Assert.DoesNotContain("U1-00", readAll.Keys);
+            Assert.Equal(new[] { "d2-01", "d2-02" }, List(ParameterType.AutoTune).Keys);
+            Assert.Empty(List(ParameterType.Modify));
+
+            Assert.Equal("Success", _service.SetParameter(0x0582, 55));
+            Assert.Equal(new[] { "C1-02" }, List(ParameterType.Modify).Keys);
+            Assert.Equal(new[] { "5.5", "3", "" }, List(ParameterType.Modify)["C1-02"]);
+        }
+
+        [Fact]
+        public void AnEditedValueIsCheckedSavedRoundedAndReadBack()
+        {
+            List(ParameterType.ReadAll);
+            Assert.True(_service.IsWorkingValueCheckOK(_service.CheckWorkingValue("C1-01", "1.15")));
+            Assert.False(_service.IsWorkingValueCheckOK(_service.CheckWorkingValue("C1-01", "7000")));
+            Assert.False(_service.IsWorkingValueCheckOK(_service.CheckWorkingValue("A1-02", "4")));
+            Assert.Equal("Open Loop Vector", _service.ChangValueInformation("A1-02", "2"));
+
+            Assert.Equal("Success", _service.SaveParameter(new List<ParameterCell> { new ParameterCell("C1-01", "1.15"), new ParameterCell("A1-02", "2") }));
+
+            Assert.Equal(12, _bench.Drive.Read(0x0581));
+            Dictionary<string, string[]> readAll = List(ParameterType.ReadAll);
+            Assert.Equal("1.2", readAll["C1-01"][0]);
+            Assert.Equal(new[] { "2", "0", "Open Loop Vector" }, readAll["A1-02"]);
+        }
+
+        [Fact]
+        public void AFactoryResetRestoresEveryDefault()
+        {
+            List(ParameterType.ReadAll);
+            _service.SaveParameter(new List<ParameterCell> { new ParameterCell("C1-02", "9.9") });
+            Info result = null;
+            _service.EventLoadFactoryDefaultsInfo += info => result = info;
+
+            _service.SetRestoreMode(_service.GetRestoreListLayout().Single(mode => 2220 == mode.value).item);
+
+            Assert.True(VFDService.IsInfoComplete(result));
+            Assert.Empty(List(ParameterType.Modify));
+        }
+
+        [Fact]
+        public void TheDrivesSettingsCopyToAFileAndBack()
+        {
+            Dictionary<string, int> positions = new Dictionary<string, int>();
+            Assert.True(_service.Unique_connect());
+            List<VFDParamList> copied = _service.GetVFDSetting(true, positions);
+            Assert.True(_service.SetVFDFilePointSetting(copied, null));
+            _service.Unique_close();
+            Assert.Equal(7 + 1024 * 2 + 1024 * 9, new FileInfo("vfd-parameter.csv").Length);
+
+            _service.SetParameter(0x0581, 77);
+            Assert.True(_service.Unique_connect());
+            Assert.Equal(copied.Select(p => p.value), _service.GetVFDFileSetting("vfd-parameter.csv", positions).Select(p => p.value));
+            Assert.True(_service.WriteVFDFileSetting("vfd-parameter.csv"));
+            List<VFDParamList> after = _service.GetVFDSetting(false, positions);
+            _service.Unique_close();
+
+            Assert.Equal(copied.Select(p => p.value), after.Select(p => p.value));
+            Assert.Equal(30, _bench.Drive.Read(0x0581));
+        }
+
+        [Fact]
+        public void AGroupListsItsCodes()
+        {
+            Assert.Equal(new List<string> { "C1-01", "C1-02", "C1-09" }, _service.GetParameterCodes(ParameterType.OverView, "C"));
+            Assert.Equal(new List<string> { "A", "b", "C", "L", "D", "E", "P", "n", "o", "T", "F" }, _service.GetParameterGroups(ParameterType.ReadAll));
+        }
+    }
+}
