@@ -14,6 +14,7 @@ namespace vfd.app.views.pages
         private Label lblTitle;
         private ImageButton btnConfiguration;
         private ImageButton btnParameters;
+        private ImageButton btnMonitor;
         private ImageButton btnKeypad;
         private ImageButton btnExit;
 
@@ -37,6 +38,7 @@ namespace vfd.app.views.pages
             this.Controls.Add(this.lblTitle);
             this.btnConfiguration = addButton("btnConfiguration", 180, 120, btnConfiguration_Click);
             this.btnParameters = addButton("btnParameters", 420, 120, btnParameters_Click);
+            this.btnMonitor = addButton("btnMonitor", 180, 200, btnMonitor_Click);
             this.btnKeypad = addButton("btnKeypad", 180, 440, btnKeypad_Click);
             this.btnExit = addButton("btnExit", 420, 440, btnExit_Click);
             this.Name = "frm010_Main";
@@ -55,6 +57,9 @@ namespace vfd.app.views.pages
                     break;
                 case Keys.P:
                     btnParameters_Click(null, null);
+                    break;
+                case Keys.M:
+                    btnMonitor_Click(null, null);
                     break;
                 case Keys.K:
                     btnKeypad_Click(null, null);
@@ -79,6 +84,14 @@ namespace vfd.app.views.pages
             if (pmMgr.HasConnection())
             {
                 pmMgr.ShowPage(typeof(frm060_Parameters).Name);
+            }
+        }
+
+        private void btnMonitor_Click(object sender, EventArgs e)
+        {
+            if (pmMgr.HasConnection())
+            {
+                pmMgr.ShowPage(typeof(frm040_Monitor).Name);
             }
         }
 
