@@ -353,9 +353,9 @@ namespace NorsaVan.app.controllers
                         signalData[i].datetime);
                     int parameter_id = signalData[i].parameter_id;
                     int addr = VFD_GlobalValue.channelParameter[parameter_id];
-                    // channel_id is 1-based, so channel 1 maps to Trend_signal_setting[0]. The
-                    // scaling name selects the factor in channelSacle.
-                    string _scaleing = VFD_GlobalValue.Trend_signal_setting[signalData[i].channel_id - 1].Scaling;
+                    // The setting of the sample's channel (unused channels have none). The scaling
+                    // name selects the factor in channelSacle.
+                    string _scaleing = VFD_GlobalValue.Trend_signal_setting.First(setting => setting.channel_id == signalData[i].channel_id).Scaling;
                     double _scale = VFD_GlobalValue.channelSacle[_scaleing];
                     // Percent = value × scale ÷ the parameter's percent base. For example, value
                     // 30, scale 2 and base 60 give 100.
@@ -382,7 +382,7 @@ namespace NorsaVan.app.controllers
                         signalData[i].datetime);
                     int parameter_id = signalData[i].parameter_id;
                     int addr = VFD_GlobalValue.channelParameter[parameter_id];
-                    string _scaleing = VFD_GlobalValue.Trend_signal_setting[signalData[i].channel_id - 1].Scaling;
+                    string _scaleing = VFD_GlobalValue.Trend_signal_setting.First(setting => setting.channel_id == signalData[i].channel_id).Scaling;
                     double _scale = VFD_GlobalValue.channelSacle[_scaleing];
                     // Same conversion as GetIntervalSignal, but the window is strictly between
                     // start and stop with no lead-in.

@@ -15,6 +15,7 @@ namespace vfd.app.views.pages
         private ImageButton btnConfiguration;
         private ImageButton btnParameters;
         private ImageButton btnMonitor;
+        private ImageButton btnTrend;
         private ImageButton btnKeypad;
         private ImageButton btnExit;
 
@@ -39,6 +40,7 @@ namespace vfd.app.views.pages
             this.btnConfiguration = addButton("btnConfiguration", 180, 120, btnConfiguration_Click);
             this.btnParameters = addButton("btnParameters", 420, 120, btnParameters_Click);
             this.btnMonitor = addButton("btnMonitor", 180, 200, btnMonitor_Click);
+            this.btnTrend = addButton("btnTrend", 420, 200, btnTrend_Click);
             this.btnKeypad = addButton("btnKeypad", 180, 440, btnKeypad_Click);
             this.btnExit = addButton("btnExit", 420, 440, btnExit_Click);
             this.Name = "frm010_Main";
@@ -60,6 +62,9 @@ namespace vfd.app.views.pages
                     break;
                 case Keys.M:
                     btnMonitor_Click(null, null);
+                    break;
+                case Keys.T:
+                    btnTrend_Click(null, null);
                     break;
                 case Keys.K:
                     btnKeypad_Click(null, null);
@@ -92,6 +97,14 @@ namespace vfd.app.views.pages
             if (pmMgr.HasConnection())
             {
                 pmMgr.ShowPage(typeof(frm040_Monitor).Name);
+            }
+        }
+
+        private void btnTrend_Click(object sender, EventArgs e)
+        {
+            if (pmMgr.HasConnection())
+            {
+                pmMgr.ShowPage(typeof(frm030_Trend).Name);
             }
         }
 

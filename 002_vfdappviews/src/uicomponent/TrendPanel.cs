@@ -7,7 +7,6 @@ using System.Drawing;
 using VFD_API;
 using static vfd.app.views.pages.frm030_Trend;
 using TrendChannel = NorsaVan.app.models.VFD_DataStructure.TrendChannel;
-using SignalInfo = NorsaVan.app.models.VFD_DataStructure.SignalInfo;
 
 namespace vfd.app.views.uicomponent
 {
@@ -72,7 +71,7 @@ namespace vfd.app.views.uicomponent
         private bool _bForceClear = false;
         private TimeSpan _tsPlaybackShift = TimeSpan.MinValue;
         private RectangleF rfTablePrevious;
-        private SignalInfo _LoadSignalInfo;
+        private NorsaVan.app.models.VFD_DataStructure.SignalInfo _LoadSignalInfo;
         #endregion
         public TrendPanel() : base()
         {
