@@ -16,6 +16,7 @@ namespace vfd.app.views.pages
         private ImageButton btnParameters;
         private ImageButton btnMonitor;
         private ImageButton btnTrend;
+        private ImageButton btnDriveStatus;
         private ImageButton btnKeypad;
         private ImageButton btnExit;
 
@@ -41,6 +42,7 @@ namespace vfd.app.views.pages
             this.btnParameters = addButton("btnParameters", 420, 120, btnParameters_Click);
             this.btnMonitor = addButton("btnMonitor", 180, 200, btnMonitor_Click);
             this.btnTrend = addButton("btnTrend", 420, 200, btnTrend_Click);
+            this.btnDriveStatus = addButton("btnDriveStatus", 180, 280, btnDriveStatus_Click);
             this.btnKeypad = addButton("btnKeypad", 180, 440, btnKeypad_Click);
             this.btnExit = addButton("btnExit", 420, 440, btnExit_Click);
             this.Name = "frm010_Main";
@@ -65,6 +67,9 @@ namespace vfd.app.views.pages
                     break;
                 case Keys.T:
                     btnTrend_Click(null, null);
+                    break;
+                case Keys.D:
+                    btnDriveStatus_Click(null, null);
                     break;
                 case Keys.K:
                     btnKeypad_Click(null, null);
@@ -105,6 +110,14 @@ namespace vfd.app.views.pages
             if (pmMgr.HasConnection())
             {
                 pmMgr.ShowPage(typeof(frm030_Trend).Name);
+            }
+        }
+
+        private void btnDriveStatus_Click(object sender, EventArgs e)
+        {
+            if (pmMgr.HasConnection())
+            {
+                pmMgr.ShowPage(typeof(frm070_DriveStatusFaultHistory).Name);
             }
         }
 

@@ -65,21 +65,21 @@ namespace vfd.app.views.pages
         {
             showPage(ePage.EP_DrivateStatus);
 
-            GetVFDService().AutoRefresh( EFunction.emDrive, false );
+            GetVFDService().AutoRefresh( EFunction.EF_DrivateStatus, false );
             // Remove the handler before adding it so that repeated clicks, including the one made
             // by reset on every Enter, never leave it subscribed twice. Auto refresh is off while
             // the subscription changes, and it is switched back on only once the handler is
             // attached.
             GetVFDService().EventDriveStatusInfo -= DriveStatusInfoEH;
             GetVFDService().EventDriveStatusInfo += DriveStatusInfoEH;
-            GetVFDService().AutoRefresh( EFunction.emDrive, true );
+            GetVFDService().AutoRefresh( EFunction.EF_DrivateStatus, true );
         }
 
         private void btnFaultHistory_Click(object sender, EventArgs e)
         {
             // Leaving the drive status page stops its refresh and removes the handler, so no
             // updates arrive for lights that are hidden.
-            GetVFDService().AutoRefresh( EFunction.emDrive, false );
+            GetVFDService().AutoRefresh( EFunction.EF_DrivateStatus, false );
             GetVFDService().EventDriveStatusInfo -= DriveStatusInfoEH;
 
             showPage(ePage.EP_FaultHistory);
@@ -87,7 +87,7 @@ namespace vfd.app.views.pages
 
         private void btnFaultTrace_Click(object sender, EventArgs e)
         {
-            GetVFDService().AutoRefresh( EFunction.emDrive, false );
+            GetVFDService().AutoRefresh( EFunction.EF_DrivateStatus, false );
             GetVFDService().EventDriveStatusInfo -= DriveStatusInfoEH;
 
             showPage(ePage.EP_FaultTrace);
@@ -398,8 +398,8 @@ namespace vfd.app.views.pages
             // The main page is shown first and the refreshes are stopped after it. The fault trace
             // handler is not removed here, so it stays subscribed until the box is unchecked.
             pmMgr.ShowPage(typeof(frm010_Main).Name, null);
-            GetVFDService().AutoRefresh( EFunction.emMonitors, false );
-            GetVFDService().AutoRefresh( EFunction.emDrive, false );
+            GetVFDService().AutoRefresh( EFunction.EF_FaultTrace, false );
+            GetVFDService().AutoRefresh( EFunction.EF_DrivateStatus, false );
         }
 
         /// <summary>
@@ -411,11 +411,11 @@ namespace vfd.app.views.pages
             if (chkAutoRefreshFaultTrace.Checked)
             {
                 GetVFDService().EventFaultTraceInfo += FaultTraceInfoEH;
-                GetVFDService().AutoRefresh( EFunction.emMonitors, true );
+                GetVFDService().AutoRefresh( EFunction.EF_FaultTrace, true );
             }
             else
             {
-                GetVFDService().AutoRefresh( EFunction.emMonitors, false );
+                GetVFDService().AutoRefresh( EFunction.EF_FaultTrace, false );
                 GetVFDService().EventFaultTraceInfo -= FaultTraceInfoEH;
             }
         }
