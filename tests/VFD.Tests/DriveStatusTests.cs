@@ -77,19 +77,29 @@ namespace VFD.Tests
         [Fact]
         public void TheHubOpensDriveStatusWhoseFaultLampFollowsTheDrive()
         {
-            _screens.Bench.Connect();
-            _screens.Run(() => _screens.Pages.ShowPage("frm010_Main"));
-            _screens.Click("btnDriveStatus");
-            Assert.IsType<vfd.app.views.pages.frm070_DriveStatusFaultHistory>(_screens.Top);
-            System.Func<bool> fault = () =>
+            // A drive of its own, so the fault stays out of the other screens' tests.
+            DriveStandIn.Drive drive = new DriveStandIn.Drive();
+            _screens.Bench.Link.Drive = drive;
+            try
             {
-                vfd.app.views.uicomponent.StatusLight light = _screens.Find<vfd.app.views.uicomponent.StatusLight>("Basic_sl_Fault");
-                return light.LightStatus(light.Image);
-            };
-            Assert.False(fault());
-            _screens.Bench.Drive.Fault(4);
-            _screens.Until(fault);
-            _screens.Click("btnBack");
+                _screens.Bench.Connect();
+                _screens.Run(() => _screens.Pages.ShowPage("frm010_Main"));
+                _screens.Click("btnDriveStatus");
+                Assert.IsType<vfd.app.views.pages.frm070_DriveStatusFaultHistory>(_screens.Top);
+                System.Func<bool> fault = () =>
+                {
+                    vfd.app.views.uicomponent.StatusLight light = _screens.Find<vfd.app.views.uicomponent.StatusLight>("Basic_sl_Fault");
+                    return light.LightStatus(light.Image);
+                };
+                Assert.False(fault());
+                drive.Fault(4);
+                _screens.Until(fault);
+                _screens.Click("btnBack");
+            }
+            finally
+            {
+                _screens.Bench.Link.Drive = _screens.Bench.Drive;
+            }
         }
     }
 }

@@ -504,6 +504,8 @@ namespace VFD_API
 
 		public void SetAutoTune(List<MotorData> Motor_setValue)
 		{
+			// Attached here already, so a failed write reaches subscribers.
+			AutoTune_worker.SetAutoTuneCallback(this);
 			AutoTune_worker.SetAutoTune(Motor_setValue);
 		}
 

@@ -406,8 +406,8 @@ namespace NorsaVan.app.controllers
         }
 
         /// <summary>
-        /// Each thread is created only when its field is null. If AutoLoop is false, both threads
-        /// end at once, but the fields stay set until StopAutoTune or completion clears them.
+        /// Each thread is created only when none is running. If AutoLoop is false, both threads
+        /// end at once, and the next start creates them again.
         /// </summary>
         public void StartAutoTune()
         {
@@ -418,13 +418,13 @@ namespace NorsaVan.app.controllers
 
             disAutoTune = false;
 
-            if (AutoTuneReceived == null)
+            if (AutoTuneReceived == null || !AutoTuneReceived.IsAlive)
             {
                 AutoTuneReceived = new System.Threading.Thread(AutoTuneReceivedThread);
                 AutoTuneReceived.Start();
             }
 
-            if (AutoTuneWrite == null)
+            if (AutoTuneWrite == null || !AutoTuneWrite.IsAlive)
             {
                 AutoTuneWrite = new System.Threading.Thread(AutoTuneWriteThread);
                 AutoTuneWrite.Start();
@@ -535,8 +535,14 @@ namespace NorsaVan.app.controllers
                 {
                     try
                     {
-                        double rIOcurrent = myCommunication.getWorkingValue(0x1D02);
-                        double current = myCommunication.getWorkingValue(0x1D03);
+                        // The reads take the lock a stop holds, so its writes never meet them on
+                        // the link.
+                        double rIOcurrent, current;
+                        lock (_lock)
+                        {
+                            rIOcurrent = myCommunication.getWorkingValue(0x1D02);
+                            current = myCommunication.getWorkingValue(0x1D03);
+                        }
 
                         //Abnormal drive memory data reads back as 888888
                         if (rIOcurrent == 888888 || current == 888888)
@@ -546,7 +552,8 @@ namespace NorsaVan.app.controllers
                         }
                         else
                         {
-                            VFD_DataStructure.TuneProgress progress = myCommunication.getTuneProgress(0x2490);
+                            VFD_DataStructure.TuneProgress progress;
+                            lock (_lock) progress = myCommunication.getTuneProgress(0x2490);
 
                             // 0x1D02 is shown as the output frequency in Hz and 0x1D03 as the
                             // current in A.
@@ -554,6 +561,7 @@ namespace NorsaVan.app.controllers
                             _UIinterface.SetOutputData(new VFD_DataStructure.OutputData(OutputDataLayout[1], "A", Convert.ToString(current)));
 
                             TuningProgress();
+                            _UIinterface.SetAutoTuneInfo(new VFD_DataStructure.Info() { Progress = progress.progress });
 
                             // On completion the tune is stopped and b1-01 is restored before the
                             // status is shown. Clearing AutoLoop ends both loops, and nulling the

@@ -17,6 +17,7 @@ namespace vfd.app.views.pages
         private ImageButton btnMonitor;
         private ImageButton btnTrend;
         private ImageButton btnDriveStatus;
+        private ImageButton btnAutoTune;
         private ImageButton btnKeypad;
         private ImageButton btnExit;
 
@@ -43,6 +44,7 @@ namespace vfd.app.views.pages
             this.btnMonitor = addButton("btnMonitor", 180, 200, btnMonitor_Click);
             this.btnTrend = addButton("btnTrend", 420, 200, btnTrend_Click);
             this.btnDriveStatus = addButton("btnDriveStatus", 180, 280, btnDriveStatus_Click);
+            this.btnAutoTune = addButton("btnAutoTune", 420, 280, btnAutoTune_Click);
             this.btnKeypad = addButton("btnKeypad", 180, 440, btnKeypad_Click);
             this.btnExit = addButton("btnExit", 420, 440, btnExit_Click);
             this.Name = "frm010_Main";
@@ -70,6 +72,9 @@ namespace vfd.app.views.pages
                     break;
                 case Keys.D:
                     btnDriveStatus_Click(null, null);
+                    break;
+                case Keys.A:
+                    btnAutoTune_Click(null, null);
                     break;
                 case Keys.K:
                     btnKeypad_Click(null, null);
@@ -118,6 +123,14 @@ namespace vfd.app.views.pages
             if (pmMgr.HasConnection())
             {
                 pmMgr.ShowPage(typeof(frm070_DriveStatusFaultHistory).Name);
+            }
+        }
+
+        private void btnAutoTune_Click(object sender, EventArgs e)
+        {
+            if (pmMgr.HasVirtualComport())
+            {
+                pmMgr.ShowPage(typeof(frm050_AutoTune).Name);
             }
         }
 

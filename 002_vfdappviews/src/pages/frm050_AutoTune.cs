@@ -57,6 +57,11 @@ namespace vfd.app.views.pages
         {
             lblMessage.Text = "";
             _updateBtn(_Status.NOTREADY);
+            // The motor rows of an earlier visit go first: ShowPage clears the page without its
+            // Leave firing. The panel empties first, because removing a focused box enters the
+            // page again, and the rows built by that nested reset go with it.
+            pnlMotorDataInner.Controls.Clear();
+            frm050_AutoTune_Leave(null, null);
             _MotorLayout = GetVFDService().GetMotorDataLayout();
             int marginYStart = 10, marginYInner = 5;
             Size lsz_width = new Size(180, 21), tbsz_width = new Size((30), 21);
@@ -95,7 +100,7 @@ namespace vfd.app.views.pages
                 marginYStart = marginYStart + marginYInner + lsz_width.Height;
             }
 
-            // The output/status panel is cleared here. The motor panel is cleared in
+            // The output/status panel is cleared here. The motor panel is cleared at the top, by
             // frm050_AutoTune_Leave.
             pnlStatusOutputInner.Controls.Clear();
             ltxtOutput.Clear();
@@ -402,12 +407,18 @@ namespace vfd.app.views.pages
             else if (VFD_API.VFDService.HasInfoError(i_info))
             {
                 enableCallback(false);
-                _updateBtn(_Status.READYTOGO);
-                lblMessage.Text = pmMgr.GetTranslateString("frm050_AutoTune_lblMessage_CompleteFail");
+                this.Invoke((MethodInvoker)delegate
+                {
+                    _updateBtn(_Status.READYTOGO);
+                    lblMessage.Text = pmMgr.GetTranslateString("frm050_AutoTune_lblMessage_CompleteFail");
+                });
             }
             else if (i_info != null && i_info.Information == null)
             {
-                lblMessage.Text = string.Format(pmMgr.GetTranslateString("frm050_AutoTune_lblMessage_Progress"), i_info.Progress);
+                this.Invoke((MethodInvoker)delegate
+                {
+                    lblMessage.Text = string.Format(pmMgr.GetTranslateString("frm050_AutoTune_lblMessage_Progress"), i_info.Progress);
+                });
             }
         }
 
@@ -460,11 +471,12 @@ namespace vfd.app.views.pages
             li.Add(pmMgr.GetTranslateString("frm060_Table_Column_Information"));
             li.Add(pmMgr.GetTranslateString("frm060_Table_Column_Default"));
             GetVFDService().InitTableColumn(li);
-            dicData["TYPE"] = VFD_DataStructure.ParameterType.ALL;
+            dicData["TYPE"] = VFD_DataStructure.ParameterType.AutoTune;
+            dicData["KEYWORD"] = null;
 
-            // Loads every parameter type. This can take a while, which is why it runs in the
+            // Loads the auto-tune parameters. This can take a while, which is why it runs in the
             // worker.
-            dicData["INITDATA"] = VFDAPIService.GetInst().GetParameter(VFD_DataStructure.ParameterType.ALL, null);
+            dicData["INITDATA"] = VFDAPIService.GetInst().GetParameter(VFD_DataStructure.ParameterType.AutoTune, null);
             
 
             this.Invoke((MethodInvoker)delegate
