@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using NorsaVan.app.models;
+using VFD_API;
+using Xunit;
+using static NorsaVan.app.models.VFD_DataStructure;
+
+namespace VFD.Tests
+{
+    /// <summary>VFDService calls that tools other than the screens make.</summary>
+    public class BackEndTests : IClassFixture<Bench>
+    {
+        private readonly Bench _bench;
+
+        public BackEndTests(Bench bench)
+        {
+            _bench = bench;
+        }
+
+        [Fact]
+        public void ASingleRegisterWriteReadsBackInItsUnits()
+        {
+            VFDService service = _bench.Connect();
+            Assert.Equal("Success", service.SetParameter(0x2402, 3000));
+            Assert.Equal(30, service.getWorkingValue(0x2402));
+            service.SetParameter(0x2402, 6000);
+        }
+
+        [Fact]
+        public void TheDatabaseEditorUpdatesAddsAndDeletesRowsOfTheModelsCatalogue()
+        {
+            VFD_GlobalValue.DB_Model_ID = "1";
+            VFD_GlobalValue.DB_LCID = "1033";
+            VFDService service = new VFDService();
+            DataRow a100 = service.GetDBParameter().Select("parameter_group_code = 'A1-00'").Single();
+
+            DataTable edit = new DataTable();
+            edit.Columns.Add("id");
+            edit.Columns.Add("parameter_group_id");
+            edit.Columns.Add("unit");
+            edit.Rows.Add(a100["id"], a100["parameter_group_id"], "rpm");
+            service.DBE_UpdateVFD(edit);
+            Assert.Equal("rpm", service.GetDBParameter().Select("parameter_group_code = 'A1-00'").Single()["unit"]);
+            edit.Rows[0]["unit"] = a100["unit"];
+            service.DBE_UpdateVFD(edit);
+
+            DataTable product = new DataTable();
+            product.Columns.Add("product");
+            product.Columns.Add("product_series");
+            product.Rows.Add("EVO9000", "9000");
+            service.DBE_AddNewDBData(2, product);
+            DataRow added = service.DBE_getTableData(1).Select("product = 'EVO9000'").Single();
+            DataTable gone = new DataTable();
+            gone.Columns.Add("id");
+            gone.Rows.Add(added["id"]);
+            service.DBE_deleteDataTable(2, gone);
+            Assert.Empty(service.DBE_getTableData(1).Select("product = 'EVO9000'"));
+        }
+
+        [Fact]
+        public void BurnInRecordsADevicesSettingsLogAndResult()
+        {
+            VFDService service = new VFDService();
+            Assert.True(service.BURNIN_NewRegistDevTable(new RegisteredDeviceModel { device_sn = "SN-1", registered_at = "2026-12-13 10:00" }));
+            Assert.True(service.BURNIN_NewSettingTable(new Dictionary<string, string> { { "cycle", "30" } }));
+            Assert.True(service.BURNIN_NewSettingTable(new Dictionary<string, string> { { "cycle", "45" } }));
+            Assert.Equal("45", service.BURNIN_FindSetting("cycle"));
+
+            Dictionary<string, string> log = new Dictionary<string, string> { { "device_sn", "SN-1" }, { "log_time", "10:01" }, { "log_data", "running" } };
+            Assert.True(service.BURNIN_NewLogsTable(log));
+            log["device_sn"] = "SN-2";
+            Assert.False(service.BURNIN_NewLogsTable(log));
+
+            Assert.True(service.BURNIN_NewResultsTable(new Dictionary<string, string>
+            {
+                { "device_sn", "SN-1" }, { "start_at", "10:00" }, { "end_at", "12:00" }, { "test_passed", "1" }, { "last_fault", "0" }
+            }));
+            DataRow result = service.BURNIN_getTableData(1).Rows.Cast<DataRow>().Single();
+            Assert.Equal("12:00", result["end_at"]);
+            Assert.Equal("SN-1", service.BURNIN_getSN(System.Convert.ToInt32(result["device_id"])));
+        }
+
+        [Fact]
+        public void BurnInFramesAndTheCopyCommandGoThroughTheSecondPort()
+        {
+            _bench.Drive.BurnIn = true;
+            VFDService service = _bench.Connect();
+            Assert.True(service.Unique_connect());
+            try
+            {
+                // Characters 2..6 name the drive's O2-03 family; the others are digits of its code.
+                const string device = "110D221001234056789012345";
+                Assert.Equal("Success", service.BurnIn_WriteParameter(device, 0x0581, 55));
+                Assert.Equal(5.5, service.BurnIn_getWorkingValue(device, 0x0581));
+
+                // The copy unit's read of its first block, as the parameter export sends it.
+                VFD_GlobalValue.Function_Code = 0x66;
+                VFD_GlobalValue.Request_Code = 0;
+                List<byte> reply = service.Unique_Command(new List<byte> { 0, 0, 0, 0, 0, 1, 0x80 }, 148);
+                Assert.Equal(148, reply.Count);
+                Assert.Equal(new byte[] { 0x66, 0x01 }, reply.Skip(8).Take(2));
+            }
+            finally
+            {
+                service.Unique_close();
+                _bench.Drive.BurnIn = false;
+            }
+        }
+    }
+}
