@@ -54,12 +54,17 @@ namespace VFD.Tests
             Assert.True(methods.Single().enable);
             ComPort saved = service.LoadConnectionSetting("auto").myComPort;
             Assert.Equal(new[] { Bench.Port, "9600", "8N2R" }, new[] { saved.PortNumber, saved.BaudRate, saved.ExtraSetting });
-            // The domain stays loaded: unloading it under Mono leaves later thread aborts in this
-            // process crashing the runtime.
             AppDomain domain = AppDomain.CreateDomain("fresh", null, AppDomain.CurrentDomain.SetupInformation);
-            FreshProcess fresh = (FreshProcess)domain.CreateInstanceAndUnwrap(typeof(FreshProcess).Assembly.FullName, typeof(FreshProcess).FullName);
-            Assert.Equal(ConnectStatus.ConnectSuccess, fresh.DefaultConnectionExist());
-            Assert.Equal(Bench.Port, fresh.SaveAutoDetected());
+            try
+            {
+                FreshProcess fresh = (FreshProcess)domain.CreateInstanceAndUnwrap(typeof(FreshProcess).Assembly.FullName, typeof(FreshProcess).FullName);
+                Assert.Equal(ConnectStatus.ConnectSuccess, fresh.DefaultConnectionExist());
+                Assert.Equal(Bench.Port, fresh.SaveAutoDetected());
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]

@@ -435,6 +435,14 @@ namespace NorsaVan.app.controllers
         {
             TuningStop();
 
+            // Without the callback the pollers end after their current exchange. A stop waits for
+            // that, so its writes do not meet their reads on the link and the aborts below find
+            // no running thread.
+            if (AutoTuneWrite != null)
+                AutoTuneWrite.Join(1000);
+            if (AutoTuneReceived != null)
+                AutoTuneReceived.Join(1000);
+
             //Set--- write 0x2401 is 0x10 ----> stop tune process
             string result;
 
@@ -535,14 +543,8 @@ namespace NorsaVan.app.controllers
                 {
                     try
                     {
-                        // The reads take the lock a stop holds, so its writes never meet them on
-                        // the link.
-                        double rIOcurrent, current;
-                        lock (_lock)
-                        {
-                            rIOcurrent = myCommunication.getWorkingValue(0x1D02);
-                            current = myCommunication.getWorkingValue(0x1D03);
-                        }
+                        double rIOcurrent = myCommunication.getWorkingValue(0x1D02);
+                        double current = myCommunication.getWorkingValue(0x1D03);
 
                         //Abnormal drive memory data reads back as 888888
                         if (rIOcurrent == 888888 || current == 888888)
@@ -552,8 +554,7 @@ namespace NorsaVan.app.controllers
                         }
                         else
                         {
-                            VFD_DataStructure.TuneProgress progress;
-                            lock (_lock) progress = myCommunication.getTuneProgress(0x2490);
+                            VFD_DataStructure.TuneProgress progress = myCommunication.getTuneProgress(0x2490);
 
                             // 0x1D02 is shown as the output frequency in Hz and 0x1D03 as the
                             // current in A.
