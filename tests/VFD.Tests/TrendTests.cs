@@ -22,7 +22,6 @@ namespace VFD.Tests
             VFDService service = _bench.Connect();
             // As frm030_Trend does: reset the channels, then set a signal and scaling per channel.
             service.ResetChannel();
-            service.GetSignalSaclingUnitRange();
             List<string> names = service.GetTrendParameters();
             string none = names[names.Count - 1];
             service.SetTrend(Enumerable.Range(1, 6).Select(i => new TrendChannel(i,

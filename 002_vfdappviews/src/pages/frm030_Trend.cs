@@ -109,7 +109,6 @@ namespace vfd.app.views.pages
         {
             Invoke((MethodInvoker)(() => pmMgr.ShowBlockingWaiting(true)));
             GetVFDService().ResetChannel();
-            GetVFDService().GetSignalSaclingUnitRange();
             Invoke((MethodInvoker)(() => pmMgr.ShowBlockingWaiting(false)));
         }
 
@@ -177,13 +176,19 @@ namespace vfd.app.views.pages
 
         private void btnStart_Click(object sender, EventArgs e)
         {
-            pmMgr.LaunchSignalPanel(false);
             List<TrendChannel> lChannels = Enumerable.Range(0, Channels).Select(i => new TrendChannel(i + 1,
                 (string)lcmbSignal[i].SelectedItem, (string)lcmbColor[i].SelectedItem, (string)lcmbWidth[i].SelectedItem, (string)lcmbScaling[i].SelectedItem)).ToList();
             GetVFDService().SetTrend(lChannels);
+            play(null);
+        }
+
+        /// <summary>Plots live when i_sLoadName is null, else replays that recording.</summary>
+        private void play(string i_sLoadName)
+        {
+            pmMgr.LaunchSignalPanel(false);
             tpTrend.ClearSelection();
             tpTrend.SetLayout(layout());
-            tpTrend.Start(GetVFDService(), Channels);
+            tpTrend.Start(GetVFDService(), Channels, i_sLoadName);
             showRunning(true);
         }
 
@@ -224,11 +229,7 @@ namespace vfd.app.views.pages
                 pmMgr.CloseModel(i_inst);
                 if (!string.IsNullOrWhiteSpace(i_sName))
                 {
-                    pmMgr.LaunchSignalPanel(false);
-                    tpTrend.ClearSelection();
-                    tpTrend.SetLayout(layout());
-                    tpTrend.Start(GetVFDService(), Channels, i_sName);
-                    showRunning(true);
+                    play(i_sName);
                 }
             };
             ucb.SetupDelete((string i_sName, frm180_Open i_inst) =>
