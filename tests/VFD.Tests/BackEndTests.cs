@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Threading.Tasks;
 using NorsaVan.app.models;
 using VFD_API;
 using Xunit;
@@ -33,16 +35,20 @@ namespace VFD.Tests
             VFD_GlobalValue.DB_Model_ID = "1";
             VFD_GlobalValue.DB_LCID = "1033";
             VFDService service = new VFDService();
-            DataRow a100 = service.GetDBParameter().Select("parameter_group_code = 'A1-00'").Single();
+            DataRow c101 = service.GetDBParameter().Select("parameter_group_code = 'C1-01'").Single();
 
+            // The edited unit and texts are what the editor and the screens read back.
+            string[] columns = { "unit", "parameter_description", "group_description", "category_description" };
             DataTable edit = new DataTable();
             edit.Columns.Add("id");
             edit.Columns.Add("parameter_group_id");
-            edit.Columns.Add("unit");
-            edit.Rows.Add(a100["id"], a100["parameter_group_id"], "rpm");
+            edit.Columns.AddRange(columns.Select(column => new DataColumn(column)).ToArray());
+            edit.Rows.Add(c101["id"], c101["parameter_group_id"], "min", "Ramp time", "Ramp group", "Setup category");
             service.DBE_UpdateVFD(edit);
-            Assert.Equal("rpm", service.GetDBParameter().Select("parameter_group_code = 'A1-00'").Single()["unit"]);
-            edit.Rows[0]["unit"] = a100["unit"];
+            DataRow edited = service.GetDBParameter().Select("parameter_group_code = 'C1-01'").Single();
+            Assert.Equal(new[] { "min", "Ramp time", "Ramp group", "Setup category" }, columns.Select(column => edited[column]));
+            foreach (string column in columns)
+                edit.Rows[0][column] = c101[column];
             service.DBE_UpdateVFD(edit);
 
             DataTable product = new DataTable();
@@ -100,12 +106,46 @@ namespace VFD.Tests
                 List<byte> reply = service.Unique_Command(new List<byte> { 0, 0, 0, 0, 0, 1, 0x80 }, 148);
                 Assert.Equal(148, reply.Count);
                 Assert.Equal(new byte[] { 0x66, 0x01 }, reply.Skip(8).Take(2));
+
+                // A tool frame is echoed; the call ends on its own timeout with both frames.
+                string exchange = Returns(() => service.BurnIn_CommunicationTool(device, new List<byte> { 0x41, 0x42 }));
+                Assert.Matches("^Send(4C 54 .*)Receive\\1$", exchange);
             }
             finally
             {
                 service.Unique_close();
                 _bench.Drive.BurnIn = false;
             }
+        }
+
+        [Fact]
+        public void CallsToASilentDriveReturnTheirErrorValuesOnBothPorts()
+        {
+            VFDService service = _bench.Connect();
+            _bench.Drive.Address = 9;
+            try
+            {
+                Assert.Equal("Error", service.SetParameter(0x2402, 3000));
+                Assert.False(service.CheckCLStopProcess());
+
+                Assert.True(service.Unique_connect());
+                const string device = "110D221001234056789012345";
+                Assert.Equal(777777.0, Returns(() => service.BurnIn_getWorkingValue(device, 0x0581)));
+                Assert.Empty(Returns(() => service.Unique_Command(new List<byte> { 0, 0, 0, 0, 0, 1, 0x80 }, 148)));
+            }
+            finally
+            {
+                service.Unique_close();
+                _bench.Drive.Address = 1;
+            }
+        }
+
+        /// <summary>A call that must return: on the second port, which has no read timeout, a blocked read never would.</summary>
+        private static T Returns<T>(Func<T> call)
+        {
+            Task<T> task = Task.Run(call);
+            Assert.True(task.Wait(5000), "the call did not return");
+            return task.Result;
         }
     }
 }

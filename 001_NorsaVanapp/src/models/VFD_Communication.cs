@@ -172,9 +172,10 @@ namespace NorsaVan.app.models
                                 break;
                             }
 
-                            // Reads only what has already arrived, so Read never blocks. A count
-                            // of 0 simply spins the loop again.
+                            // Reads only what has already arrived. A count of 0 skips the read
+                            // (Mono's Read waits for data even then) and spins the loop again.
                             int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                            if (num1 == 0) continue;
                             byte[] data1 = new byte[num1];
                             VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                             for (int j = 0; j < num1; j++)
@@ -282,6 +283,7 @@ namespace NorsaVan.app.models
                                 }
 
                                 int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (num1 == 0) continue;
                                 byte[] data1 = new byte[num1];
                                 VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                                 for (int k = 0; k < num1; k++)
@@ -395,6 +397,7 @@ namespace NorsaVan.app.models
                                 }
 
                                 int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (num1 == 0) continue;
                                 byte[] data1 = new byte[num1];
                                 VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                                 for (int k = 0; k < num1; k++)
@@ -507,6 +510,7 @@ namespace NorsaVan.app.models
                                 }
 
                                 int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (num1 == 0) continue;
                                 byte[] data1 = new byte[num1];
                                 VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                                 for (int j = 0; j < num1; j++)
@@ -667,6 +671,7 @@ namespace NorsaVan.app.models
                                         }
 
                                         int num3 = VFD_CommunicationCore.SPort.BytesToRead;
+                                        if (num3 == 0) continue;
                                         byte[] data = new byte[num3];
                                         VFD_CommunicationCore.SPort.Read(data, 0, num3);
                                         for (int j = 0; j < num3; j++)
@@ -756,6 +761,7 @@ namespace NorsaVan.app.models
                         return 0.0;
                     }
                     int num3 = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (num3 == 0) continue;
                     byte[] data = new byte[num3];
                     VFD_CommunicationCore.SPort.Read(data, 0, num3);
                     for (int j = 0; j < num3; j++)
@@ -865,6 +871,7 @@ namespace NorsaVan.app.models
                                 }
 
                                 int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (num1 == 0) continue;
                                 byte[] data = new byte[num1];
                                 VFD_CommunicationCore.SPort.Read(data, 0, num1);
                                 for (int j = 0; j < num1; j++)
@@ -915,6 +922,7 @@ namespace NorsaVan.app.models
                 }
 
                 int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                if (num1 == 0) continue;
                 byte[] data = new byte[num1];
                 VFD_CommunicationCore.SPort.Read(data, 0, num1);
                 for (int j = 0; j < num1; j++)
@@ -970,6 +978,7 @@ namespace NorsaVan.app.models
                         break;
                     }
                     int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (num1 == 0) continue;
                     byte[] data1 = new byte[num1];
                     VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                     for (int j = 0; j < num1; j++)
@@ -1053,6 +1062,7 @@ namespace NorsaVan.app.models
                 }
 
                 int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                if (num1 == 0) continue;
                 byte[] data = new byte[num1];
                 VFD_CommunicationCore.SPort.Read(data, 0, num1);
                 for (int j = 0; j < num1; j++)
@@ -1368,6 +1378,7 @@ namespace NorsaVan.app.models
                     }
 
                     int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (num1 == 0) continue;
                     byte[] data1 = new byte[num1];
                     VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                     for (int j = 0; j < num1; j++)
@@ -1488,6 +1499,7 @@ namespace NorsaVan.app.models
                         }
 
                         int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                        if (num1 == 0) continue;
                         byte[] data1 = new byte[num1];
                         VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                         for (int j = 0; j < num1; j++)
@@ -1605,6 +1617,7 @@ namespace NorsaVan.app.models
                         break;
                     }
                     int num1 = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (num1 == 0) continue;
                     byte[] data1 = new byte[num1];
                     VFD_CommunicationCore.SPort.Read(data1, 0, num1);
                     for (int j = 0; j < num1; j++)
@@ -1655,6 +1668,7 @@ namespace NorsaVan.app.models
                         return 777777.0;
                     }
                     int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (num1 == 0) continue;
                     byte[] data = new byte[num1];
                     VFD_GlobalValue.Tool_SPort.Read(data, 0, num1);
                     for (int j = 0; j < num1; j++)
@@ -1712,6 +1726,7 @@ namespace NorsaVan.app.models
                         return "TimeOut";
                     }
                     int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (num1 == 0) continue;
                     byte[] data = new byte[num1];
                     VFD_GlobalValue.Tool_SPort.Read(data, 0, num1);
                     for (int j = 0; j < num1; j++)
@@ -1815,6 +1830,7 @@ namespace NorsaVan.app.models
                         break;
                     }
                     int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (num1 == 0) continue;
                     byte[] data = new byte[num1];
                     VFD_GlobalValue.Tool_SPort.Read(data, 0, num1);
                     for (int j = 0; j < num1; j++)
@@ -1864,6 +1880,7 @@ namespace NorsaVan.app.models
                         return Packet_Again;
                     }
                     int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (num1 == 0) continue;
                     byte[] data1 = new byte[num1];
                     VFD_GlobalValue.Tool_SPort.Read(data1, 0, num1);
                     for (int j = 0; j < num1; j++)

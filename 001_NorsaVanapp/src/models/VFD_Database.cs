@@ -583,8 +583,8 @@ namespace NorsaVan.app.models
                                     continue;
                                 commandText = "update  multilanguage_strings  set string_value ='" + iData.Rows[j]["group_description"].ToString() +
                                 "' WHERE cid = '" + VFD_GlobalValue.DB_LCID + "'" +
-                                "AND object_type = 'parameter_groups' " +
-                                "AND object_id  = " + _gid + " ";
+                                "AND object_type = 'product_parameter_groups' " +
+                                "AND object_id  = ( SELECT ppg.id FROM product_parameter_groups ppg WHERE ppg.product_id = " + _did + " AND ppg.parameter_groups_id = " + _gid + ");";
                                 VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "VFD.db");
                                 break;
                             case "category_description":
@@ -619,8 +619,8 @@ namespace NorsaVan.app.models
                                     continue;
                                 commandText = "update  multilanguage_strings  set string_value ='" + iData.Rows[j]["parameter_description"].ToString() +
                                 "' WHERE cid = '" + VFD_GlobalValue.DB_LCID + "'" +
-                                "AND object_type = 'parameters' " +
-                                "AND object_id  =  " + _id + ";";
+                                "AND object_type = 'product_parameters' " +
+                                "AND object_id  =  ( SELECT pp.id FROM product_parameters pp WHERE pp.product_id = " + _did + " AND pp.parameter_id = " + _id + ");";
                                 VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "VFD.db");
                                 break;
                         }
@@ -1658,7 +1658,7 @@ namespace NorsaVan.app.models
                                 "' AND ms.object_type = 'product_parameter_groups' AND ms.object_id = ppg.id " +
                                 "LEFT JOIN parameter_categories pc ON pc.id = pg.category_id " +
                                 "LEFT JOIN multilanguage_strings ms0 ON ms0.cid = '" + VFD_GlobalValue.DB_LCID +
-                                "' AND ms0.object_type = 'parameter_categories' AND ms0.object_id = ppg.id " +
+                                "' AND ms0.object_type = 'parameter_categories' AND ms0.object_id = pc.id " +
                                 "LEFT JOIN product_parameters pp ON pp.parameter_id = p.id " +
                                 "AND pp.product_id = '" + VFD_GlobalValue.DB_Model_ID + "' " +
                                 "LEFT JOIN parameter_options po ON po.product_parameter_id = pp.id " +
