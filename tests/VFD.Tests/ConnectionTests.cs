@@ -54,17 +54,12 @@ namespace VFD.Tests
             Assert.True(methods.Single().enable);
             ComPort saved = service.LoadConnectionSetting("auto").myComPort;
             Assert.Equal(new[] { Bench.Port, "9600", "8N2R" }, new[] { saved.PortNumber, saved.BaudRate, saved.ExtraSetting });
+            // The domain stays loaded: under Mono, unloading it makes later thread aborts crash the
+            // test process now and then.
             AppDomain domain = AppDomain.CreateDomain("fresh", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                FreshProcess fresh = (FreshProcess)domain.CreateInstanceAndUnwrap(typeof(FreshProcess).Assembly.FullName, typeof(FreshProcess).FullName);
-                Assert.Equal(ConnectStatus.ConnectSuccess, fresh.DefaultConnectionExist());
-                Assert.Equal(Bench.Port, fresh.SaveAutoDetected());
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            FreshProcess fresh = (FreshProcess)domain.CreateInstanceAndUnwrap(typeof(FreshProcess).Assembly.FullName, typeof(FreshProcess).FullName);
+            Assert.Equal(ConnectStatus.ConnectSuccess, fresh.DefaultConnectionExist());
+            Assert.Equal(Bench.Port, fresh.SaveAutoDetected());
         }
 
         [Fact]

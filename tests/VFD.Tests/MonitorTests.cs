@@ -29,7 +29,8 @@ namespace VFD.Tests
             service.SetMonitor(new List<MonitorChannel>
             {
                 new MonitorChannel(1, names.Find(n => n.StartsWith("U1-02")), ""),
-                new MonitorChannel(2, "00-00 No Signal Selected", ""),
+                // One signal may show on two gauges.
+                new MonitorChannel(2, names.Find(n => n.StartsWith("U1-02")), ""),
                 new MonitorChannel(3, names.Find(n => n.StartsWith("U1-03")), ""),
                 new MonitorChannel(4, "00-00 No Signal Selected", "")
             });
@@ -39,7 +40,7 @@ namespace VFD.Tests
             service.StartMonitor();
             try
             {
-                Bench.Until(() => null != last && 60 == last[0] && 3.5 == last[1]);
+                Bench.Until(() => null != last && 60 == last[0] && 60 == last[1] && 3.5 == last[2]);
             }
             finally
             {

@@ -20,12 +20,13 @@ namespace VFD.Tests
         public void ATrendOfChannelsOneAndThreeScalesEachAndItsRecordingSavesOpensAndDeletes()
         {
             VFDService service = _bench.Connect();
-            // As frm030_Trend does: reset the channels, then set a signal and scaling per channel.
+            // As frm030_Trend does: reset the channels, then set a signal and scaling per channel;
+            // channels 1 and 2 show the same signal.
             service.ResetChannel();
             List<string> names = service.GetTrendParameters();
             string none = names[names.Count - 1];
             service.SetTrend(Enumerable.Range(1, 6).Select(i => new TrendChannel(i,
-                1 == i ? names.Find(n => n.StartsWith("U1-02")) : 3 == i ? names.Find(n => n.StartsWith("U1-03")) : none,
+                i < 3 ? names.Find(n => n.StartsWith("U1-02")) : 3 == i ? names.Find(n => n.StartsWith("U1-03")) : none,
                 "Red", "2", 3 == i ? "200%" : "100%")).ToList());
             service.SetParameter(0x2401, 1);
             DateTime start = DateTime.Now;
@@ -37,7 +38,7 @@ namespace VFD.Tests
                 Bench.Until(() =>
                 {
                     samples = service.GetIntervalSignal(start, DateTime.Now);
-                    return samples.Any(c => 1 == c.channel_id && 100 == c.Percent) && samples.Any(c => 3 == c.channel_id && 70 == c.Percent);
+                    return samples.Any(c => 1 == c.channel_id && 100 == c.Percent) && samples.Any(c => 2 == c.channel_id && 100 == c.Percent) && samples.Any(c => 3 == c.channel_id && 70 == c.Percent);
                 });
             }
             finally
@@ -45,7 +46,7 @@ namespace VFD.Tests
                 service.StopTrend();
                 service.SetParameter(0x2401, 0x10);
             }
-            Assert.All(samples, c => Assert.Contains(c.channel_id, new[] { 1, 3 }));
+            Assert.All(samples, c => Assert.Contains(c.channel_id, new[] { 1, 2, 3 }));
 
             service.SaveSignalData("bench trend");
             Assert.Contains("bench trend", service.GetTrendMonitorSavedName());

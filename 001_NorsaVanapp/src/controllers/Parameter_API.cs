@@ -261,9 +261,7 @@ namespace NorsaVan.app.controllers
                 {
                     //mapping between address and dta in database
                     int i = 0;
-                    // Unlike MappingParameter, this text is not reset per row. A row with no
-                    // matching option keeps the previous row's text unless its description is
-                    // empty.
+                    // As in MappingParameter, the option text is reset for every row.
                     string tt_parameter_type = "";                    foreach (DataRow readrow in Parameters.Rows)
                     {
                         string date_code = Convert.ToString(readrow["parameter_group_code"]);
@@ -274,7 +272,8 @@ namespace NorsaVan.app.controllers
                             var group_description = Convert.ToString(readrow["group"]) + " " + Convert.ToString(readrow["group_description"]);
 
                             //find data table "option_description"
-                            var option_des = Convert.ToString(readrow["option_description"]).Split(new string[] { ":", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                            var option_des = Convert.ToString(readrow["option_description"]).Split(new string[] { ":", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                            tt_parameter_type = "";
                             for (int op_id = 0; op_id < option_des.Length / 2; ++op_id)//find target and judge whether has data
                             {
                                 if (option_des[op_id * 2].Equals(myroengdata[i].Working_value))

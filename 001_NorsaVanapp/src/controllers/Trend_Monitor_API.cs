@@ -126,13 +126,12 @@ namespace NorsaVan.app.controllers
                     VFD_GlobalValue.Trend_signal_parameter_id.Add(id);
                     if (!VFD_GlobalValue.Trend_Params_Comp_list.ContainsKey(signals[index].ParameterName.Substring(0, 5).ToUpper()))
                     {
-                        // The comp flag is keyed by address. Two channels that resolve to the same
-                        // address make Add throw.
-                        VFD_GlobalValue.Trend_signal_parameter_comp.Add(addr_ret, false);
+                        // The comp flag is keyed by address; two channels on one address share it.
+                        VFD_GlobalValue.Trend_signal_parameter_comp[addr_ret] = false;
                     }
                     else
                     {
-                        VFD_GlobalValue.Trend_signal_parameter_comp.Add(addr_ret, true);
+                        VFD_GlobalValue.Trend_signal_parameter_comp[addr_ret] = true;
                     }
                 }
             }
@@ -649,11 +648,11 @@ namespace NorsaVan.app.controllers
                     // parameters.
                     if (!VFD_GlobalValue.Trend_Params_Comp_list.ContainsKey(signals[index].ParameterName.Substring(0, 5).ToUpper()))
                     {
-                        VFD_GlobalValue.Monitor_signal_parameter_comp.Add(addr_ret, false);
+                        VFD_GlobalValue.Monitor_signal_parameter_comp[addr_ret] = false;
                     }
                     else
                     {
-                        VFD_GlobalValue.Monitor_signal_parameter_comp.Add(addr_ret, true);
+                        VFD_GlobalValue.Monitor_signal_parameter_comp[addr_ret] = true;
                     }
                 }
             }
