@@ -81,7 +81,9 @@ namespace vfd.app.views
            int iHeight = pmMgr.MainForm.Height;
             Bitmap bmp = null;
            bmp = new Bitmap(iWidth, iHeight);
-           pmMgr.MainForm.DrawToBitmap(bmp, new Rectangle(0, 0, (int)iWidth, iHeight));
+           // The window as it is on screen: under Mono DrawToBitmap paints only the background.
+           using (Graphics graphics = Graphics.FromImage(bmp))
+               graphics.CopyFromScreen(pmMgr.MainForm.Location, Point.Empty, bmp.Size);
            // Saves to the current working directory. Format "hh" is the 12-hour clock, so morning
            // and evening captures in the same minute can share a name.
            bmp.Save(string.Format("Screen_{0}_{1}.png",DateTime.Now.ToString("yyyyMMdd_hhmmss"),pmMgr.GetMainPageName()),System.Drawing.Imaging.ImageFormat.Png);

@@ -15,7 +15,30 @@ namespace vfd.app.views
     {
         private SignalInfo _signalInfo;
 
-        public KeyPad KeypadInst { get; private set; }
+        private KeyPad _keypad;
+
+        /// <summary>The connected model's keypad window, made and wired on first use.</summary>
+        public KeyPad KeypadInst
+        {
+            get
+            {
+                if (null == _keypad || _keypad.IsDisposed)
+                {
+                    VFDService service = VFDAPIService.GetInst();
+                    _keypad = KeyPad.GetKeyPad(service.GetVFDModel());
+                    if (null != _keypad)
+                    {
+                        KeyPad keypad = _keypad;
+                        keypad.Show();
+                        keypad.EventBtnPress += service.EventBtnPressHandler;
+                        // Both arrive on the polling timer's thread.
+                        service.EventKeyPadDisplayCallback += (string i_sDisplay) => keypad.BeginInvoke((MethodInvoker)(() => keypad.EventKeyPadDisplayCallbackHandler(i_sDisplay)));
+                        service.EventKeyPadLCDCallback += (VFDService.ELCD i_e, bool i_bOn) => keypad.BeginInvoke((MethodInvoker)(() => keypad.KeyPadLCDCallbackHandler(i_e, i_bOn)));
+                    }
+                }
+                return _keypad;
+            }
+        }
 
         public SignalInfo SignalInfoPanel
         {
@@ -86,25 +109,15 @@ namespace vfd.app.views
             if (!i_bShow)
             {
                 service.LunchKeyPadSetup(false);
-                if (null != KeypadInst)
+                if (null != _keypad)
                 {
-                    KeypadInst.Hide();
+                    _keypad.Hide();
                 }
                 return;
             }
-            if (null == KeypadInst || KeypadInst.IsDisposed)
+            if (null == KeypadInst)
             {
-                KeypadInst = KeyPad.GetKeyPad(service.GetVFDModel());
-                if (null == KeypadInst)
-                {
-                    return;
-                }
-                KeyPad keypad = KeypadInst;
-                keypad.Show();
-                keypad.EventBtnPress += service.EventBtnPressHandler;
-                // Both arrive on the polling timer's thread.
-                service.EventKeyPadDisplayCallback += (string i_sDisplay) => keypad.BeginInvoke((MethodInvoker)(() => keypad.EventKeyPadDisplayCallbackHandler(i_sDisplay)));
-                service.EventKeyPadLCDCallback += (VFDService.ELCD i_e, bool i_bOn) => keypad.BeginInvoke((MethodInvoker)(() => keypad.KeyPadLCDCallbackHandler(i_e, i_bOn)));
+                return;
             }
             service.ChangeKpBtn();
             KeypadInst.Show();

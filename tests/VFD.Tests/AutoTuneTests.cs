@@ -69,6 +69,7 @@ namespace VFD.Tests
             Assert.Equal(0, _bench.Drive.Read(0x2490));
             Assert.Equal(0, _bench.Drive.Read(0x188C));
             Assert.False(Reported(VFDService.IsInfoComplete));
+            lock (_lamps) Assert.False(_lamps.Last(lamp => "Tuning progress" == lamp.item).light);
         }
 
         [Fact]
@@ -102,7 +103,7 @@ namespace VFD.Tests
         [Fact]
         public void ASecondVisitTunesWithTheEnteredDataAndNextShowsTheTuneParameters()
         {
-            _screens.Bench.Drive.TuneDuration = TimeSpan.FromSeconds(1);
+            _screens.Bench.Drive.TuneDuration = TimeSpan.FromSeconds(2);
             _screens.Bench.Connect();
             _screens.Run(() => _screens.Pages.ShowPage("frm010_Main"));
             _screens.Click("btnAutoTune");
@@ -120,8 +121,19 @@ namespace VFD.Tests
             }
             _screens.Run(() => boxes[0].Focus());
             Assert.True(_screens.Find<System.Windows.Forms.Button>("btnRun").Enabled);
+
+            // A stop ends the tune at once, and its message stays.
+            System.Windows.Forms.Label message = _screens.Find<System.Windows.Forms.Label>("lblMessage");
             _screens.Click("btnRun");
-            _screens.Until(() => "Auto-tune complete." == _screens.Find<System.Windows.Forms.Label>("lblMessage").Text);
+            _screens.Until(() => message.Text.StartsWith("Tuning"));
+            DateTime pressed = DateTime.Now;
+            _screens.Click("btnStop");
+            Assert.True(DateTime.Now - pressed < TimeSpan.FromMilliseconds(800));
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal("Auto-tune stopped.", _screens.Run(() => message.Text));
+
+            _screens.Click("btnRun");
+            _screens.Until(() => "Auto-tune complete." == message.Text);
             _screens.Click("btnNext");
             _screens.Until(() => _screens.Top is vfd.app.views.pages.frm140_ParameterOverview);
         }

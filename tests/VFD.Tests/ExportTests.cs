@@ -60,11 +60,11 @@ namespace VFD.Tests
                 .Where(op => "Tj" == op.OpCode.Name).Select(op => ((CString)op.Operands[0]).Value).ToList();
         }
 
-        private static List<string> XlsLines(string path)
+        private static List<string> XlsLines(string path, int index = 0)
         {
             using (FileStream file = File.OpenRead(path))
             {
-                ISheet sheet = new HSSFWorkbook(file).GetSheetAt(0);
+                ISheet sheet = new HSSFWorkbook(file).GetSheetAt(index);
                 return Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r))
                     .Select(row => null == row ? "" : string.Join("|", row.Cells.Select(cell => cell.StringCellValue))).ToList();
             }
@@ -92,6 +92,12 @@ namespace VFD.Tests
             Assert.Equal(new[] { "Drive type: EVO series", "Model: EVO8000", "Software: 0.18 2612", "", "Code|Value", "C1-01|3", "A1-02|0" }, XlsLines(Path.Combine(Folder, "parameters.xls")));
             Assert.Equal(new[] { "VFD", "Drive type: EVO series", "Model: EVO8000", "Software: 0.18", "", "Time|Channel|Value",
                 "2026-12-13 10:00:00:0000|1|60", "2026-12-13 10:00:00:1000|3|3.5" }, XlsLines(Path.Combine(Folder, "trend.xls")));
+
+            // A sheet holds 65,536 rows: the six header lines and 70,000 samples go on in a second sheet.
+            ExportFileXLS.ExportTrend(Enumerable.Range(0, 70000).Select(i => new SIGNAL(1, 33, null, null, null, i.ToString(), "10:00", i)).ToList(), TrendConfig("long.xls"));
+            Assert.Equal("10:00|1|65529", XlsLines(Path.Combine(Folder, "long.xls")).Last());
+            List<string> more = XlsLines(Path.Combine(Folder, "long.xls"), 1);
+            Assert.Equal(new[] { "10:00|1|65530", "10:00|1|69999" }, new[] { more.First(), more.Last() });
         }
     }
 }

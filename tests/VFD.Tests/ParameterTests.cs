@@ -44,6 +44,10 @@ namespace VFD.Tests
             Assert.Equal("Success", _service.SetParameter(0x0582, 55));
             Assert.Equal(new[] { "C1-02" }, List(ParameterType.Modify).Keys);
             Assert.Equal(new[] { "5.5", "3", "" }, List(ParameterType.Modify)["C1-02"]);
+
+            // A changed option shows its own text.
+            Assert.Equal("Success", _service.SetParameter(0x0100, 2));
+            Assert.Equal("Serial Communication", List(ParameterType.Modify)["b1-00"][2]);
         }
 
         [Fact]
@@ -103,6 +107,41 @@ namespace VFD.Tests
         {
             Assert.Equal(new List<string> { "C1-01", "C1-02", "C1-09" }, _service.GetParameterCodes(ParameterType.OverView, "C"));
             Assert.Equal(new List<string> { "A", "b", "C", "L", "D", "E", "P", "n", "o", "T", "F" }, _service.GetParameterGroups(ParameterType.ReadAll));
+        }
+    }
+}
+
+namespace VFD.Tests
+{
+    [Collection("screens")]
+    public class ParameterScreenTests
+    {
+        private readonly Screens _screens;
+
+        public ParameterScreenTests(Screens screens)
+        {
+            _screens = screens;
+        }
+
+        [Fact]
+        public void AGroupPickedAloneFiltersTheOverview()
+        {
+            _screens.Bench.Connect();
+            _screens.Run(() => _screens.Pages.ShowPage("frm010_Main"));
+            _screens.Click("btnParameters");
+            _screens.Click("btnOverview");
+            _screens.Until(() => _screens.Top is vfd.app.views.pages.frm140_ParameterOverview);
+
+            // The group box's own menu, as a click on the box opens it.
+            vfd.app.views.uicomponent.TwoLayerCombobox groups = _screens.Find<vfd.app.views.uicomponent.TwoLayerCombobox>("tlcGroup");
+            System.Windows.Forms.ContextMenuStrip menu = (System.Windows.Forms.ContextMenuStrip)typeof(vfd.app.views.uicomponent.TwoLayerCombobox)
+                .GetField("cmsItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(groups);
+            _screens.Run(() => menu.Items.Cast<System.Windows.Forms.ToolStripItem>().Single(item => "C" == item.Text).PerformClick());
+
+            Assert.Equal("C", _screens.Run(() => groups.TextContent));
+            System.Windows.Forms.DataGridView grid = _screens.Find<System.Windows.Forms.DataGridView>("dgvData");
+            List<string> codes = _screens.Run(() => grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Where(row => !row.IsNewRow).Select(row => row.Cells[1].Value.ToString()).ToList());
+            Assert.Equal(new List<string> { "C1-01", "C1-02", "C1-09" }, codes);
         }
     }
 }

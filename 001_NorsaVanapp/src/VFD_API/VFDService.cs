@@ -539,9 +539,9 @@ namespace VFD_API
 
 		public void StopAutoTune()
 		{
-			// Detaching first means nothing raised while stopping reaches subscribers.
-			AutoTune_worker.SetAutoTuneCallback(null);
+			// The stop's lamp reports reach subscribers; nothing after it does.
 			AutoTune_worker.StopAutoTune();
+			AutoTune_worker.SetAutoTuneCallback(null);
 		}
 
 		public string SetParameter(int parameter, double value)

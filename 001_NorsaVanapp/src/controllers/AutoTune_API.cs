@@ -433,15 +433,15 @@ namespace NorsaVan.app.controllers
 
         public void StopAutoTune()
         {
-            TuningStop();
-
-            // Without the callback the pollers end after their current exchange. A stop waits for
-            // that, so its writes do not meet their reads on the link and the aborts below find
-            // no running thread.
+            // With AutoLoop cleared the pollers end after their current exchange. A stop waits for
+            // that, so its writes do not meet their reads on the link, the aborts below find no
+            // running thread and the lamps it reports are the last.
+            AutoLoop = false;
             if (AutoTuneWrite != null)
                 AutoTuneWrite.Join(1000);
             if (AutoTuneReceived != null)
                 AutoTuneReceived.Join(1000);
+            TuningStop();
 
             //Set--- write 0x2401 is 0x10 ----> stop tune process
             string result;

@@ -321,10 +321,14 @@ namespace vfd.app.views.pages
         private void btnStop_Click(object sender, EventArgs e)
         {
             // Callbacks are detached after the stop request, so no later updates reach the page.
+            // The message is posted, so it follows the updates the tune posted before it ended.
             GetVFDService().StopAutoTune();
             enableCallback(false);
             _updateBtn(_Status.READYTOGO);
-            lblMessage.Text = pmMgr.GetTranslateString("frm050_AutoTune_lblMessage_Terminate");
+            this.BeginInvoke((MethodInvoker)delegate
+            {
+                lblMessage.Text = pmMgr.GetTranslateString("frm050_AutoTune_lblMessage_Terminate");
+            });
         }
 
         private void btnRun_Click(object sender, EventArgs e)
@@ -347,7 +351,8 @@ namespace vfd.app.views.pages
         }
 
         /// <summary>
-        /// May run off the UI thread, so the light is updated through Invoke. Status items not
+        /// May run off the UI thread, so the light is updated through BeginInvoke: the tune thread
+        /// does not wait for the UI thread, which may be waiting for it to stop. Status items not
         /// found in _StatusLayout are ignored.
         /// </summary>
         private void frm050_AutoTune_EventAutoTuneStatus(VFD_DataStructure.StatusData i_info)
@@ -356,7 +361,7 @@ namespace vfd.app.views.pages
             {
                 if (_StatusLayout[nIdx].item == i_info.item)
                 {
-                    this.Invoke((MethodInvoker)delegate
+                    this.BeginInvoke((MethodInvoker)delegate
                     {
                         lslStatus[nIdx].ShowLight(i_info.light);
                     });
@@ -375,7 +380,7 @@ namespace vfd.app.views.pages
             {
                 if (_OutputLayout[nIdx].item == i_info.item)
                 {
-                    this.Invoke((MethodInvoker)delegate
+                    this.BeginInvoke((MethodInvoker)delegate
                     {
                         ltxtOutput[nIdx].Text = i_info.value;
                     });
@@ -415,7 +420,7 @@ namespace vfd.app.views.pages
             }
             else if (i_info != null && i_info.Information == null)
             {
-                this.Invoke((MethodInvoker)delegate
+                this.BeginInvoke((MethodInvoker)delegate
                 {
                     lblMessage.Text = string.Format(pmMgr.GetTranslateString("frm050_AutoTune_lblMessage_Progress"), i_info.Progress);
                 });

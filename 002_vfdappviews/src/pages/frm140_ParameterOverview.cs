@@ -155,6 +155,7 @@ namespace vfd.app.views.pages
                     List<string> ls = new List<string>() { NOOPTION };
                     ls.AddRange(_dicGroupCodeMap[i_lResult[0]]);
                     tlcGroupCode.SetData(ls);
+                    tlcGroup.TextContent = i_lResult[0];
                     tlcGroupCode.TextContent = NOOPTION;
                 }
             }
@@ -1045,7 +1046,8 @@ namespace vfd.app.views.pages
                 }
 
             }
-            
+            // Mono draws a cell's new style only when the grid is painted again.
+            dgvData.Invalidate();
             return true;
         }
 

@@ -1071,8 +1071,8 @@ namespace vfd.app.views.uicomponent
                     nCnt += 1;
                 }
                 DataRow dr = dtRes.NewRow();
-                // The Channel column is zero-based, while the lookup above uses channel ids i + 1.
-                dr["Channel"] = String.Format("{0}", i);
+                // The Channel column shows the channel id used in the lookup above.
+                dr["Channel"] = String.Format("{0}", i + 1);
                 dr["Signal 1"] = (DateTime.MinValue == dtLeft || dRes1.Equals(double.MinValue)) ? "-" : dRes1.ToString("f2");
                 dr["Signal 2"] = (DateTime.MinValue == dtRight || dRes2.Equals(double.MinValue)) ? "-" : dRes2.ToString("f2");
                 // The differences are shown only when both lines are placed and both values were

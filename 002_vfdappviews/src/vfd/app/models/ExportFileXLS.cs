@@ -9,7 +9,8 @@ using static NorsaVan.app.models.VFD_DataStructure;
 namespace vfd.app.models
 {
     /// <summary>
-    /// Excel (.xls) exports: the header lines, an empty row, the column titles, then the rows.
+    /// Excel (.xls) exports: the header lines, an empty row, the column titles, then the rows,
+    /// going on in further sheets when one is full.
     /// </summary>
     public class ExportFileXLS : ExportFileBase
     {
@@ -33,7 +34,12 @@ namespace vfd.app.models
             lines.AddRange(i_rows);
             for (int r = 0; r < lines.Count; r++)
             {
-                IRow row = sheet.CreateRow(r);
+                // An .xls sheet holds 65,536 rows; the lines go on in a new sheet.
+                if (0 < r && 0 == r % 65536)
+                {
+                    sheet = workbook.CreateSheet(i_sSheet + " " + (r / 65536 + 1));
+                }
+                IRow row = sheet.CreateRow(r % 65536);
                 for (int c = 0; c < lines[r].Length; c++)
                 {
                     row.CreateCell(c).SetCellValue(lines[r][c]);
