@@ -146,6 +146,9 @@ namespace vfd.app.views
                 return;
             }
             
+            // The test is watched on the keypad window, which is made or shown here, on the UI
+            // thread, before the worker uses it.
+            PageManager.GetPageManagerInst().MainForm.KeypadInst.Show();
             Dictionary<string, object> dic = new Dictionary<string, object>();
             dic.Add("ACTION", "LEDTEST");
             // RPM is the highest lamp bit, so twice it steps through every combination of the lamps.
