@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using NPOI.HSSF.UserModel;
+using NPOI.SS;
 using NPOI.SS.UserModel;
 using static NorsaVan.app.models.VFD_DataStructure;
 
@@ -32,14 +33,15 @@ namespace vfd.app.models
             lines.Add(new string[0]);
             lines.Add(i_columns);
             lines.AddRange(i_rows);
+            // An .xls sheet holds 65,536 rows; the lines go on in a new sheet.
+            int nSheetRows = SpreadsheetVersion.EXCEL97.MaxRows;
             for (int r = 0; r < lines.Count; r++)
             {
-                // An .xls sheet holds 65,536 rows; the lines go on in a new sheet.
-                if (0 < r && 0 == r % 65536)
+                if (0 < r && 0 == r % nSheetRows)
                 {
-                    sheet = workbook.CreateSheet(i_sSheet + " " + (r / 65536 + 1));
+                    sheet = workbook.CreateSheet(i_sSheet + " " + (r / nSheetRows + 1));
                 }
-                IRow row = sheet.CreateRow(r % 65536);
+                IRow row = sheet.CreateRow(r % nSheetRows);
                 for (int c = 0; c < lines[r].Length; c++)
                 {
                     row.CreateCell(c).SetCellValue(lines[r][c]);
