@@ -35,12 +35,22 @@ namespace VFD.Tests
                 new MonitorChannel(4, "00-00 No Signal Selected", "")
             });
             List<double> last = null;
-            service.EventSignal += signal => last = signal;
+            bool aborted = false;
+            ManualResetEventSlim inHandler = new ManualResetEventSlim();
+            service.EventSignal += signal =>
+            {
+                last = signal;
+                inHandler.Set();
+                try { Thread.Sleep(200); } catch (ThreadAbortException) { aborted = true; }
+            };
 
             service.StartMonitor();
             try
             {
                 Bench.Until(() => null != last && 60 == last[0] && 60 == last[1] && 3.5 == last[2]);
+                // The stop comes while the poller is in the handler, and lets it finish there.
+                inHandler.Reset();
+                inHandler.Wait(2000);
             }
             finally
             {
@@ -51,6 +61,7 @@ namespace VFD.Tests
             last = null;
             Thread.Sleep(500);
             Assert.Null(last);
+            Assert.False(aborted);
         }
     }
 }

@@ -1194,8 +1194,9 @@ namespace VFD_API
 
 		public void StopMonitor()
 		{
-			Trend_Monitor_worker.SetTrendMonitorCallback(null);
+			// Detached after the stop has waited for the pollers, so none meets a null callback.
 			Trend_Monitor_worker.StopMonitor();
+			Trend_Monitor_worker.SetTrendMonitorCallback(null);
 		}
 
 		public void SetMonitor(List<MonitorChannel> signals)

@@ -195,20 +195,23 @@ namespace NorsaVan.app.controllers
             VFD_GlobalValue.readSignal = false;
             if (TrendReceived != null)
             {
-                // The threads loop forever and have no exit condition, so Abort is the only way
-                // they end. The field is reset so the next start creates a new thread.
-                TrendReceived.Abort();
+                // With readSignal cleared the threads leave their loops after the current round,
+                // and the stop waits for that. Only a thread still running after a second is
+                // aborted. The field is reset so the next start creates a new thread.
+                if (!TrendReceived.Join(1000))
+                    TrendReceived.Abort();
                 TrendReceived = null;
             }
             if (TrendWrite != null)
             {
-                TrendWrite.Abort();
+                if (!TrendWrite.Join(1000))
+                    TrendWrite.Abort();
                 TrendWrite = null;
             }
         }
         private void TrendWriteThread()
         {
-            while (true)
+            while (VFD_GlobalValue.readSignal)
             {
                 if (!disTrend)
                 {
@@ -224,7 +227,7 @@ namespace NorsaVan.app.controllers
         }
         private void MonitorWriteThread()
         {
-            while (true)
+            while (VFD_GlobalValue.readSignal)
             {
                 if (!disMonitor)
                 {
@@ -240,7 +243,7 @@ namespace NorsaVan.app.controllers
         }
         private void TrendReceivedThread()
         {
-            while (true)
+            while (VFD_GlobalValue.readSignal)
             {
                 // disTrend is the handshake with TrendWriteThread. The write thread issues every
                 // read and then sets it true; this thread converts the values and sets it false to
@@ -284,7 +287,7 @@ namespace NorsaVan.app.controllers
         }
         private void MonitorReceivedThread()
         {
-            while (true)
+            while (VFD_GlobalValue.readSignal)
             {
                 if (disMonitor)
                 {
@@ -699,12 +702,14 @@ namespace NorsaVan.app.controllers
             VFD_GlobalValue.readSignal = false;
             if (MonitorReceived != null)
             {
-                MonitorReceived.Abort();
+                if (!MonitorReceived.Join(1000))
+                    MonitorReceived.Abort();
                 MonitorReceived = null;
             }
             if (MonitorWrite != null)
             {
-                MonitorWrite.Abort();
+                if (!MonitorWrite.Join(1000))
+                    MonitorWrite.Abort();
                 MonitorWrite = null;
             }
         }
