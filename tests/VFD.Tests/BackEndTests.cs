@@ -51,15 +51,30 @@ namespace VFD.Tests
                 edit.Rows[0][column] = c101[column];
             service.DBE_UpdateVFD(edit);
 
+            // A new parameter shows the names it was added with once it is linked to the model.
+            DataTable parameter = new DataTable();
+            foreach (string column in new[] { "parameter_group_id", "parameter_group_code", "unit", "addr_mapped", "1033", "1028", "2052" })
+                parameter.Columns.Add(column);
+            parameter.Rows.Add(c101["parameter_group_id"], "C1-03", "s", "0x0583", "Acceleration Time 2", "Acceleration Time 2", "Acceleration Time 2");
+            service.DBE_AddNewDBData(1, parameter);
+            DataRow c103 = service.DBE_getTableData(6).Select("parameter_group_code = 'C1-03'").Single();
+            DataTable link = new DataTable();
+            link.Columns.AddRange(new[] { new DataColumn("product_id"), new DataColumn("parameter_id"), new DataColumn("reserved") });
+            link.Rows.Add(1, c103["id"], 0);
+            service.DBE_AddNewDBData(4, link);
+            Assert.Equal("Acceleration Time 2", service.GetDBParameter().Select("parameter_group_code = 'C1-03'").Single()["parameter_description"]);
+            DataTable gone = new DataTable();
+            gone.Columns.Add("id");
+            gone.Rows.Add(c103["id"]);
+            service.DBE_deleteDataTable(1, gone);
+
             DataTable product = new DataTable();
             product.Columns.Add("product");
             product.Columns.Add("product_series");
             product.Rows.Add("EVO9000", "9000");
             service.DBE_AddNewDBData(2, product);
             DataRow added = service.DBE_getTableData(1).Select("product = 'EVO9000'").Single();
-            DataTable gone = new DataTable();
-            gone.Columns.Add("id");
-            gone.Rows.Add(added["id"]);
+            gone.Rows[0]["id"] = added["id"];
             service.DBE_deleteDataTable(2, gone);
             Assert.Empty(service.DBE_getTableData(1).Select("product = 'EVO9000'"));
         }
