@@ -74,6 +74,25 @@ namespace VFD.Tests
             product.Rows.Add("EVO9000", "9000");
             service.DBE_AddNewDBData(2, product);
             DataRow added = service.DBE_getTableData(1).Select("product = 'EVO9000'").Single();
+
+            // An option edited for the new model leaves the first model's option of the same
+            // parameter as it was.
+            link.Rows[0].ItemArray = new[] { added["id"], c101["id"], 0 };
+            service.DBE_AddNewDBData(4, link);
+            DataTable option = new DataTable();
+            foreach (string column in new[] { "product_parameter_id", "option_value", "1033", "1028", "2052" })
+                option.Columns.Add(column);
+            option.Rows.Add(service.DBE_getTableData(7).Select("product_id = " + added["id"]).Single()["id"], "0.0...100.0", "", "", "");
+            service.DBE_AddNewDBData(5, option);
+            DataTable optionEdit = new DataTable();
+            optionEdit.Columns.AddRange(new[] { new DataColumn("id"), new DataColumn("parameter_group_id"), new DataColumn("option_value") });
+            optionEdit.Rows.Add(c101["id"], c101["parameter_group_id"], "0.0...50.0");
+            VFD_GlobalValue.DB_Model_ID = added["id"].ToString();
+            service.DBE_UpdateVFD(optionEdit);
+            Assert.Equal("0.0...50.0", service.GetDBParameter().Select("parameter_group_code = 'C1-01'").Single()["option_value"]);
+            VFD_GlobalValue.DB_Model_ID = "1";
+            Assert.Equal("0.0...6000.0", service.GetDBParameter().Select("parameter_group_code = 'C1-01'").Single()["option_value"]);
+
             gone.Rows[0]["id"] = added["id"];
             service.DBE_deleteDataTable(2, gone);
             Assert.Empty(service.DBE_getTableData(1).Select("product = 'EVO9000'"));
@@ -88,8 +107,9 @@ namespace VFD.Tests
             Assert.True(service.BURNIN_NewSettingTable(new Dictionary<string, string> { { "cycle", "45" } }));
             Assert.Equal("45", service.BURNIN_FindSetting("cycle"));
 
-            Dictionary<string, string> log = new Dictionary<string, string> { { "device_sn", "SN-1" }, { "log_time", "10:01" }, { "log_data", "running" } };
+            Dictionary<string, string> log = new Dictionary<string, string> { { "device_sn", "SN-1" }, { "log_time", "10:01" }, { "log_data", "motor's running" } };
             Assert.True(service.BURNIN_NewLogsTable(log));
+            Assert.Equal("motor's running", DatabaseTests.Scalar("BURNIN.db", "SELECT log_data FROM burnin_logs"));
             log["device_sn"] = "SN-2";
             Assert.False(service.BURNIN_NewLogsTable(log));
 
@@ -107,6 +127,8 @@ namespace VFD.Tests
         {
             _bench.Drive.BurnIn = true;
             VFDService service = _bench.Connect();
+            Assert.True(service.Unique_connect());
+            // A second call finds the burn-in port open and opens it again.
             Assert.True(service.Unique_connect());
             try
             {
@@ -140,6 +162,12 @@ namespace VFD.Tests
             _bench.Drive.Address = 9;
             try
             {
+                // The link check goes to the configured address.
+                VFD_GlobalValue.VFD_Address = 9;
+                Assert.True(service.CheckConnect());
+                VFD_GlobalValue.VFD_Address = 1;
+                Assert.False(service.CheckConnect());
+
                 Assert.Equal("Error", service.SetParameter(0x2402, 3000));
                 Assert.False(service.CheckCLStopProcess());
 
@@ -151,6 +179,7 @@ namespace VFD.Tests
             finally
             {
                 service.Unique_close();
+                VFD_GlobalValue.VFD_Address = 1;
                 _bench.Drive.Address = 1;
             }
         }

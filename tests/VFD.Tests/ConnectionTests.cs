@@ -77,14 +77,15 @@ namespace VFD.Tests
             VFDService service = new VFDService();
             service.SetDefaultConnection(false);
             service.SaveConnectObj(ConnectMethod.ComPort, new ComPort("RS-485", "/dev/ttyUSB3", "19200", "8E1R"));
-            service.SaveConnection("spare");
+            // A name with a quote is a name like any other.
+            service.SaveConnection("Bob's spare");
 
-            Assert.Contains("spare", service.GetConnectionSavedName());
-            ComPort loaded = service.LoadConnectionSetting("spare").myComPort;
+            Assert.Contains("Bob's spare", service.GetConnectionSavedName());
+            ComPort loaded = service.LoadConnectionSetting("Bob's spare").myComPort;
             Assert.Equal(new[] { "/dev/ttyUSB3", "19200", "8E1R" }, new[] { loaded.PortNumber, loaded.BaudRate, loaded.ExtraSetting });
-            service.DeleteConnectionSetting("spare");
-            Assert.DoesNotContain("spare", service.GetConnectionSavedName());
-            Assert.Null(service.LoadConnectionSetting("spare"));
+            service.DeleteConnectionSetting("Bob's spare");
+            Assert.DoesNotContain("Bob's spare", service.GetConnectionSavedName());
+            Assert.Null(service.LoadConnectionSetting("Bob's spare"));
         }
 
         [Fact]

@@ -23,12 +23,23 @@ namespace VFD.Tests
 
         private static void Execute(string database, string sql)
         {
-            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + Path.Combine(AppData.Folder, database) + ";Version=3;"))
-            {
-                connection.SetPassword(Password);
-                connection.Open();
+            using (SQLiteConnection connection = Open(database))
                 new SQLiteCommand(sql, connection).ExecuteNonQuery();
-            }
+        }
+
+        /// <summary>The first value a query gives, read from the installed database.</summary>
+        internal static object Scalar(string database, string sql)
+        {
+            using (SQLiteConnection connection = Open(database))
+                return new SQLiteCommand(sql, connection).ExecuteScalar();
+        }
+
+        private static SQLiteConnection Open(string database)
+        {
+            SQLiteConnection connection = new SQLiteConnection("Data Source=" + Path.Combine(AppData.Folder, database) + ";Version=3;");
+            connection.SetPassword(Password);
+            connection.Open();
+            return connection;
         }
 
         [Fact]

@@ -58,6 +58,15 @@ namespace VFD.Tests
             int stopped = reports;
             Thread.Sleep(1500);
             Assert.Equal(stopped, reports);
+
+            // Switched off and straight on again, while the refresh is still ending, it goes on.
+            service.AutoRefresh(VFDService.EFunction.EF_FaultTrace, true);
+            service.AutoRefresh(VFDService.EFunction.EF_FaultTrace, false);
+            service.AutoRefresh(VFDService.EFunction.EF_FaultTrace, true);
+            Thread.Sleep(2500);
+            int restarted = reports;
+            Bench.Until(() => reports > restarted);
+            service.AutoRefresh(VFDService.EFunction.EF_FaultTrace, false);
         }
     }
 }

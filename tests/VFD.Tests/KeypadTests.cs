@@ -43,6 +43,8 @@ namespace VFD.Tests
                 service.EventBtnPressHandler("^");
                 Bench.Until(() => " 61.00" == _display);
                 Assert.Equal(6100, _bench.Drive.Read(0x2402));
+                // A key the model's map lacks presses nothing.
+                service.EventBtnPressHandler("JOG");
                 service.EventBtnPressHandler("STOP");
                 Bench.Until(() => !Lit(VFDService.ELCD.RUN));
                 Assert.False(_bench.Drive.Running);

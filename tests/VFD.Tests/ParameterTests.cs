@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using NorsaVan.app.models;
 using VFD_API;
 using Xunit;
@@ -40,6 +42,7 @@ namespace VFD.Tests
             Assert.DoesNotContain("U1-00", readAll.Keys);
             Assert.Equal(new[] { "d2-01", "d2-02" }, List(ParameterType.AutoTune).Keys);
             Assert.Empty(List(ParameterType.Modify));
+            Assert.Empty(_service.GetParameterChangeHistoryList());
 
             Assert.Equal("Success", _service.SetParameter(0x0582, 55));
             Assert.Equal(new[] { "C1-02" }, List(ParameterType.Modify).Keys);
@@ -58,6 +61,17 @@ namespace VFD.Tests
             Assert.False(_service.IsWorkingValueCheckOK(_service.CheckWorkingValue("C1-01", "7000")));
             Assert.False(_service.IsWorkingValueCheckOK(_service.CheckWorkingValue("A1-02", "4")));
             Assert.Equal("Open Loop Vector", _service.ChangValueInformation("A1-02", "2"));
+            // The range reads the same where a comma is the decimal separator.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.False(_service.IsWorkingValueCheckOK(_service.CheckWorkingValue("C1-01", "7000")));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Assert.Equal("Success", _service.SaveParameter(new List<ParameterCell> { new ParameterCell("C1-01", "1.15"), new ParameterCell("A1-02", "2") }));
 
@@ -65,6 +79,20 @@ namespace VFD.Tests
             Dictionary<string, string[]> readAll = List(ParameterType.ReadAll);
             Assert.Equal("1.2", readAll["C1-01"][0]);
             Assert.Equal(new[] { "2", "0", "Open Loop Vector" }, readAll["A1-02"]);
+
+            // A write the drive does not answer is reported as failed.
+            Info info = null;
+            _service.EventParameterInfo += i => info = i;
+            _bench.Drive.Address = 9;
+            try
+            {
+                Assert.Equal("Error", _service.SaveParameter(new List<ParameterCell> { new ParameterCell("C1-01", "1.15") }));
+                Assert.Equal("sys_io_error", info.Information);
+            }
+            finally
+            {
+                _bench.Drive.Address = 1;
+            }
         }
 
         [Fact]
@@ -95,6 +123,8 @@ namespace VFD.Tests
             Assert.True(_service.Unique_connect());
             Assert.Equal(copied.Select(p => p.value), _service.GetVFDFileSetting("vfd-parameter.csv", positions).Select(p => p.value));
             Assert.True(_service.WriteVFDFileSetting("vfd-parameter.csv"));
+            // The file is let go once written.
+            File.Open("vfd-parameter.csv", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             List<VFDParamList> after = _service.GetVFDSetting(false, positions);
             _service.Unique_close();
 

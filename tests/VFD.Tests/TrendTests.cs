@@ -48,16 +48,17 @@ namespace VFD.Tests
             }
             Assert.All(samples, c => Assert.Contains(c.channel_id, new[] { 1, 2, 3 }));
 
-            service.SaveSignalData("bench trend");
-            Assert.Contains("bench trend", service.GetTrendMonitorSavedName());
-            SignalInfo info = service.GetSignalInfo("bench trend");
+            // A name with a quote is a name like any other.
+            service.SaveSignalData("bench's trend");
+            Assert.Contains("bench's trend", service.GetTrendMonitorSavedName());
+            SignalInfo info = service.GetSignalInfo("bench's trend");
             Assert.True(info.Start < info.End);
             List<TrendChannel> replay = service.LoadIntervalSignal(new DateTime(info.Start - 1), new DateTime(info.End + 1));
             Assert.Contains(replay, c => 1 == c.channel_id && 60 == c.Value);
             Assert.Contains(replay, c => 3 == c.channel_id && 3.5 == c.Value);
 
-            service.DeleteSignalData("bench trend");
-            Assert.DoesNotContain("bench trend", service.GetTrendMonitorSavedName());
+            service.DeleteSignalData("bench's trend");
+            Assert.DoesNotContain("bench's trend", service.GetTrendMonitorSavedName());
         }
     }
 }

@@ -35,7 +35,7 @@ namespace NorsaVan.app.controllers
         /// this initial value, and 6417 is used for the other control mode family.
         /// </summary>
         int TuneRun = 0x188c;
-        bool disAutoTune, AutoLoop = false;
+        volatile bool disAutoTune, AutoLoop = false;
         /// <summary>
         /// Polling interval and overall limit in milliseconds for CheckCLAutoTuneProcess: 3000 ms
         /// between polls, and 600000 ms (10 minutes) before it gives up.
@@ -591,7 +591,11 @@ namespace NorsaVan.app.controllers
                     }
                     catch (Exception e)
                     {
+                        // A read that throws ends the watch and is reported, rather than retried
+                        // for ever.
                         Console.WriteLine(e);
+                        ERROR();
+                        AutoLoop = false;
                     }
                 }
             }

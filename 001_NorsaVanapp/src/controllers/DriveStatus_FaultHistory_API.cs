@@ -28,6 +28,12 @@ namespace NorsaVan.app.controllers
         BackgroundWorker Bw_FaultTrace;
         BackgroundWorker Bw_DrivateStatus;
 
+        /// <summary>
+        /// Set by a start that finds its worker still ending after a stop; the worker is started
+        /// again once it has ended.
+        /// </summary>
+        bool restartFaultTrace, restartDrivateStatus;
+
         private List<String> traceItem = new List<String>();
         private List<String> traceItemCode = new List<String>();
 
@@ -212,7 +218,11 @@ namespace NorsaVan.app.controllers
 
         private void Bw_FaultTrace_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-
+            if (restartFaultTrace)
+            {
+                restartFaultTrace = false;
+                StartAutoRefreshFaultTrace();
+            }
         }
 
         public void StartAutoRefreshFaultTrace()
@@ -221,16 +231,20 @@ namespace NorsaVan.app.controllers
             if (_UIinterface == null)
                 return;
 
-            // IsBusy check prevents an exception from starting a worker that is still running.
-            // Init must run first, because the worker is null before it.
+            // IsBusy check prevents an exception from starting a worker that is still running; one
+            // still ending after a stop is started again when it has ended. Init must run first,
+            // because the worker is null before it.
             if (!Bw_FaultTrace.IsBusy)
                 Bw_FaultTrace.RunWorkerAsync();
+            else
+                restartFaultTrace = Bw_FaultTrace.CancellationPending;
 
         }
 
         public void StopAutoRefreshFaultTrace()
         {
             // Cancellation only requests a stop. The loop ends at its next check.
+            restartFaultTrace = false;
             Bw_FaultTrace.CancelAsync();
         }
         
@@ -267,7 +281,11 @@ namespace NorsaVan.app.controllers
 
         private void Bw_DrivateStatus_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-
+            if (restartDrivateStatus)
+            {
+                restartDrivateStatus = false;
+                StartAutoRefreshDrivateStatus();
+            }
         }
         
         public void StartAutoRefreshDrivateStatus()
@@ -278,11 +296,14 @@ namespace NorsaVan.app.controllers
 
             if (!Bw_DrivateStatus.IsBusy)
                 Bw_DrivateStatus.RunWorkerAsync();
+            else
+                restartDrivateStatus = Bw_DrivateStatus.CancellationPending;
 
         }
 
         public void StopAutoRefreshDrivateStatus()
         {
+            restartDrivateStatus = false;
             Bw_DrivateStatus.CancelAsync();
         }
         

@@ -126,7 +126,9 @@ namespace NorsaVan.app.controllers
             VFD_GlobalValue.useKeyPad = true;
             TimerCallback timerCB = new TimerCallback(_KeyPadActionCallback);
             // A longer link timeout gives a slower poll: 600 ms instead of 200 ms. A timer made on
-            // an earlier call is replaced here without being disposed, so it keeps firing.
+            // an earlier call is disposed first, so only one polls.
+            if (KeyPadTimer != null)
+                KeyPadTimer.Dispose();
             if (VFD_GlobalValue.TimeOut > 5000000)
             {
                 KeyPadTimer = new System.Threading.Timer(timerCB, null, 0, 600);
@@ -187,10 +189,10 @@ namespace NorsaVan.app.controllers
             {
                 System.Threading.Monitor.Enter(_lock, ref gotLock);
                 VFD_GlobalValue.useKeyPad = true;
-                // If the name is missing from the map, the indexer returns null and the unboxing
-                // cast throws. The shared lock keeps this write from landing in the middle of a
-                // poll.
-                VFD_GlobalValue.KeyPadbtnID = (int)KeyPad_Button[ButtonName];
+                // A name missing from the model's map presses nothing. The shared lock keeps this
+                // write from landing in the middle of a poll.
+                if (KeyPad_Button[ButtonName] != null)
+                    VFD_GlobalValue.KeyPadbtnID = (int)KeyPad_Button[ButtonName];
             }
             finally
             {

@@ -40,7 +40,7 @@ namespace NorsaVan.app.controllers
         /// </summary>
         private System.Data.DataTable ParameterOverView = new System.Data.DataTable();
         private System.Data.DataTable ParameterReadAll = new System.Data.DataTable();
-        private System.Data.DataTable ParameterChangeHistory = new System.Data.DataTable();
+        private System.Data.DataTable ParameterChangeHistory = new System.Data.DataTable() { Columns = { "Parameter" } };
         private System.Data.DataTable ParameterModified = new System.Data.DataTable();
         private System.Data.DataTable ParameterAutoTune = new System.Data.DataTable();
 
@@ -973,7 +973,7 @@ namespace NorsaVan.app.controllers
                 }
             }
             ParameterInfo.Progress = this.progress;
-            ParameterInfo.Information = "operation_successful";
+            ParameterInfo.Information = result == "Error" ? "sys_io_error" : "operation_successful";
             _UIinterface.SetParameterInfo(ParameterInfo);
             return result;
         }
@@ -1410,63 +1410,67 @@ namespace NorsaVan.app.controllers
 
             if (File.Exists(m_path))
             {
-                FileStream _fileStream = new FileStream(m_path, FileMode.Open, FileAccess.Read);
-                Array.Clear(file_data, 0, file_data.Length);
-                _fileStream.Read(file_data, 0, 7);       // the 7th data is model string. which is used to find data type
-                string str_data = System.Text.Encoding.Default.GetString(file_data);
-                // The file must start with the same seven-character model name as the connected
-                // drive, or nothing is written.
-                if (VFD_GlobalValue.Model_STR.Substring(0, 7).Equals(str_data.Substring(0, 7)))
+                using (FileStream _fileStream = new FileStream(m_path, FileMode.Open, FileAccess.Read))
                 {
-                    for (j = 0; j < times; ++j)
+                    Array.Clear(file_data, 0, file_data.Length);
+                    _fileStream.Read(file_data, 0, 7);       // the 7th data is model string. which is used to find data type
+                    string str_data = System.Text.Encoding.Default.GetString(file_data);
+                    // The file must start with the same seven-character model name as the connected
+                    // drive, or nothing is written.
+                    if (VFD_GlobalValue.Model_STR.Substring(0, 7).Equals(str_data.Substring(0, 7)))
                     {
-                        Array.Clear(file_data, 0, file_data.Length);
-                        // Each block is read straight after the previous one, so the stream
-                        // position stays in step with addr_offset.
-                        _fileStream.Read(file_data, 0, 128);
-                        List<Byte> m_data = file_data.Cast<byte>().ToList();
-                        List<Byte> m_result;
-                        int tim = 0;
-                        // The same block is resent up to three times. A lost connection ends the
-                        // loop without an error, and the next block is then sent.
-                        while (tim < 3 && myCommunication.Unique_CheckConnect(Convert.ToInt32(VFD_GlobalValue.VFD_Address.ToString())))
+                        for (j = 0; j < times; ++j)
                         {
-                            // The first block opens the transfer and the last block (index 15 for
-                            // 1024 parameters, 7 for 512) closes it. Any other block is plain
-                            // data. Supporting another model means adding it to this list as well.
-                            if (j == 0)                                         //start file write
-                                m_result = WriteVFDSetting(VFD_GlobalValue.DOWN_JOB.START, addr_offset, m_data);
-                            else if ((j == 7 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6000")) ||
-                                 (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO8000")) ||
-                                 (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6800")) ||
-                                 (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO8002")) ||
-                                 (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO8003")) ||
-                                 (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6801")) ||
-                                 (j == 7 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6803")))         //stop file write
-                                m_result = WriteVFDSetting(VFD_GlobalValue.DOWN_JOB.DONE, addr_offset, m_data);
-                            else
-                                m_result = WriteVFDSetting(VFD_GlobalValue.DOWN_JOB.DATA, addr_offset, m_data);
-
-                            // A complete reply to a write is 21 bytes. Any other length counts as
-                            // a failed try.
-                            if (m_result.Count > 0 && m_result.Count == 21)
+                            Array.Clear(file_data, 0, file_data.Length);
+                            // Each block is read straight after the previous one, so the stream
+                            // position stays in step with addr_offset.
+                            _fileStream.Read(file_data, 0, 128);
+                            List<Byte> m_data = file_data.Cast<byte>().ToList();
+                            List<Byte> m_result;
+                            int tim = 0;
+                            // The same block is resent up to three times. A lost connection ends the
+                            // write with false.
+                            while (tim < 3)
                             {
-                                break;
-                            }
-                            else
-                            {
-                                if (++tim >= 3)
-                                {
+                                if (!myCommunication.Unique_CheckConnect(Convert.ToInt32(VFD_GlobalValue.VFD_Address.ToString())))
                                     return false;
+                                // The first block opens the transfer and the last block (index 15 for
+                                // 1024 parameters, 7 for 512) closes it. Any other block is plain
+                                // data. Supporting another model means adding it to this list as well.
+                                if (j == 0)                                         //start file write
+                                    m_result = WriteVFDSetting(VFD_GlobalValue.DOWN_JOB.START, addr_offset, m_data);
+                                else if ((j == 7 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6000")) ||
+                                     (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO8000")) ||
+                                     (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6800")) ||
+                                     (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO8002")) ||
+                                     (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO8003")) ||
+                                     (j == 15 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6801")) ||
+                                     (j == 7 && VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6803")))         //stop file write
+                                    m_result = WriteVFDSetting(VFD_GlobalValue.DOWN_JOB.DONE, addr_offset, m_data);
+                                else
+                                    m_result = WriteVFDSetting(VFD_GlobalValue.DOWN_JOB.DATA, addr_offset, m_data);
+
+                                // A complete reply to a write is 21 bytes. Any other length counts as
+                                // a failed try.
+                                if (m_result.Count > 0 && m_result.Count == 21)
+                                {
+                                    break;
+                                }
+                                else
+                                {
+                                    if (++tim >= 3)
+                                    {
+                                        return false;
+                                    }
                                 }
                             }
+                            addr_offset += 128;
                         }
-                        addr_offset += 128;
                     }
-                }
-                else
-                {
-                    return false;
+                    else
+                    {
+                        return false;
+                    }
                 }
             }
             else

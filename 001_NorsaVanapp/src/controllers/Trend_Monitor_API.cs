@@ -12,7 +12,11 @@ namespace NorsaVan.app.controllers
     class Trend_Monitor_API
     {
         private VFD_Communication myCommunication = new VFD_Communication();
-        private object _lock = new object();
+        /// <summary>
+        /// Guards signalData, which the pollers of every instance fill while the UI reads, saves
+        /// or clears it.
+        /// </summary>
+        private static object _lock = new object();
         public Trend_Monitor_API()
         {
         }
@@ -30,8 +34,8 @@ namespace NorsaVan.app.controllers
         private Thread TrendReceived = null;
         private bool _pcomp = false;
 
-        private bool disTrend = false;
-        private bool disMonitor = false;
+        private volatile bool disTrend = false;
+        private volatile bool disMonitor = false;
         private Hashtable ParameterInfo;
         public void Init()
         {
@@ -272,7 +276,8 @@ namespace NorsaVan.app.controllers
                                 Convert.ToString(value),
                                 _time.ToString("yyyy-MM-dd HH:mm:ss:ffff"),
                                 _time.Ticks);
-                            signalData.Add(signal);
+                            lock (_lock)
+                                signalData.Add(signal);
                         }
                         // This is reached only when every channel converted without an exception.
                         // Otherwise disTrend stays true and the same round is converted again.
@@ -312,7 +317,8 @@ namespace NorsaVan.app.controllers
                                 Convert.ToString(value),
                                 _time.ToString("yyyy-MM-dd HH:mm:ss:ffff"),
                                 _time.Ticks);
-                            signalData.Add(signal);
+                            lock (_lock)
+                                signalData.Add(signal);
                         }
                         // The list holds one value per configured monitor channel, in the order of
                         // Monitor_signal_setting.
@@ -334,6 +340,7 @@ namespace NorsaVan.app.controllers
             List<VFD_DataStructure.TrendChannel> retList = new List<VFD_DataStructure.TrendChannel>();
             int index = 0;
             bool haveStart = false;
+            lock (_lock)
             for (int i = index; i < signalData.Count; i++)
             { 
                 if (!haveStart && signalData[i].datetime > start.Ticks)
@@ -370,6 +377,7 @@ namespace NorsaVan.app.controllers
         public List<VFD_DataStructure.TrendChannel> GetZoomSignal(DateTime start, DateTime stop)
         {
             List<VFD_DataStructure.TrendChannel> retList = new List<VFD_DataStructure.TrendChannel>();
+            lock (_lock)
             for (int i = 0; i < signalData.Count; i++)
             {
                 if (signalData[i].datetime > start.Ticks && signalData[i].datetime < stop.Ticks)
@@ -450,15 +458,20 @@ namespace NorsaVan.app.controllers
         {
             try
             {
-                VFD_Database.saveTrendMonitorSignal(signalData, isaved_name);
+                lock (_lock)
+                    VFD_Database.saveTrendMonitorSignal(signalData, isaved_name);
             }
             catch
             {
+                // The failure goes to the callback the save attached, so it is not taken as saved.
+                if (_UIinterface != null)
+                    _UIinterface.SetTrendMonitorInfo(new VFD_DataStructure.Info() { Information = "save error" });
             }
         }
         public void ClearSignal()
         {
-            signalData.Clear();
+            lock (_lock)
+                signalData.Clear();
         }
         public List<VFD_DataStructure.SIGNAL> LoadSignalData(string isaved_name)
         {

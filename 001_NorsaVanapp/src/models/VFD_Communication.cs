@@ -565,7 +565,9 @@ namespace NorsaVan.app.models
         {
             try
             {
-                VFD_CommunicationCore.SPort.Write(Detectbuf_rtu, 0, 8);
+                // The probe goes to the configured address, and its echo is checked against it.
+                byte[] probe = new VFD_CommunicationCore().GetRTU_Detectbuf_Packet(VFD_GlobalValue.VFD_Address);
+                VFD_CommunicationCore.SPort.Write(probe, 0, 8);
                 Thread.Sleep(100);
                 // Whatever arrived within 100 ms is read in one go. A slower or split reply gives
                 // a count other than 8 and the check fails.
@@ -574,7 +576,7 @@ namespace NorsaVan.app.models
                 VFD_CommunicationCore.SPort.Read(Packet_again, 0, Count);
                 if (Count == 8)
                 {
-                    if (Packet_again[0] == VFD_GlobalValue.VFD_Address && Packet_again[1] == 0x08 && Packet_again[6] == 0x5F && Packet_again[7] == 0x24)
+                    if (Packet_again[0] == VFD_GlobalValue.VFD_Address && Packet_again[1] == 0x08 && Packet_again[6] == probe[6] && Packet_again[7] == probe[7])
                     {
                         return true;
                     }
@@ -778,6 +780,10 @@ namespace NorsaVan.app.models
 
                 if (Packet_again[0] == 0x4C && Packet_again[1] == 0x54)
                 {
+                    // The type byte is overridden first, as in ReadAll, so the cached factor is
+                    // the one the value is decoded with.
+                    if ((Packet_again[12] == 11) && (Packet_again[13] == 129))
+                        Packet_again[10] = 1;
                     // For addresses 0x2200 to 0x22FF, the scale factor is cached the first time
                     // the register is read, so WriteParameter can later use it. This lookup throws
                     // if ReadAll has not created ParameterDot yet.
@@ -787,8 +793,6 @@ namespace NorsaVan.app.models
                         Dot1 = Math.Abs(Dot1);
                         ParameterDot.Add(parameter, Dot1);
                     }
-                    if ((Packet_again[12] == 11) && (Packet_again[13] == 129))
-                        Packet_again[10] = 1;
                     // The raw value is big-endian: byte 21 is the high byte. For example, 0x17 and
                     // 0x70 give 6000, which the type byte then scales.
                     double Message = myComCore.DecoderPacketType(Packet_again[10], Packet_again[21] << 8 | Packet_again[22]);
@@ -1301,6 +1305,9 @@ namespace NorsaVan.app.models
             {
                  GetModelID();
             }
+            // Null when the model could not be read (the port is closed or the reply is bad).
+            if (VFD_GlobalValue.Model_STR == null)
+                return null;
             return VFD_GlobalValue.Model_STR.Substring(0, 7);
         }
 
@@ -1910,11 +1917,12 @@ namespace NorsaVan.app.models
         /// </summary>
         public static bool Unique_connect()
         {
-            VFD_GlobalValue.Tool_SPort.PortName = VFD_CommunicationCore.SPort.PortName;
+            // An open port takes no new name, so one left open by an earlier call is closed first.
             if (VFD_GlobalValue.Tool_SPort.IsOpen)
             {
                 VFD_GlobalValue.Tool_SPort.Close();
             }
+            VFD_GlobalValue.Tool_SPort.PortName = VFD_CommunicationCore.SPort.PortName;
             VFD_GlobalValue.Tool_SPort.BaudRate = VFD_CommunicationCore.SPort.BaudRate;
             VFD_GlobalValue.Tool_SPort.Parity = VFD_CommunicationCore.SPort.Parity;
             VFD_GlobalValue.Tool_SPort.StopBits = VFD_CommunicationCore.SPort.StopBits;

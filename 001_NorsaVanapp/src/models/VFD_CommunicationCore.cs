@@ -44,7 +44,8 @@ namespace NorsaVan.app.models
         };
 
 
-        public static SerialPort SPort = new SerialPort();
+        /// <summary>Made, with its timeouts and buffer, by the first instance.</summary>
+        public static SerialPort SPort = null;
         public static Comport_Model comport_model;
         private delegate double decoder(int value);
         //            00
@@ -94,9 +95,9 @@ namespace NorsaVan.app.models
         {
             if (VFD_CommunicationCore.SPort == null)
             {
+                VFD_CommunicationCore.SPort = new SerialPort();
                 VFD_CommunicationCore.SPort.WriteTimeout = 3000;
                 VFD_CommunicationCore.SPort.ReadTimeout = 3000;
-                VFD_CommunicationCore.SPort = new SerialPort();
                 VFD_CommunicationCore.SPort.ReadBufferSize = 4096;
             }
 
@@ -214,11 +215,11 @@ namespace NorsaVan.app.models
             Packet_ASCII[2] = (Chr2Hx((byte)(VFD_Address & 0xF)));
             Packet_ASCII[3] = Chr2Hx(0 & 0xF);  //3~6 modus command 03
             Packet_ASCII[4] = Chr2Hx((byte)Function_ComCode.Read & 0xF);  //3~6 modus command 03
-            Packet_ASCII[5] = (Chr2Hx((byte)(Parameter >> 12)));
+            Packet_ASCII[5] = (Chr2Hx((byte)(Parameter >> 12 & 0xF)));
             Packet_ASCII[6] = (Chr2Hx((byte)(Parameter >> 8 & 0xF)));
             Packet_ASCII[7] = (Chr2Hx((byte)(Parameter >> 4 & 0xF)));
             Packet_ASCII[8] = (Chr2Hx((byte)(Parameter & 0xF)));
-            Packet_ASCII[9] = (Chr2Hx((byte)(DataLength >> 12)));
+            Packet_ASCII[9] = (Chr2Hx((byte)(DataLength >> 12 & 0xF)));
             Packet_ASCII[10] = (Chr2Hx((byte)(DataLength >> 8 & 0xF)));
             Packet_ASCII[11] = (Chr2Hx((byte)(DataLength >> 4 & 0xF)));
             Packet_ASCII[12] = (Chr2Hx((byte)(DataLength & 0xF)));
@@ -273,11 +274,11 @@ namespace NorsaVan.app.models
             Packet_ASCII[2] = (Chr2Hx((byte)(VFD_Address & 0xF)));
             Packet_ASCII[3] = Chr2Hx(0 & 0xF);  //3~6 modus command 06
             Packet_ASCII[4] = Chr2Hx((byte)Function_ComCode.Write);  //3~6 modus command 06
-            Packet_ASCII[5] = (Chr2Hx((byte)(Parameter >> 12)));
+            Packet_ASCII[5] = (Chr2Hx((byte)(Parameter >> 12 & 0xF)));
             Packet_ASCII[6] = (Chr2Hx((byte)(Parameter >> 8 & 0xF)));
             Packet_ASCII[7] = (Chr2Hx((byte)(Parameter >> 4 & 0xF)));
             Packet_ASCII[8] = (Chr2Hx((byte)(Parameter & 0xF)));
-            Packet_ASCII[9] = (Chr2Hx((byte)(Data >> 12)));
+            Packet_ASCII[9] = (Chr2Hx((byte)(Data >> 12 & 0xF)));
             Packet_ASCII[10] = (Chr2Hx((byte)(Data >> 8 & 0xF)));
             Packet_ASCII[11] = (Chr2Hx((byte)(Data >> 4 & 0xF)));
             Packet_ASCII[12] = (Chr2Hx((byte)(Data & 0xF)));

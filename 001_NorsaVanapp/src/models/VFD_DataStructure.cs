@@ -863,9 +863,10 @@ namespace NorsaVan.app.models
             }
             if (CastLevel == 0)
             {
-                if (strValue[0].min.IndexOf(".") > -1)
+                // A decimal point in any bound means the culture-fixed parse of level 2.
+                if (strValue.Exists(v => v.min.IndexOf(".") > -1 || v.max.IndexOf(".") > -1))
                 {
-                    CastLevel = 3;
+                    CastLevel = 2;
                 }
                 else
                 {

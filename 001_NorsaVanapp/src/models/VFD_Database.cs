@@ -61,13 +61,8 @@ namespace NorsaVan.app.models
             CONNECTIONS signal = (CONNECTIONS)iData;
             string commandText =
                 "insert into connections (product_id,saved_name,connection_parameters,default_connection,created_at,updated_at) values (" +
-                "'" + signal.product_id + "'," +
-                "'" + signal.saved_name + "'," +
-                "'" + signal.connection_parameter + "'," +
-                "'" + signal.default_connection + "'," +
-                "'" + signal.created_at + "'," +
-                "'" + signal.updated_at + "');";
-            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, count, "USERDATA.db");
+                "@product_id,@saved_name,@connection_parameters,@default_connection,@created_at,@updated_at);";
+            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, count, "USERDATA.db", ConnectionParameters(signal));
         }
 
         /// <summary>
@@ -443,8 +438,8 @@ namespace NorsaVan.app.models
             DataTable dt;
             int _did;
 
-            commandText = "SELECT id from registered_devices where device_sn = '" + _settingDict["device_sn"] + "'";
-            dt = VFD_SqliteCore.GetDataTable(commandText, "BURNIN.db");
+            commandText = "SELECT id from registered_devices where device_sn = @device_sn";
+            dt = VFD_SqliteCore.GetDataTable(commandText, "BURNIN.db", new SQLiteParameter("@device_sn", _settingDict["device_sn"]));
 
             if (dt.Rows.Count == 0)
             {
@@ -454,9 +449,10 @@ namespace NorsaVan.app.models
             _did = Convert.ToInt32(dt.Rows[0][0]);
 
             commandText = "insert into burnin_logs (device_id,log_time,log_data) values (" +
-                _did + ",'" + _settingDict["log_time"] + "','" +  _settingDict["log_data"] + "');";
+                _did + ",@log_time,@log_data);";
             
-            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "BURNIN.db");
+            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "BURNIN.db",
+                new SQLiteParameter("@log_time", _settingDict["log_time"]), new SQLiteParameter("@log_data", _settingDict["log_data"]));
 
             return true;
 
@@ -536,13 +532,27 @@ namespace NorsaVan.app.models
 
             string commandText =
                 "update connections set " +
-                "[product_id] = '" + connection.product_id + "'," +
-                "[connection_parameters] = '" + connection.connection_parameter + "'," +
-                "[saved_name] = '" + connection.saved_name + "'," +
-                "[created_at] = '" + connection.created_at + "'," +
-                "[updated_at] = '" + connection.updated_at + "' where" +
-                " [default_connection] = '" + connection.default_connection + "';";
-            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "USERDATA.db");
+                "[product_id] = @product_id," +
+                "[connection_parameters] = @connection_parameters," +
+                "[saved_name] = @saved_name," +
+                "[created_at] = @created_at," +
+                "[updated_at] = @updated_at where" +
+                " [default_connection] = @default_connection;";
+            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "USERDATA.db", ConnectionParameters(connection));
+        }
+
+        /// <summary>
+        /// A connection's fields as the statements' parameters, each stored as its text as before.
+        /// </summary>
+        private static SQLiteParameter[] ConnectionParameters(CONNECTIONS connection)
+        {
+            return new SQLiteParameter[] {
+                new SQLiteParameter("@product_id", connection.product_id.ToString()),
+                new SQLiteParameter("@saved_name", connection.saved_name),
+                new SQLiteParameter("@connection_parameters", connection.connection_parameter),
+                new SQLiteParameter("@default_connection", connection.default_connection.ToString()),
+                new SQLiteParameter("@created_at", connection.created_at),
+                new SQLiteParameter("@updated_at", connection.updated_at) };
         }
 
         private static void UpdateParameters(string ColumnName, string KeyWord,object iData)
@@ -614,8 +624,8 @@ namespace NorsaVan.app.models
                                     continue;
                                 commandText = "update  parameter_options  set option_value ='" + iData.Rows[j]["option_value"].ToString() +
                                 "' WHERE product_parameter_id = " +
-                                "(SELECT pp.id FROM product_parameters pp WHERE pp.parameter_id = " + _id + ");";
-                                VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "VFD.db");
+                                "(SELECT pp.id FROM product_parameters pp WHERE pp.product_id = @product_id AND pp.parameter_id = " + _id + ");";
+                                VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "VFD.db", new SQLiteParameter("@product_id", _did));
                                 break;
                             case "option_description":
                                 if (iData.Rows[j]["option_description"] == DBNull.Value)
@@ -624,8 +634,8 @@ namespace NorsaVan.app.models
                                 "' WHERE cid = '" + VFD_GlobalValue.DB_LCID + "'" +
                                 "AND object_type = 'parameter_options' " +
                                 "AND object_id  =  ( SELECT po.id FROM parameter_options po WHERE po.product_parameter_id = " +
-                                "(SELECT pp.id FROM product_parameters pp WHERE pp.parameter_id = " + _id + "));";
-                                VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "VFD.db");
+                                "(SELECT pp.id FROM product_parameters pp WHERE pp.product_id = @product_id AND pp.parameter_id = " + _id + "));";
+                                VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "VFD.db", new SQLiteParameter("@product_id", _did));
                                 break;
                             case "parameter_description":
                                 if (iData.Rows[j]["parameter_description"] == DBNull.Value)
@@ -763,10 +773,12 @@ namespace NorsaVan.app.models
         private static DataTable SelectConnection(List<string> ColumnName, List<string> KeyWord)
         {
             string condition = null;
+            List<SQLiteParameter> parameters = new List<SQLiteParameter>();
 
             for (int i = 0; i < ColumnName.Count; i++)
             {
-                condition = condition + ColumnName[i] + "='" + KeyWord[i] + "'";
+                condition = condition + ColumnName[i] + "=@keyword" + i;
+                parameters.Add(new SQLiteParameter("@keyword" + i, KeyWord[i]));
                 if (i != ColumnName.Count - 1)
                 {
                     condition = condition + " or ";
@@ -774,7 +786,7 @@ namespace NorsaVan.app.models
             }
 
             string commandText = "select * from connections where " + condition + ";";
-            return VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db");
+            return VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db", parameters.ToArray());
         }
 
         /// <summary>
@@ -821,13 +833,13 @@ namespace NorsaVan.app.models
 
             if (ColumnName.Count > KeyWord.Count)
             {
-                for (int i = 0; i < (ColumnName.Count - KeyWord.Count); i++)
+                for (int i = KeyWord.Count; i < ColumnName.Count; i++)
                     KeyWord.Add(KeyWord[0]);
             }
 
             if (KeyWord.Count > ColumnName.Count)
             {
-                for (int i = 0; i < (KeyWord.Count - ColumnName.Count); i++)
+                for (int i = ColumnName.Count; i < KeyWord.Count; i++)
                     ColumnName.Add(ColumnName[0]);
             }
 
@@ -883,8 +895,8 @@ namespace NorsaVan.app.models
         private static DataTable SelectSignalProfile(List<string> ColumnName, List<string> KeyWord)
         {
 
-            string commandText = "select * from signal_profiles where " + ColumnName[0] + "='" + KeyWord[0] + "';";
-            return VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db");
+            string commandText = "select * from signal_profiles where " + ColumnName[0] + "=@keyword;";
+            return VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db", new SQLiteParameter("@keyword", KeyWord[0]));
 
         }
 
@@ -918,8 +930,8 @@ namespace NorsaVan.app.models
             switch (iDataTableName)
             {
                 case Table.CONNECTIONS:
-                    commandText = "delete from connections where saved_name = '" + KeyWord + "';";
-                    VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "USERDATA.db");
+                    commandText = "delete from connections where saved_name = @saved_name;";
+                    VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "USERDATA.db", new SQLiteParameter("@saved_name", KeyWord));
                     break;
                 case Table.SIGNAL_VALUES:
                     commandText = "delete from signal_values where signal_profile_id = '" + KeyWord + "';";
@@ -1575,8 +1587,8 @@ namespace NorsaVan.app.models
         //------------------------------------------
         public static DataTable getSignalValues(string save_name)
         {
-            string commandText = "SELECT id From signal_profiles where saved_name = '" + save_name + "'";
-            DataTable dt = VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db");
+            string commandText = "SELECT id From signal_profiles where saved_name = @saved_name";
+            DataTable dt = VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db", new SQLiteParameter("@saved_name", save_name));
 
             if (dt.Rows.Count > 0)
             {
@@ -1629,11 +1641,12 @@ namespace NorsaVan.app.models
         //'------------------------------------------
         public static void saveTrendMonitorSignal(List<SIGNAL> signalData , string save_name)
         {
-            string commandText = "insert into signal_profiles (saved_name) values ('" + save_name + "');";
-            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "USERDATA.db");
+            string commandText = "insert into signal_profiles (saved_name) values (@saved_name);";
+            VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "USERDATA.db", new SQLiteParameter("@saved_name", save_name));
                 
-            commandText = "SELECT id From signal_profiles where saved_name = '"+ save_name +"'";
-            DataTable dt = VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db");
+            // The newest profile of that name is the one just added.
+            commandText = "SELECT id From signal_profiles where saved_name = @saved_name ORDER BY id DESC";
+            DataTable dt = VFD_SqliteCore.GetDataTable(commandText, "USERDATA.db", new SQLiteParameter("@saved_name", save_name));
 
             int signal_profile_id = System.Convert.ToInt32(dt.Rows[0]["id"]);
 

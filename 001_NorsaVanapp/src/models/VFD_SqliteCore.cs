@@ -18,6 +18,7 @@ namespace NorsaVan.app.models
         static object oDBlock = new object();
         static string DBpath = null;
         static List<string> SqlStringList = new List<string>();
+        static List<SQLiteParameter[]> SqlParameterList = new List<SQLiteParameter[]>();
         static SQLiteConnection siganl_icn = null;
         static SQLiteTransaction signal_SqlTransaction= null;
         static int insertCount = 0;
@@ -67,7 +68,9 @@ namespace NorsaVan.app.models
             }
             else
             {
-                SqlSelectString = "SELECT tbl_name from sqlite_master";
+                // An index has a row of its own under its table's name, so the names are taken
+                // once each.
+                SqlSelectString = "SELECT DISTINCT tbl_name from sqlite_master";
 
                 // The "LOC_" prefix reads the shipped copy in the working directory without a
                 // password; the plain name reads the encrypted copy under APPDATA.
@@ -261,14 +264,15 @@ namespace NorsaVan.app.models
         /// <summary>
         /// Statements accumulate in a shared static list and run only when the list size equals
         /// count. Callers sharing the list must agree on count. If a batch fails it is dropped and
-        /// nothing is rethrown.
+        /// nothing is rethrown. The parameters go with their statement.
         /// </summary>
-        public static void SQLiteInsertUpdateDelete(string SqlSelectString, int count, string db)
+        public static void SQLiteInsertUpdateDelete(string SqlSelectString, int count, string db, params SQLiteParameter[] parameters)
         {
             lock (oDBlock)
             {
 
                 SqlStringList.Add(SqlSelectString);
+                SqlParameterList.Add(parameters);
 
                 // The check is for equality, so a count below the current list size never triggers
                 // a flush.
@@ -281,15 +285,18 @@ namespace NorsaVan.app.models
                         for (int i = 0; i < count; i++)
                         {
                             SQLiteCommand sc = new SQLiteCommand(SqlStringList[i], cn);
+                            sc.Parameters.AddRange(SqlParameterList[i]);
                             sc.ExecuteNonQuery();
                         }
                         myTrans.Commit();
                         SqlStringList.Clear();
+                        SqlParameterList.Clear();
                         if (cn.State == ConnectionState.Open)
                             cn.Close();
                     }catch(Exception e)
                     {
                         SqlStringList.Clear();
+                        SqlParameterList.Clear();
                         Console.WriteLine(e);
 
                         if (cn.State == ConnectionState.Open)
@@ -303,7 +310,7 @@ namespace NorsaVan.app.models
 
         }
 
-        public static DataTable GetDataTable(string SQLiteString, string db)
+        public static DataTable GetDataTable(string SQLiteString, string db, params SQLiteParameter[] parameters)
         {
             DataTable workingdtb = new DataTable();
             lock (oDBlock)
@@ -311,6 +318,7 @@ namespace NorsaVan.app.models
                 SQLiteConnection cn = OpenConn(db);
 
                 SQLiteDataAdapter UserDBAdapter = new SQLiteDataAdapter(SQLiteString, cn);
+                UserDBAdapter.SelectCommand.Parameters.AddRange(parameters);
                 DataSet UserDBSet = new DataSet();
                 UserDBSet.Clear();
                 UserDBAdapter.Fill(UserDBSet);
