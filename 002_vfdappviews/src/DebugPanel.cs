@@ -87,6 +87,7 @@ namespace vfd.app.views
            // Saves to the current working directory. Format "hh" is the 12-hour clock, so morning
            // and evening captures in the same minute can share a name.
            bmp.Save(string.Format("Screen_{0}_{1}.png",DateTime.Now.ToString("yyyyMMdd_hhmmss"),pmMgr.GetMainPageName()),System.Drawing.Imaging.ImageFormat.Png);
+           bmp.Dispose();
         }
 
         /// <summary>
@@ -104,8 +105,14 @@ namespace vfd.app.views
 
         public void Write(string i_sOutput)
         {
-            // Invoke marshals to the UI thread because messages can arrive from worker threads; it
-            // throws if the window handle does not exist yet.
+            // Invoke marshals to the UI thread because messages can arrive from worker threads.
+            // Before the panel is shown or after it is closed there is no window to take them,
+            // and they go to the console.
+            if (!this.IsHandleCreated)
+            {
+                Console.Write(i_sOutput);
+                return;
+            }
             this.Invoke((MethodInvoker)(() => 
             {
                 this.txtMsg.AppendText(i_sOutput);

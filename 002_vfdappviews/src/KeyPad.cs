@@ -539,6 +539,7 @@ namespace vfd.app.views
             g.TranslateTransform(-(float)b.Width / 2, -(float)b.Height / 2);
 
             g.DrawImage(b, new Point(0, 0));
+            g.Dispose();
 
             return bp;
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using VFD_API;
 using Xunit;
 using static NorsaVan.app.models.VFD_DataStructure;
@@ -91,7 +92,7 @@ namespace VFD.Tests
             _screens.Bench.Link.Drive = drive;
             try
             {
-                _screens.Bench.Connect();
+                VFD_API.VFDService service = _screens.Bench.Connect();
                 _screens.Run(() => _screens.Pages.ShowPage("frm010_Main"));
                 _screens.Click("btnDriveStatus");
                 Assert.IsType<vfd.app.views.pages.frm070_DriveStatusFaultHistory>(_screens.Top);
@@ -103,6 +104,14 @@ namespace VFD.Tests
                 Assert.False(fault());
                 drive.Fault(4);
                 _screens.Until(fault);
+
+                // A fault trace refresh lets go of the rows it replaces.
+                _screens.Click("btnFaultTrace");
+                Control inner = _screens.Find<Control>("pnlFaultTraceInner");
+                List<Control> rows = _screens.Run(() => inner.Controls.Cast<Control>().Where(row => "Monitors" != row.Name && "Value" != row.Name).ToList());
+                Assert.NotEmpty(rows);
+                _screens.Run(() => ((vfd.app.views.pages.frm070_DriveStatusFaultHistory)_screens.Top)._putOnFaultTrace(service.GetFaultTraceLayout()));
+                Assert.All(rows, row => Assert.True(row.IsDisposed));
                 _screens.Click("btnBack");
             }
             finally

@@ -99,5 +99,14 @@ namespace VFD.Tests
             List<string> more = XlsLines(Path.Combine(Folder, "long.xls"), 1);
             Assert.Equal(new[] { "10:00|1|65530", "10:00|1|69999" }, new[] { more.First(), more.Last() });
         }
+
+        [Fact]
+        public void CsvExportsCarryTheHeaderAndEveryRow()
+        {
+            ExportFileCSV.ExportTrend(Samples, TrendConfig("trend.csv"));
+
+            Assert.Equal(new[] { "\"VFD\"", "\"Drive type: EVO series\"", "\"Model: EVO8000\"", "\"Software: 0.18\"", "", "\"Time\",\"Channel\",\"Value\"",
+                "\"2026-12-13 10:00:00:0000\",\"1\",\"60\"", "\"2026-12-13 10:00:00:1000\",\"3\",\"3.5\"" }, File.ReadAllLines(Path.Combine(Folder, "trend.csv")));
+        }
     }
 }

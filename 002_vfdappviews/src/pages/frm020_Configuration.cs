@@ -91,6 +91,7 @@ namespace vfd.app.views.pages
             // it opens it.
             proc.StartInfo.FileName = url;
             proc.Start();
+            proc.Dispose();
         }
 
         private void btnOpen_Click(object sender, EventArgs e)

@@ -264,7 +264,7 @@ namespace vfd.app.views.pages
             for (int i = 0; i < ltxtValues.Count; ++i)
             {
        
-                ltxtValues[i].TextChanged -= ltxtValuesEH[i];             
+                ltxtValues[i].Leave -= ltxtValuesEH[i];             
             }
             ltxtValuesEH.Clear();
 
@@ -492,6 +492,17 @@ namespace vfd.app.views.pages
             });
         }
 
+        /// <summary>
+        /// A load that threw leaves this page as it was, without its blocking wait.
+        /// </summary>
+        private void bwNext_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (null != e.Error)
+            {
+                pmMgr.ShowBlockingWaiting(false);
+            }
+        }
+
         private System.ComponentModel.IContainer components = null;
 
         protected override void Dispose(bool disposing)
@@ -668,6 +679,7 @@ namespace vfd.app.views.pages
             // bwNext
             // 
             this.bwNext.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bwNext_DoWork);
+            this.bwNext.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bwNext_RunWorkerCompleted);
             // 
             // frm050_AutoTune
             // 

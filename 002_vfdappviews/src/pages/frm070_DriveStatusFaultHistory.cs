@@ -425,11 +425,13 @@ namespace vfd.app.views.pages
             int nPaddingY = _nPaddingY;
             int top = _faultTraceFirstY;
 
-            // Only the value rows from the last fill are removed; the two header labels stay in
-            // place.
+            // Only the value rows from the last fill are removed, with the fonts made for them;
+            // the two header labels stay in place.
             foreach(Control c in _lFaultTraceComponents)
             {
                 pnlFaultTraceInner.Controls.Remove(c);
+                c.Font.Dispose();
+                c.Dispose();
             }
             _lFaultTraceComponents.Clear();
 

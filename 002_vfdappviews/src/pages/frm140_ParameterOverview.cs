@@ -634,9 +634,10 @@ namespace vfd.app.views.pages
                 if (r.Cells[_workingValueIdx].Style.ForeColor == Color.White)
                 {
                     // The same A2 rule as in CellValueChanged applies here. Red cells for A2 codes
-                    // below 32 still hold "GG.NN" text, so they are packed back into group * 128 +
-                    // number before writing.
-                    if (r.Cells[_idIdx].Value.ToString().Substring(0, 2).Equals("A2") && (Convert.ToInt32(r.Cells[_idIdx].Value.ToString().Substring(3, 2)) < 32))
+                    // below 32 that hold "GG.NN" text are packed back into group * 128 + number
+                    // before writing; a plain number is written as it is.
+                    if (r.Cells[_idIdx].Value.ToString().Substring(0, 2).Equals("A2") && (Convert.ToInt32(r.Cells[_idIdx].Value.ToString().Substring(3, 2)) < 32)
+                        && r.Cells[_workingValueIdx].Value.ToString().Length == 5)
                     {
                         string g_index = r.Cells[_workingValueIdx].Value.ToString().Substring(0, 2);
                         int p_index = Convert.ToInt32(r.Cells[_workingValueIdx].Value.ToString().Substring(3, 2));
@@ -1088,7 +1089,8 @@ namespace vfd.app.views.pages
 
         private void bwUploadData_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            lblMessage.Text = "";
+            // The workers reach the page's controls through Invoke, on the UI thread.
+            Invoke(new MethodInvoker(() => lblMessage.Text = ""));
             List<string> errorparams = new List<string>();
             List<int> cell_idx = new List<int>();
             string safemode = "reserved";
@@ -1118,7 +1120,7 @@ namespace vfd.app.views.pages
             VFDAPIService.GetInst().Unique_close();
             if(_reloadVFDdata == null)
             {
-                lblMessage.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_reloadfail");
+                Invoke(new MethodInvoker(() => lblMessage.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_reloadfail")));
             }
             else
             {
@@ -1138,7 +1140,7 @@ namespace vfd.app.views.pages
                     if (errorparams.Count > 0)
                     {
                         VFDAPIService.GetInst().DefaultConnectionExist();
-                        DataTable _dtCurrent = GetContentAsDataTable();
+                        DataTable _dtCurrent = (DataTable)Invoke(new Func<DataTable>(() => GetContentAsDataTable()));
                         foreach (string tadx in errorparams)
                         {
                             // The "reserved" item and H codes are skipped, so only visible
@@ -1147,7 +1149,7 @@ namespace vfd.app.views.pages
                             {
                                 int b;
                                 DataTable _paramlist = new DataTable();
-                                for (b = 0; b < dgvData.Rows.Count; b++)
+                                for (b = 0; b < _dtCurrent.Rows.Count; b++)
                                 {
                                     if (tadx.ToUpper() == _dtCurrent.Rows[b][1].ToString().ToUpper())
                                     {
@@ -1273,7 +1275,7 @@ namespace vfd.app.views.pages
 
         private void bwCompareFile_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            lblMessage.Text = "";
+            Invoke(new MethodInvoker(() => lblMessage.Text = ""));
             DataTable _dtCurrent = new DataTable();
             List<string> errorparams = new List<string>();
             Dictionary<string, int> no_use = new Dictionary<string, int>();
@@ -1303,7 +1305,7 @@ namespace vfd.app.views.pages
                 VFDAPIService.GetInst().Unique_close();
                 if(_reloadVFDdata == null || _reloadVFDMemdata == null)
                 {
-                    lblMessage.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_reloadfail");
+                    Invoke(new MethodInvoker(() => lblMessage.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_reloadfail")));
                 }
                 else if (_reloadVFDdata.Count == _reloadVFDMemdata.Count)
                 {
@@ -1403,7 +1405,7 @@ namespace vfd.app.views.pages
         {
             bool writeVFDstatus = false;
 
-            lblMessage.Text = "";
+            Invoke(new MethodInvoker(() => lblMessage.Text = ""));
             Invoke(new MethodInvoker(() =>
             {
                 pmMgr.ShowBlockingWaiting(true);
@@ -1412,7 +1414,7 @@ namespace vfd.app.views.pages
             {
                 // The grid is snapshotted before the write, so the upload started after a
                 // successful write compares positions against the current rows.
-                _dtOrigin = GetContentAsDataTable();
+                _dtOrigin = (DataTable)Invoke(new Func<DataTable>(() => GetContentAsDataTable()));
 
                 Dictionary<string, int> no_use = new Dictionary<string, int>(); //not use
                 cp_file = false;
@@ -1441,6 +1443,7 @@ namespace vfd.app.views.pages
             }));
 
             if(writeVFDstatus == false)
+            Invoke(new MethodInvoker(() =>
             {
                 // Only the first seven characters of Model_STR select the failure text, and
                 // Substring throws if the model string is shorter than seven characters.
@@ -1459,7 +1462,7 @@ namespace vfd.app.views.pages
                 else if (VFD_GlobalValue.Model_STR.Substring(0, 7).Equals("EVO6803"))
                     lblMessage.Text = pmMgr.GetTranslateString("frm140_ParameterOverview_writefail_6800");
 
-            }
+            }));
                 
         }
 

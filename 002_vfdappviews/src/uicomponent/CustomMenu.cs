@@ -170,7 +170,8 @@ namespace vfd.app.views.uicomponent {
         protected CustomMenu recusriveFind(CustomMenu cm, Point pTest) {
             CustomMenu cmResult = null;
 
-            if (cm.include(pTest)) {
+            // A hidden (closed) submenu does not hold the point.
+            if (cm.Visible && cm.include(pTest)) {
                 cmResult = cm;
             } else if (0 != cm.Controls.Count) {
                 foreach (Control ctrlTest in cm.Controls) {
@@ -290,14 +291,14 @@ namespace vfd.app.views.uicomponent {
             }
 
             /// <summary>
-            /// Only items with children open a submenu, and other open submenus close first so one
-            /// branch shows. The submenu sits one item width left of this menu, level with this
+            /// Only items with children open a submenu, and the open submenus of this item's own
+            /// menu close first so one branch shows. The submenu sits one item width left of this menu, level with this
             /// row, and is added to the menu's parent. With the menu at (500,100), an item 200 wide
             /// at Y 60 places it at (300,160).
             /// </summary>
             private void CustomMenuItem_MouseHover(object sender, EventArgs e) {
                 if (0 < this.SubMenu.Controls.Count) {
-                    _root.RemoveAllSubMenu();
+                    ((CustomMenu)this.Parent).RemoveAllSubMenu();
 
                     Point pLoc = this.Parent.Location;
                     this.SubMenu.Location = new Point(pLoc.X - this.Width, pLoc.Y + this.Location.Y);
@@ -325,8 +326,9 @@ namespace vfd.app.views.uicomponent {
             }
 
             public void Clear() {
-                if (0 < this.SubMenu.Controls.Count) {
-                    this.Parent.Controls.Remove(SubMenu);
+                // The submenu was added to the menu's parent when shown.
+                if (0 < this.SubMenu.Controls.Count && null != this.SubMenu.Parent) {
+                    this.SubMenu.Parent.Controls.Remove(SubMenu);
                 }
             }
             #endregion //自訂方法

@@ -76,7 +76,9 @@ namespace vfd.app.views.uicomponent {
         public void ReloadRes(String i_sPath) {
             _sImgPath = i_sPath;
 
+            HashSet<Image> hsOld = new HashSet<Image>();
             if (eImageMode.em_Path == ImageMode) {
+                hsOld.UnionWith(_dicImgs.Values);
                 _dicImgs.Clear();
                 _dicImgs.Add(EStatus.es_N, _resizeImage(i_sPath + "_n.png", i_sPath + "_n.png", this));
                 _dicImgs.Add(EStatus.es_P, _resizeImage(i_sPath + "_p.png", i_sPath + "_n.png", this));
@@ -94,6 +96,10 @@ namespace vfd.app.views.uicomponent {
 			// Throws KeyNotFoundException if no images were ever stored, as in em_Image mode
 			// without SetImages.
 			this.BackgroundImage = (this.Enabled) ? this._dicImgs[EStatus.es_N] : this._dicImgs[EStatus.es_D];
+            // The images an earlier call loaded from files are let go once replaced.
+            foreach (Image iOld in hsOld) {
+                iOld.Dispose();
+            }
         }
 		#endregion //使用方法
 		
@@ -148,10 +154,11 @@ namespace vfd.app.views.uicomponent {
 				}
 			} else {
 				iResult = new Bitmap(this.Size.Width, this.Size.Height);
-                Image iTest = Image.FromFile(sPath);
-                Graphics gr = Graphics.FromImage(iResult);
-                gr.SmoothingMode = SmoothingMode.AntiAlias;
-                gr.DrawImage(iTest, new RectangleF(0, 0, this.Size.Width, this.Size.Height), new RectangleF(0, 0, iTest.Width, iTest.Height), GraphicsUnit.Pixel);
+                using (Image iTest = Image.FromFile(sPath))
+                using (Graphics gr = Graphics.FromImage(iResult)) {
+                    gr.SmoothingMode = SmoothingMode.AntiAlias;
+                    gr.DrawImage(iTest, new RectangleF(0, 0, this.Size.Width, this.Size.Height), new RectangleF(0, 0, iTest.Width, iTest.Height), GraphicsUnit.Pixel);
+                }
 			}
 
 			return iResult;
@@ -178,7 +185,8 @@ namespace vfd.app.views.uicomponent {
             if (null != this.BackgroundImage) {
                 g.DrawImage(this.BackgroundImage, new RectangleF(0, 0, this.Width, this.Height), new RectangleF(0, 0, this.BackgroundImage.Width, this.BackgroundImage.Height), GraphicsUnit.Pixel);
             } else {
-                g.FillRectangle(new SolidBrush(Color.LightGray), this.ClientRectangle);
+                using (SolidBrush brBack = new SolidBrush(Color.LightGray))
+                    g.FillRectangle(brBack, this.ClientRectangle);
             }
 
             PointF pStart = new PointF();
@@ -232,28 +240,31 @@ namespace vfd.app.views.uicomponent {
                     }
             }
 
-            if (-1 == iUnderLinePos) {
-                g.DrawString(sDraw, this.Font, new SolidBrush(cResult), pStart);
-            } else {
-                g.DrawString(sDraw, this.Font, new SolidBrush(cResult), pStart);
-
-                // The underline is shifted by fDelta (about 2 px) and drawn that far above the
-                // measured text bottom.
-                float fDelta = 1.9995f;
-
-                // The first character's width is the whole string's width minus the rest's width,
-                // for example width("Save") - width("ave").
-                if (0 == iUnderLinePos) {// 底線在最左邊
-                    SizeF szChar = g.MeasureString(sDraw, this.Font);
-                    SizeF szRestStr = g.MeasureString(sDraw.Substring(1), this.Font);
-                    g.DrawLine(new Pen(new SolidBrush(cResult)), new PointF(pStart.X + fDelta, pStart.Y + szChar.Height - fDelta), new PointF(pStart.X + fDelta + (szChar.Width - szRestStr.Width), pStart.Y + szChar.Height - fDelta));
+            using (SolidBrush brText = new SolidBrush(cResult))
+            using (Pen penText = new Pen(cResult)) {
+                if (-1 == iUnderLinePos) {
+                    g.DrawString(sDraw, this.Font, brText, pStart);
                 } else {
-                    // The underline runs from the width of the text before the marked character to
-                    // the width including it. For "Sa&ve" that is width("Sa") to width("Sav"),
-                    // under 'v'.
-                    SizeF szOriStr = g.MeasureString(sDraw.Substring(0, iUnderLinePos), this.Font);
-                    SizeF szStr = g.MeasureString(sDraw.Substring(0, iUnderLinePos + 1), this.Font);
-                    g.DrawLine(new Pen(new SolidBrush(cResult)), new PointF(pStart.X + szOriStr.Width - fDelta, pStart.Y + szOriStr.Height - fDelta), new PointF(pStart.X + szStr.Width - fDelta, pStart.Y + szOriStr.Height - fDelta));
+                    g.DrawString(sDraw, this.Font, brText, pStart);
+
+                    // The underline is shifted by fDelta (about 2 px) and drawn that far above the
+                    // measured text bottom.
+                    float fDelta = 1.9995f;
+
+                    // The first character's width is the whole string's width minus the rest's width,
+                    // for example width("Save") - width("ave").
+                    if (0 == iUnderLinePos) {// 底線在最左邊
+                        SizeF szChar = g.MeasureString(sDraw, this.Font);
+                        SizeF szRestStr = g.MeasureString(sDraw.Substring(1), this.Font);
+                        g.DrawLine(penText, new PointF(pStart.X + fDelta, pStart.Y + szChar.Height - fDelta), new PointF(pStart.X + fDelta + (szChar.Width - szRestStr.Width), pStart.Y + szChar.Height - fDelta));
+                    } else {
+                        // The underline runs from the width of the text before the marked character to
+                        // the width including it. For "Sa&ve" that is width("Sa") to width("Sav"),
+                        // under 'v'.
+                        SizeF szOriStr = g.MeasureString(sDraw.Substring(0, iUnderLinePos), this.Font);
+                        SizeF szStr = g.MeasureString(sDraw.Substring(0, iUnderLinePos + 1), this.Font);
+                        g.DrawLine(penText, new PointF(pStart.X + szOriStr.Width - fDelta, pStart.Y + szOriStr.Height - fDelta), new PointF(pStart.X + szStr.Width - fDelta, pStart.Y + szOriStr.Height - fDelta));
+                    }
                 }
             }
 		}

@@ -70,6 +70,7 @@ namespace vfd.app.views.uicomponent
         {
             if (_emTypeCur != type)
             {
+                if (null != _monitorCur) _monitorCur.Dispose();
                 this.Controls.Clear();
 
                 switch (type)

@@ -38,6 +38,7 @@ namespace vfd.app.views.uicomponent
 
                 // The board is square on the control width; the paint step below centres it
                 // vertically when the control is taller than wide.
+                if (null != _Board) _Board.Dispose();
                 this._Board = new Bitmap(this.Size.Width, this.Size.Width);
                 Graphics g = Graphics.FromImage(_Board);
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
@@ -72,10 +73,11 @@ namespace vfd.app.views.uicomponent
                         g.TranslateTransform(_Board.Width / 2f, _Board.Height / 2f);
                         g.RotateTransform(3);
                         g.TranslateTransform(-_Board.Width / 2f, -_Board.Height / 2f);
+                        // pX already follows the width, so the ticks scale with it once.
                         if ((i % 30) == 0)
-                            g.DrawLine(p0, (float)(baseWidth * fDrawRatioWidth) / 2, pX, fWidth / 2, (float)(pX * 2.5 * fDrawRatioWidth));
+                            g.DrawLine(p0, (float)(baseWidth * fDrawRatioWidth) / 2, pX, fWidth / 2, (float)(pX * 2.5));
                         else
-                            g.DrawLine(p1, (float)(baseWidth * fDrawRatioWidth) / 2, pX, fWidth / 2, pX * 2.0f * fDrawRatioWidth);
+                            g.DrawLine(p1, (float)(baseWidth * fDrawRatioWidth) / 2, pX, fWidth / 2, pX * 2.0f);
                     }
                 }
 
@@ -107,6 +109,7 @@ namespace vfd.app.views.uicomponent
 
                 {//draw hand
                     float fHandThick = 2 * fDrawRatioWidth;
+                    if (null != _Hand) _Hand.Dispose();
                     _Hand = new Bitmap((int)fWidth, (int)fHeight);
                     // The hand is a thin triangle pointing straight up from the centre; rotating
                     // the whole bitmap about its centre turns it into position.
@@ -134,7 +137,7 @@ namespace vfd.app.views.uicomponent
                 new RectangleF(0, 0, Width, Width),
                 GraphicsUnit.Pixel);
 
-            Image hand = rotateImage(_Hand, _calculateAngle(value));
+            using (Image hand = rotateImage(_Hand, _calculateAngle(value)))
             g2.DrawImage(hand,
                new RectangleF(0, nOffsetY, Width, Width),
                new RectangleF(0, 0, Width, Width),

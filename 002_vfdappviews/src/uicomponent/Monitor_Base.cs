@@ -126,6 +126,7 @@ namespace vfd.app.views.uicomponent
             g.RotateTransform((float)angle);
             g.TranslateTransform(-(float)b.Width / 2, -(float)b.Height / 2);
             g.DrawImage(b, new Point(0, 0));
+            g.Dispose();
 
             return returnBitmap;
         }

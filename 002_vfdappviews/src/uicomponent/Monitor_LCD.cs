@@ -48,14 +48,13 @@ namespace vfd.app.views.uicomponent
                     sevebSegmentArray1.Size = new Size((int)(fWidth * nNumOfDigit), nHeight);
                     sevebSegmentArray1.SetFontColor(_FontColor);
                     sevebSegmentArray1.SetFontDarkColor(_FontDarkColor);
-                    // Resets the digits to minValue on every resize, so a value shown before the
-                    // resize is replaced.
-                    sevebSegmentArray1.SetValue(minValue);
+                    // The rebuilt digits and the sign labels show the current value again.
+                    sevebSegmentArray1.SetValue(value);
                     label1.Location = new Point(paddingX, nTop);
-                    label1.ForeColor = _FontDarkColor;
+                    label1.ForeColor = (0 < value) ? _FontColor : _FontDarkColor;
                     // The minus label sits half a digit height below the plus label.
                     label2.Location = new Point(paddingX, label1.Location.Y + sevebSegmentArray1.Height / 2);
-                    label2.ForeColor = _FontDarkColor;
+                    label2.ForeColor = (0 > value) ? _FontColor : _FontDarkColor;
                 }
             }
         }
@@ -69,8 +68,8 @@ namespace vfd.app.views.uicomponent
         }
 
         /// <summary>
-        /// Must be called before the next resize to take effect, since both this layout and the
-        /// digit array rebuild their cells only on SizeChanged.
+        /// The digit array rebuilds its cells at once; this layout's columns follow on the next
+        /// resize.
         /// </summary>
         public void SetNumOfDigit(int i_n)
         {

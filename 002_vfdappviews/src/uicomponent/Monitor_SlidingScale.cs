@@ -124,9 +124,11 @@ namespace vfd.app.views.uicomponent
                         Width = _rightIcon.Width,
                         Height = _rightIcon.Height
                     }, GraphicsUnit.Pixel);
-                Pen x2 = new Pen(new SolidBrush(Color.FromArgb(255, 0, 113, 188)));
-                x2.Width = 3;
-                g.DrawLine(x2, new Point(_leftIcon.Width, this.Height / 2), new Point(Width - _leftIcon.Width, Height / 2));
+                using (Pen x2 = new Pen(Color.FromArgb(255, 0, 113, 188)))
+                {
+                    x2.Width = 3;
+                    g.DrawLine(x2, new Point(_leftIcon.Width, this.Height / 2), new Point(Width - _leftIcon.Width, Height / 2));
+                }
             }
             catch (Exception)
             {

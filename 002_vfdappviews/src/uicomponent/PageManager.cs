@@ -229,6 +229,8 @@ namespace vfd.app.views.uicomponent
 			// it look frozen while a dialog is open.
 			Bitmap bm = new Bitmap(_frmMain.Width, _frmMain.Height);
 			_frmMain.DrawToBitmap(bm, new Rectangle(0, 0, bm.Width, bm.Height));
+			// The snapshot of an earlier dialog is let go.
+			if (null != _block.BackgroundImage) _block.BackgroundImage.Dispose();
 			_block.BackgroundImage = bm;
 			_blockLevel++;
 		}
@@ -572,13 +574,15 @@ namespace vfd.app.views.uicomponent
 		/// </summary>
 		public float GetDPIScale()
 		{
-			Graphics g = Graphics.FromImage(new Bitmap(10, 10));					
-
-			if (g.DpiX <= g.DpiY)
+			using (Bitmap bm = new Bitmap(10, 10))
+			using (Graphics g = Graphics.FromImage(bm))
 			{
-				return DevelopDPI / g.DpiY;
+				if (g.DpiX <= g.DpiY)
+				{
+					return DevelopDPI / g.DpiY;
+				}
+				return DevelopDPI / g.DpiX;
 			}
-			return DevelopDPI / g.DpiX;
 		}
 
 		/// <summary>

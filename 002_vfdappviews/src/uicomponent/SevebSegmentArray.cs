@@ -24,14 +24,15 @@ namespace vfd.app.views.uicomponent
         }
 
         /// <summary>
-        /// Cells are recreated on every resize, so the digit count and colours take effect only
-        /// here; the text shown is cleared to blanks.
+        /// Cells are recreated on every resize and digit count, so the count and colours take
+        /// effect here; a value already set is shown again.
         /// </summary>
         void SevebSegmentArray_SizeChanged(object sender, EventArgs e)
         {
             foreach (SevenSegment ss in lss)
             {
                 Controls.Remove(ss);
+                ss.Dispose();
             }
             lss.Clear();
             {
@@ -53,6 +54,8 @@ namespace vfd.app.views.uicomponent
                     }
                 }
             }
+            if (double.MinValue != value)
+                handleSetValue(value);
         }
         public void SetFontColor(Color i)
         {
@@ -74,6 +77,7 @@ namespace vfd.app.views.uicomponent
         public void SetNumOfDigit(int i_n)
         {
             this.nNumOfDigit = i_n;
+            SevebSegmentArray_SizeChanged(null, null);
             this.Invalidate();
         }
 
@@ -112,7 +116,8 @@ namespace vfd.app.views.uicomponent
         protected override void handleSetValue(double i_dValue)
         {
             double bVal = Math.Abs(i_dValue);
-            string szVal = bVal.ToString();
+            // Fixed-point with a '.' on every machine, as handleSetValueStr reads it.
+            string szVal = bVal.ToString("0.###############", System.Globalization.CultureInfo.InvariantCulture);
             handleSetValueStr(szVal);
         }
 

@@ -90,8 +90,7 @@ namespace vfd.app.views.uicomponent
 
 		public void InputChar(char i_cInput, bool bEnableDP = false)
 		{
-			// _display is fixed at the construction-time size; later resizes scale the polygons
-			// only through pictureBox1.
+			// _display takes the cell's size on each resize, so the digit is drawn to fit it.
 			if (null == _display)
 				return;
 			string s = string.Format("{0}", i_cInput);

@@ -52,8 +52,9 @@ namespace vfd.app.views.uicomponent
             // The bitmap takes the control's current Size, and the ellipse fills DisplayRectangle,
             // so the circle fits whatever size was set.
             B = new Bitmap(Size.Width, Size.Height);
-            G = Graphics.FromImage(B);
-            G.FillEllipse(new SolidBrush(i_cOn),DisplayRectangle);      
+            using (G = Graphics.FromImage(B))
+            using (SolidBrush brush = new SolidBrush(i_cOn))
+                G.FillEllipse(brush,DisplayRectangle);      
             return B;
             
         }
@@ -90,6 +91,8 @@ namespace vfd.app.views.uicomponent
                 {
                     components.Dispose();
                 }
+                if (null != _bOn) _bOn.Dispose();
+                if (null != _bOff) _bOff.Dispose();
             }
             base.Dispose( disposing );
         }

@@ -594,7 +594,7 @@ namespace vfd.app.views.uicomponent
                                                     {
                                                         if (bNewData)
                                                         {
-                                                            if (0 > lpl[i].Count)
+                                                            if (0 < lpl[i].Count)
                                                             {
                                                                 if (lpfLastPoint[i][0].X - fContinuousCheckThreashold < lpl[i][0].X)
                                                                 {

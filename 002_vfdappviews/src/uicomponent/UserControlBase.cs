@@ -75,7 +75,8 @@ namespace vfd.app.views.uicomponent
             if (Block)
             {
                 var transparentGray = Color.FromArgb(125,128,128,128);
-                e.Graphics.FillRectangle(new SolidBrush(transparentGray), e.ClipRectangle);
+                using (SolidBrush brush = new SolidBrush(transparentGray))
+                    e.Graphics.FillRectangle(brush, e.ClipRectangle);
             }
         }
 

@@ -103,6 +103,10 @@ namespace vfd.app.views.uicomponent {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            // The background loaded from file is let go with the control.
+            if (disposing && null != BackgroundImage) {
+                BackgroundImage.Dispose();
+            }
             base.Dispose(disposing);
         }
         private void InitializeComponent() {

@@ -110,9 +110,8 @@ namespace vfd.app.models
         public static Image LoadImageWithSize(string i_sPath,int i_nWidth,int i_nHeight)
         {
             Bitmap bk = new Bitmap(i_nWidth, i_nHeight);
-            // The image loaded from file is not disposed here, so the file stays open while that
-            // object lives.
-            Image img = Image.FromFile(i_sPath);
+            // The image loaded from file is let go once drawn, so the file is not held open.
+            using (Image img = Image.FromFile(i_sPath))
             using (Graphics g = Graphics.FromImage(bk))
             {
                 g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -194,8 +193,8 @@ namespace vfd.app.models
         public static Image MakeImage(int i_nWidth, int i_nHeight, Color i_cBk)
         {
             Bitmap anImage = new Bitmap(i_nWidth, i_nHeight);
-            Graphics gFx = Graphics.FromImage(anImage);
-            gFx.Clear(i_cBk);
+            using (Graphics gFx = Graphics.FromImage(anImage))
+                gFx.Clear(i_cBk);
             return anImage;
         }
 
