@@ -43,7 +43,7 @@ namespace VFD.Tests
         }
 
         [Fact]
-        public void AutoRefreshReportsTheFaultTraceUntilSwitchedOff()
+        public void AutoRefreshReportsUntilSwitchedOffAndGoesOnWhenSwitchedStraightBackOn()
         {
             VFDService service = _bench.Connect();
             Assert.Equal(6, service.GetFaultTraceLayout().Count);
@@ -68,6 +68,18 @@ namespace VFD.Tests
             int restarted = reports;
             Bench.Until(() => reports > restarted);
             service.AutoRefresh(VFDService.EFunction.EF_FaultTrace, false);
+
+            // The drive status refresh likewise, as its tab's click switches it off and on.
+            int statuses = 0;
+            service.EventDriveStatusInfo += status => statuses++;
+            service.AutoRefresh(VFDService.EFunction.EF_DrivateStatus, true);
+            Bench.Until(() => 0 < statuses);
+            service.AutoRefresh(VFDService.EFunction.EF_DrivateStatus, false);
+            service.AutoRefresh(VFDService.EFunction.EF_DrivateStatus, true);
+            Thread.Sleep(2500);
+            restarted = statuses;
+            Bench.Until(() => statuses > restarted);
+            service.AutoRefresh(VFDService.EFunction.EF_DrivateStatus, false);
         }
     }
 }
