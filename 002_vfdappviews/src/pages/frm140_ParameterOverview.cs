@@ -1089,16 +1089,16 @@ namespace vfd.app.views.pages
 
         private void bwUploadData_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            // The workers reach the page's controls through Invoke, on the UI thread.
-            Invoke(new MethodInvoker(() => lblMessage.Text = ""));
             List<string> errorparams = new List<string>();
             List<int> cell_idx = new List<int>();
             string safemode = "reserved";
 
             Dictionary<string, int> no_use = new Dictionary<string, int>();
 
+            // The workers reach the page's controls through Invoke, on the UI thread.
             Invoke(new MethodInvoker(() =>
             {
+                lblMessage.Text = "";
                 pmMgr.ShowBlockingWaiting(true);
             }));
 
@@ -1275,7 +1275,6 @@ namespace vfd.app.views.pages
 
         private void bwCompareFile_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            Invoke(new MethodInvoker(() => lblMessage.Text = ""));
             DataTable _dtCurrent = new DataTable();
             List<string> errorparams = new List<string>();
             Dictionary<string, int> no_use = new Dictionary<string, int>();
@@ -1283,6 +1282,7 @@ namespace vfd.app.views.pages
 
             Invoke(new MethodInvoker(() =>
             {
+                lblMessage.Text = "";
                 pmMgr.ShowBlockingWaiting(true);
             }));
             cell_idx.Clear();
@@ -1405,9 +1405,9 @@ namespace vfd.app.views.pages
         {
             bool writeVFDstatus = false;
 
-            Invoke(new MethodInvoker(() => lblMessage.Text = ""));
             Invoke(new MethodInvoker(() =>
             {
+                lblMessage.Text = "";
                 pmMgr.ShowBlockingWaiting(true);
             }));
             if (_vfdFile !=null)

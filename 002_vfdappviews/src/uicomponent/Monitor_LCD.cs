@@ -48,13 +48,11 @@ namespace vfd.app.views.uicomponent
                     sevebSegmentArray1.Size = new Size((int)(fWidth * nNumOfDigit), nHeight);
                     sevebSegmentArray1.SetFontColor(_FontColor);
                     sevebSegmentArray1.SetFontDarkColor(_FontDarkColor);
-                    // The rebuilt digits and the sign labels show the current value again.
-                    sevebSegmentArray1.SetValue(value);
                     label1.Location = new Point(paddingX, nTop);
-                    label1.ForeColor = (0 < value) ? _FontColor : _FontDarkColor;
                     // The minus label sits half a digit height below the plus label.
                     label2.Location = new Point(paddingX, label1.Location.Y + sevebSegmentArray1.Height / 2);
-                    label2.ForeColor = (0 > value) ? _FontColor : _FontDarkColor;
+                    // The rebuilt digits and the sign labels show the current value again.
+                    handleSetValue(value);
                 }
             }
         }

@@ -61,6 +61,16 @@ namespace vfd.app.models
                 .ToList();
         }
 
+        /// <summary>A file's lines: the header lines, an empty line, the column titles, then the rows.</summary>
+        protected static List<string[]> Lines(List<string> i_header, string[] i_columns, List<string[]> i_rows)
+        {
+            List<string[]> lines = i_header.Select(line => new[] { line }).ToList();
+            lines.Add(new string[0]);
+            lines.Add(i_columns);
+            lines.AddRange(i_rows);
+            return lines;
+        }
+
         /// <summary>One row per sample: time, channel, value.</summary>
         protected static List<string[]> Rows(List<SIGNAL> i_signals)
         {

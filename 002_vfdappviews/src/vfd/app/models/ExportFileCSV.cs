@@ -13,11 +13,7 @@ namespace vfd.app.models
     {
         public static void ExportTrend(List<SIGNAL> i_signals, ExportTrendConfig i_config)
         {
-            List<string[]> lines = Header(i_config).Select(line => new[] { line }).ToList();
-            lines.Add(new string[0]);
-            lines.Add(TrendColumns);
-            lines.AddRange(Rows(i_signals));
-            File.WriteAllLines(i_config.FilePath, lines.Select(cells => string.Join(",", cells.Select(cell => "\"" + (cell ?? "").Replace("\"", "\"\"") + "\""))));
+            File.WriteAllLines(i_config.FilePath, Lines(Header(i_config), TrendColumns, Rows(i_signals)).Select(cells => string.Join(",", cells.Select(cell => "\"" + (cell ?? "").Replace("\"", "\"\"") + "\""))));
         }
     }
 }

@@ -29,10 +29,7 @@ namespace vfd.app.models
         {
             HSSFWorkbook workbook = new HSSFWorkbook();
             ISheet sheet = workbook.CreateSheet(i_sSheet);
-            List<string[]> lines = i_header.Select(line => new[] { line }).ToList();
-            lines.Add(new string[0]);
-            lines.Add(i_columns);
-            lines.AddRange(i_rows);
+            List<string[]> lines = Lines(i_header, i_columns, i_rows);
             // An .xls sheet holds 65,536 rows; the lines go on in a new sheet.
             int nSheetRows = SpreadsheetVersion.EXCEL97.MaxRows;
             for (int r = 0; r < lines.Count; r++)
