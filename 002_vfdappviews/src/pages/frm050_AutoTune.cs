@@ -59,8 +59,9 @@ namespace vfd.app.views.pages
             _updateBtn(_Status.NOTREADY);
             // The motor rows of an earlier visit go first: ShowPage clears the page without its
             // Leave firing. The panel empties first, because removing a focused box enters the
-            // page again, and the rows built by that nested reset go with it.
-            pnlMotorDataInner.Controls.Clear();
+            // page again, and the rows built by that nested reset go with it. Each row is disposed
+            // as it goes.
+            while (pnlMotorDataInner.Controls.Count > 0) pnlMotorDataInner.Controls[0].Dispose();
             frm050_AutoTune_Leave(null, null);
             _MotorLayout = GetVFDService().GetMotorDataLayout();
             int marginYStart = 10, marginYInner = 5;
@@ -101,8 +102,8 @@ namespace vfd.app.views.pages
             }
 
             // The output/status panel is cleared here. The motor panel is cleared at the top, by
-            // frm050_AutoTune_Leave.
-            pnlStatusOutputInner.Controls.Clear();
+            // frm050_AutoTune_Leave. Its old boxes and lamps are disposed as they go.
+            while (pnlStatusOutputInner.Controls.Count > 0) pnlStatusOutputInner.Controls[0].Dispose();
             ltxtOutput.Clear();
             lslStatus.Clear();
             int marginStatusOutputYStart = 10, marginStatusOutputYInner = 5;
@@ -269,7 +270,7 @@ namespace vfd.app.views.pages
             ltxtValuesEH.Clear();
 
             ltxtValues.Clear();
-            pnlMotorDataInner.Controls.Clear();
+            while (pnlMotorDataInner.Controls.Count > 0) pnlMotorDataInner.Controls[0].Dispose();
         }
 
         enum _Status

@@ -41,8 +41,13 @@ namespace vfd.app.views.uicomponent
 
         public void SetColor(Color i_cOn,Color i_cOff)
         {
+            Bitmap oldOn = _bOn, oldOff = _bOff;
             _bOn= _makeImg(i_cOn);
             _bOff= _makeImg(i_cOff);
+            // A lamp already showing takes the new image before the old ones are let go.
+            if (null != Image) ShowLight(Image == oldOn);
+            if (null != oldOn) oldOn.Dispose();
+            if (null != oldOff) oldOff.Dispose();
         }
         private Bitmap _makeImg(Color i_cOn)
         {
