@@ -241,16 +241,13 @@ namespace NorsaVan.app.models
 
                     // The names mode 1 stored under 'parameters' go to the new row, under the
                     // product key that every reader looks a parameter's name up by.
-                    using (SQLiteConnection cn = VFD_SqliteCore.OpenConn("VFD.db"))
-                    {
-                        SQLiteCommand sc = new SQLiteCommand("insert into multilanguage_strings (cid,object_type,object_id,string_value) " +
-                            "select ms.cid,'product_parameters',pp.id,ms.string_value from multilanguage_strings ms, product_parameters pp " +
-                            "where pp.id = (select max(id) from product_parameters where product_id = @product_id and parameter_id = @parameter_id) " +
-                            "and ms.object_type = 'parameters' and ms.object_id = @parameter_id;", cn);
-                        sc.Parameters.AddWithValue("@product_id", Convert.ToInt32(iData.Rows[j]["product_id"].ToString()));
-                        sc.Parameters.AddWithValue("@parameter_id", Convert.ToInt32(iData.Rows[j]["parameter_id"].ToString()));
-                        sc.ExecuteNonQuery();
-                    }
+                    commandText = "insert into multilanguage_strings (cid,object_type,object_id,string_value) " +
+                        "select ms.cid,'product_parameters',pp.id,ms.string_value from multilanguage_strings ms, product_parameters pp " +
+                        "where pp.id = (select max(id) from product_parameters where product_id = @product_id and parameter_id = @parameter_id) " +
+                        "and ms.object_type = 'parameters' and ms.object_id = @parameter_id;";
+                    VFD_SqliteCore.SQLiteInsertUpdateDelete(commandText, 1, "VFD.db",
+                        new SQLiteParameter("@product_id", Convert.ToInt32(iData.Rows[j]["product_id"].ToString())),
+                        new SQLiteParameter("@parameter_id", Convert.ToInt32(iData.Rows[j]["parameter_id"].ToString())));
                 }
             }
         }
