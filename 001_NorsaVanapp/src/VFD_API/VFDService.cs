@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Threading;
 using NorsaVan.app.controllers;
 using static NorsaVan.app.models.VFD_DataStructure;
 using NorsaVan.app.views;
@@ -83,69 +82,7 @@ namespace VFD_API
 
 		private Trend_Monitor_API Trend_Monitor_worker = new Trend_Monitor_API();
 
-		private DE_ParameterInfo _parameterInfoHandler;
-
-		private DE_AutoTuneInfo _autoTuneInfoHandler;
-
-		private DE_AutoTuneOutput _autoTuneOutputHandler;
-
-		private DE_AutoTuneStatus _autoTuneStatusHandler;
-
-		private DE_ConfigInfo _configInfoHandler;
-
-		private DE_ConfigAuto _configAutoHandler;
-
-		private DE_DriveStatusInfo _driveStatusInfoHandler;
-
-		private DE_FaultHistoryInfo _faultHistoryInfoHandler;
-
-		private DE_FaultTraceInfo _faultTraceInfoHandler;
-
-		private KeyPadDisplayCallback _keyPadDisplayHandler;
-
-		private KeyPadLCDCallback _keyPadLCDHandler;
-
-		private DE_LoadFactoryDefaultsInfo _loadFactoryDefaultsInfoHandler;
-
-		private DE_SignalInfo _signalInfoHandler;
-
-		private DE_Signal _signalHandler;
-
-		public event DE_ParameterInfo EventParameterInfo
-		{
-			add
-			{
-				// Lock-free subscribe: combine onto a snapshot, then publish only if the field
-				// still holds that snapshot; if another thread changed it in between,
-				// CompareExchange returns the newer value and the loop retries with it.
-				DE_ParameterInfo dE_ParameterInfo = _parameterInfoHandler;
-				DE_ParameterInfo dE_ParameterInfo2;
-				do
-				{
-					dE_ParameterInfo2 = dE_ParameterInfo;
-					DE_ParameterInfo value2 = (DE_ParameterInfo)Delegate.Combine(dE_ParameterInfo2, value);
-					// Compares by reference to the snapshot, so a concurrent add or remove is
-					// never lost.
-					dE_ParameterInfo = Interlocked.CompareExchange(ref _parameterInfoHandler, value2, dE_ParameterInfo2);
-				}
-				while ((object)dE_ParameterInfo != dE_ParameterInfo2);
-			}
-			remove
-			{
-				DE_ParameterInfo dE_ParameterInfo = _parameterInfoHandler;
-				DE_ParameterInfo dE_ParameterInfo2;
-				do
-				{
-					dE_ParameterInfo2 = dE_ParameterInfo;
-					// Delegate.Remove returns the list unchanged when value is not subscribed, so
-					// removing an unknown handler is a no-op; removing the last handler leaves the
-					// field null.
-					DE_ParameterInfo value2 = (DE_ParameterInfo)Delegate.Remove(dE_ParameterInfo2, value);
-					dE_ParameterInfo = Interlocked.CompareExchange(ref _parameterInfoHandler, value2, dE_ParameterInfo2);
-				}
-				while ((object)dE_ParameterInfo != dE_ParameterInfo2);
-			}
-		}
+		public event DE_ParameterInfo EventParameterInfo;
 
 		public void InitParameter()
 		{
@@ -332,12 +269,12 @@ namespace VFD_API
 
 		public void SetParameterInfo(object info)
 		{
-			// The field is read twice, once for the check and once for the call; if another thread
+			// The event is read twice, once for the check and once for the call; if another thread
 			// removes the last handler in between, the call will throw NullReferenceException.
-			if (_parameterInfoHandler != null)
+			if (EventParameterInfo != null)
 			{
 				// 'as' turns any non-Info payload into null, so handlers must accept a null Info.
-				_parameterInfoHandler(info as Info);
+				EventParameterInfo(info as Info);
 			}
 		}
 
@@ -396,89 +333,11 @@ namespace VFD_API
 			return (i_info.Information != null) && i_info.Information.ToUpper().Contains("ERROR");
 		}
 
-		public event DE_AutoTuneInfo EventAutoTuneInfo
-		{
-			add
-			{
-				DE_AutoTuneInfo dE_AutoTuneInfo = _autoTuneInfoHandler;
-				DE_AutoTuneInfo dE_AutoTuneInfo2;
-				do
-				{
-					dE_AutoTuneInfo2 = dE_AutoTuneInfo;
-					DE_AutoTuneInfo value2 = (DE_AutoTuneInfo)Delegate.Combine(dE_AutoTuneInfo2, value);
-					dE_AutoTuneInfo = Interlocked.CompareExchange(ref _autoTuneInfoHandler, value2, dE_AutoTuneInfo2);
-				}
-				while ((object)dE_AutoTuneInfo != dE_AutoTuneInfo2);
-			}
-			remove
-			{
-				DE_AutoTuneInfo dE_AutoTuneInfo = _autoTuneInfoHandler;
-				DE_AutoTuneInfo dE_AutoTuneInfo2;
-				do
-				{
-					dE_AutoTuneInfo2 = dE_AutoTuneInfo;
-					DE_AutoTuneInfo value2 = (DE_AutoTuneInfo)Delegate.Remove(dE_AutoTuneInfo2, value);
-					dE_AutoTuneInfo = Interlocked.CompareExchange(ref _autoTuneInfoHandler, value2, dE_AutoTuneInfo2);
-				}
-				while ((object)dE_AutoTuneInfo != dE_AutoTuneInfo2);
-			}
-		}
+		public event DE_AutoTuneInfo EventAutoTuneInfo;
 
-		public event DE_AutoTuneOutput EventAutoTuneOutput
-		{
-			add
-			{
-				DE_AutoTuneOutput dE_AutoTuneOutput = _autoTuneOutputHandler;
-				DE_AutoTuneOutput dE_AutoTuneOutput2;
-				do
-				{
-					dE_AutoTuneOutput2 = dE_AutoTuneOutput;
-					DE_AutoTuneOutput value2 = (DE_AutoTuneOutput)Delegate.Combine(dE_AutoTuneOutput2, value);
-					dE_AutoTuneOutput = Interlocked.CompareExchange(ref _autoTuneOutputHandler, value2, dE_AutoTuneOutput2);
-				}
-				while ((object)dE_AutoTuneOutput != dE_AutoTuneOutput2);
-			}
-			remove
-			{
-				DE_AutoTuneOutput dE_AutoTuneOutput = _autoTuneOutputHandler;
-				DE_AutoTuneOutput dE_AutoTuneOutput2;
-				do
-				{
-					dE_AutoTuneOutput2 = dE_AutoTuneOutput;
-					DE_AutoTuneOutput value2 = (DE_AutoTuneOutput)Delegate.Remove(dE_AutoTuneOutput2, value);
-					dE_AutoTuneOutput = Interlocked.CompareExchange(ref _autoTuneOutputHandler, value2, dE_AutoTuneOutput2);
-				}
-				while ((object)dE_AutoTuneOutput != dE_AutoTuneOutput2);
-			}
-		}
+		public event DE_AutoTuneOutput EventAutoTuneOutput;
 
-		public event DE_AutoTuneStatus EventAutoTuneStatus
-		{
-			add
-			{
-				DE_AutoTuneStatus dE_AutoTuneStatus = _autoTuneStatusHandler;
-				DE_AutoTuneStatus dE_AutoTuneStatus2;
-				do
-				{
-					dE_AutoTuneStatus2 = dE_AutoTuneStatus;
-					DE_AutoTuneStatus value2 = (DE_AutoTuneStatus)Delegate.Combine(dE_AutoTuneStatus2, value);
-					dE_AutoTuneStatus = Interlocked.CompareExchange(ref _autoTuneStatusHandler, value2, dE_AutoTuneStatus2);
-				}
-				while ((object)dE_AutoTuneStatus != dE_AutoTuneStatus2);
-			}
-			remove
-			{
-				DE_AutoTuneStatus dE_AutoTuneStatus = _autoTuneStatusHandler;
-				DE_AutoTuneStatus dE_AutoTuneStatus2;
-				do
-				{
-					dE_AutoTuneStatus2 = dE_AutoTuneStatus;
-					DE_AutoTuneStatus value2 = (DE_AutoTuneStatus)Delegate.Remove(dE_AutoTuneStatus2, value);
-					dE_AutoTuneStatus = Interlocked.CompareExchange(ref _autoTuneStatusHandler, value2, dE_AutoTuneStatus2);
-				}
-				while ((object)dE_AutoTuneStatus != dE_AutoTuneStatus2);
-			}
-		}
+		public event DE_AutoTuneStatus EventAutoTuneStatus;
 
 		public void InitAutoTune()
 		{
@@ -571,83 +430,31 @@ namespace VFD_API
 
 		public void SetOutputData(object info)
 		{
-			if (_autoTuneOutputHandler != null)
+			if (EventAutoTuneOutput != null)
 			{
-				_autoTuneOutputHandler(info as OutputData);
+				EventAutoTuneOutput(info as OutputData);
 			}
 		}
 
 		public void SetStatusData(object info)
 		{
-			if (_autoTuneStatusHandler != null)
+			if (EventAutoTuneStatus != null)
 			{
-				_autoTuneStatusHandler(info as StatusData);
+				EventAutoTuneStatus(info as StatusData);
 			}
 		}
 
 		public void SetAutoTuneInfo(object infos)
 		{
-			if (_autoTuneInfoHandler != null)
+			if (EventAutoTuneInfo != null)
 			{
-				_autoTuneInfoHandler(infos as Info);
+				EventAutoTuneInfo(infos as Info);
 			}
 		}
 
-		public event DE_ConfigInfo EventConfigInfo
-		{
-			add
-			{
-				DE_ConfigInfo dE_ConfigInfo = _configInfoHandler;
-				DE_ConfigInfo dE_ConfigInfo2;
-				do
-				{
-					dE_ConfigInfo2 = dE_ConfigInfo;
-					DE_ConfigInfo value2 = (DE_ConfigInfo)Delegate.Combine(dE_ConfigInfo2, value);
-					dE_ConfigInfo = Interlocked.CompareExchange(ref _configInfoHandler, value2, dE_ConfigInfo2);
-				}
-				while ((object)dE_ConfigInfo != dE_ConfigInfo2);
-			}
-			remove
-			{
-				DE_ConfigInfo dE_ConfigInfo = _configInfoHandler;
-				DE_ConfigInfo dE_ConfigInfo2;
-				do
-				{
-					dE_ConfigInfo2 = dE_ConfigInfo;
-					DE_ConfigInfo value2 = (DE_ConfigInfo)Delegate.Remove(dE_ConfigInfo2, value);
-					dE_ConfigInfo = Interlocked.CompareExchange(ref _configInfoHandler, value2, dE_ConfigInfo2);
-				}
-				while ((object)dE_ConfigInfo != dE_ConfigInfo2);
-			}
-		}
+		public event DE_ConfigInfo EventConfigInfo;
 
-		public event DE_ConfigAuto EventConfigAuto
-		{
-			add
-			{
-				DE_ConfigAuto dE_ConfigAuto = _configAutoHandler;
-				DE_ConfigAuto dE_ConfigAuto2;
-				do
-				{
-					dE_ConfigAuto2 = dE_ConfigAuto;
-					DE_ConfigAuto value2 = (DE_ConfigAuto)Delegate.Combine(dE_ConfigAuto2, value);
-					dE_ConfigAuto = Interlocked.CompareExchange(ref _configAutoHandler, value2, dE_ConfigAuto2);
-				}
-				while ((object)dE_ConfigAuto != dE_ConfigAuto2);
-			}
-			remove
-			{
-				DE_ConfigAuto dE_ConfigAuto = _configAutoHandler;
-				DE_ConfigAuto dE_ConfigAuto2;
-				do
-				{
-					dE_ConfigAuto2 = dE_ConfigAuto;
-					DE_ConfigAuto value2 = (DE_ConfigAuto)Delegate.Remove(dE_ConfigAuto2, value);
-					dE_ConfigAuto = Interlocked.CompareExchange(ref _configAutoHandler, value2, dE_ConfigAuto2);
-				}
-				while ((object)dE_ConfigAuto != dE_ConfigAuto2);
-			}
-		}
+		public event DE_ConfigAuto EventConfigAuto;
 
 		public bool EnableSimulate
 		{
@@ -744,15 +551,15 @@ namespace VFD_API
 		public void SetAutoDetectInfo(object method_status)
 		{
 			Console.WriteLine("SetAutoDetectInfo");
-			_ = _configInfoHandler;
+			_ = EventConfigInfo;
 		}
 
 		public void SetManuSettingInfo(object info)
 		{
 			Console.WriteLine("SetManuSettingInfo");
-			if (_configInfoHandler != null)
+			if (EventConfigInfo != null)
 			{
-				_configInfoHandler(info as Info);
+				EventConfigInfo(info as Info);
 			}
 		}
 
@@ -784,95 +591,17 @@ namespace VFD_API
 		public void SetAutoDetectMethod(List<Method> method_status)
 		{
 			Console.WriteLine("SetAutoDetectMethod");
-			if (_configAutoHandler != null)
+			if (EventConfigAuto != null)
 			{
-				_configAutoHandler(method_status);
+				EventConfigAuto(method_status);
 			}
 		}
 
-		public event DE_DriveStatusInfo EventDriveStatusInfo
-		{
-			add
-			{
-				DE_DriveStatusInfo dE_DriveStatusInfo = _driveStatusInfoHandler;
-				DE_DriveStatusInfo dE_DriveStatusInfo2;
-				do
-				{
-					dE_DriveStatusInfo2 = dE_DriveStatusInfo;
-					DE_DriveStatusInfo value2 = (DE_DriveStatusInfo)Delegate.Combine(dE_DriveStatusInfo2, value);
-					dE_DriveStatusInfo = Interlocked.CompareExchange(ref _driveStatusInfoHandler, value2, dE_DriveStatusInfo2);
-				}
-				while ((object)dE_DriveStatusInfo != dE_DriveStatusInfo2);
-			}
-			remove
-			{
-				DE_DriveStatusInfo dE_DriveStatusInfo = _driveStatusInfoHandler;
-				DE_DriveStatusInfo dE_DriveStatusInfo2;
-				do
-				{
-					dE_DriveStatusInfo2 = dE_DriveStatusInfo;
-					DE_DriveStatusInfo value2 = (DE_DriveStatusInfo)Delegate.Remove(dE_DriveStatusInfo2, value);
-					dE_DriveStatusInfo = Interlocked.CompareExchange(ref _driveStatusInfoHandler, value2, dE_DriveStatusInfo2);
-				}
-				while ((object)dE_DriveStatusInfo != dE_DriveStatusInfo2);
-			}
-		}
+		public event DE_DriveStatusInfo EventDriveStatusInfo;
 
-		public event DE_FaultHistoryInfo EventFaultHistoryInfo
-		{
-			add
-			{
-				DE_FaultHistoryInfo dE_FaultHistoryInfo = _faultHistoryInfoHandler;
-				DE_FaultHistoryInfo dE_FaultHistoryInfo2;
-				do
-				{
-					dE_FaultHistoryInfo2 = dE_FaultHistoryInfo;
-					DE_FaultHistoryInfo value2 = (DE_FaultHistoryInfo)Delegate.Combine(dE_FaultHistoryInfo2, value);
-					dE_FaultHistoryInfo = Interlocked.CompareExchange(ref _faultHistoryInfoHandler, value2, dE_FaultHistoryInfo2);
-				}
-				while ((object)dE_FaultHistoryInfo != dE_FaultHistoryInfo2);
-			}
-			remove
-			{
-				DE_FaultHistoryInfo dE_FaultHistoryInfo = _faultHistoryInfoHandler;
-				DE_FaultHistoryInfo dE_FaultHistoryInfo2;
-				do
-				{
-					dE_FaultHistoryInfo2 = dE_FaultHistoryInfo;
-					DE_FaultHistoryInfo value2 = (DE_FaultHistoryInfo)Delegate.Remove(dE_FaultHistoryInfo2, value);
-					dE_FaultHistoryInfo = Interlocked.CompareExchange(ref _faultHistoryInfoHandler, value2, dE_FaultHistoryInfo2);
-				}
-				while ((object)dE_FaultHistoryInfo != dE_FaultHistoryInfo2);
-			}
-		}
+		public event DE_FaultHistoryInfo EventFaultHistoryInfo;
 
-		public event DE_FaultTraceInfo EventFaultTraceInfo
-		{
-			add
-			{
-				DE_FaultTraceInfo dE_FaultTraceInfo = _faultTraceInfoHandler;
-				DE_FaultTraceInfo dE_FaultTraceInfo2;
-				do
-				{
-					dE_FaultTraceInfo2 = dE_FaultTraceInfo;
-					DE_FaultTraceInfo value2 = (DE_FaultTraceInfo)Delegate.Combine(dE_FaultTraceInfo2, value);
-					dE_FaultTraceInfo = Interlocked.CompareExchange(ref _faultTraceInfoHandler, value2, dE_FaultTraceInfo2);
-				}
-				while ((object)dE_FaultTraceInfo != dE_FaultTraceInfo2);
-			}
-			remove
-			{
-				DE_FaultTraceInfo dE_FaultTraceInfo = _faultTraceInfoHandler;
-				DE_FaultTraceInfo dE_FaultTraceInfo2;
-				do
-				{
-					dE_FaultTraceInfo2 = dE_FaultTraceInfo;
-					DE_FaultTraceInfo value2 = (DE_FaultTraceInfo)Delegate.Remove(dE_FaultTraceInfo2, value);
-					dE_FaultTraceInfo = Interlocked.CompareExchange(ref _faultTraceInfoHandler, value2, dE_FaultTraceInfo2);
-				}
-				while ((object)dE_FaultTraceInfo != dE_FaultTraceInfo2);
-			}
-		}
+		public event DE_FaultTraceInfo EventFaultTraceInfo;
 
 		public void InitDriveStatus_FaultHistory()
 		{
@@ -940,83 +669,31 @@ namespace VFD_API
 
 		public void SetFaultHistory(object info)
 		{
-			if (_faultHistoryInfoHandler != null)
+			if (EventFaultHistoryInfo != null)
 			{
-				_faultHistoryInfoHandler(info as FaultHistory);
+				EventFaultHistoryInfo(info as FaultHistory);
 			}
 		}
 
 		public void SetFaultTrace(List<FaultTrace> info)
 		{
-			if (_faultTraceInfoHandler != null)
+			if (EventFaultTraceInfo != null)
 			{
-				_faultTraceInfoHandler(info);
+				EventFaultTraceInfo(info);
 			}
 		}
 
 		public void SetDriveStatus(List<DriveStatus> info)
 		{
-			if (_driveStatusInfoHandler != null)
+			if (EventDriveStatusInfo != null)
 			{
-				_driveStatusInfoHandler(info);
+				EventDriveStatusInfo(info);
 			}
 		}
 
-		public event KeyPadDisplayCallback EventKeyPadDisplayCallback
-		{
-			add
-			{
-				KeyPadDisplayCallback keyPadDisplayCallback = _keyPadDisplayHandler;
-				KeyPadDisplayCallback keyPadDisplayCallback2;
-				do
-				{
-					keyPadDisplayCallback2 = keyPadDisplayCallback;
-					KeyPadDisplayCallback value2 = (KeyPadDisplayCallback)Delegate.Combine(keyPadDisplayCallback2, value);
-					keyPadDisplayCallback = Interlocked.CompareExchange(ref _keyPadDisplayHandler, value2, keyPadDisplayCallback2);
-				}
-				while ((object)keyPadDisplayCallback != keyPadDisplayCallback2);
-			}
-			remove
-			{
-				KeyPadDisplayCallback keyPadDisplayCallback = _keyPadDisplayHandler;
-				KeyPadDisplayCallback keyPadDisplayCallback2;
-				do
-				{
-					keyPadDisplayCallback2 = keyPadDisplayCallback;
-					KeyPadDisplayCallback value2 = (KeyPadDisplayCallback)Delegate.Remove(keyPadDisplayCallback2, value);
-					keyPadDisplayCallback = Interlocked.CompareExchange(ref _keyPadDisplayHandler, value2, keyPadDisplayCallback2);
-				}
-				while ((object)keyPadDisplayCallback != keyPadDisplayCallback2);
-			}
-		}
+		public event KeyPadDisplayCallback EventKeyPadDisplayCallback;
 
-		public event KeyPadLCDCallback EventKeyPadLCDCallback
-		{
-			add
-			{
-				KeyPadLCDCallback keyPadLCDCallback = _keyPadLCDHandler;
-				KeyPadLCDCallback keyPadLCDCallback2;
-				do
-				{
-					keyPadLCDCallback2 = keyPadLCDCallback;
-					KeyPadLCDCallback value2 = (KeyPadLCDCallback)Delegate.Combine(keyPadLCDCallback2, value);
-					keyPadLCDCallback = Interlocked.CompareExchange(ref _keyPadLCDHandler, value2, keyPadLCDCallback2);
-				}
-				while ((object)keyPadLCDCallback != keyPadLCDCallback2);
-			}
-			remove
-			{
-				KeyPadLCDCallback keyPadLCDCallback = _keyPadLCDHandler;
-				KeyPadLCDCallback keyPadLCDCallback2;
-				do
-				{
-					keyPadLCDCallback2 = keyPadLCDCallback;
-					KeyPadLCDCallback value2 = (KeyPadLCDCallback)Delegate.Remove(keyPadLCDCallback2, value);
-					keyPadLCDCallback = Interlocked.CompareExchange(ref _keyPadLCDHandler, value2, keyPadLCDCallback2);
-				}
-				while ((object)keyPadLCDCallback != keyPadLCDCallback2);
-			}
-		}
+		public event KeyPadLCDCallback EventKeyPadLCDCallback;
 
 		/// <summary>
 		/// true routes keypad display updates to this service's events and false detaches them; the
@@ -1043,46 +720,20 @@ namespace VFD_API
 			// The direct cast throws InvalidCastException if info is not a KeyPadInfo, unlike the
 			// other Set* callbacks, which use 'as' and pass null on a type mismatch.
 			KeyPadInfo keyPadInfo = (KeyPadInfo)info;
-			if (_keyPadDisplayHandler != null)
+			if (EventKeyPadDisplayCallback != null)
 			{
-				_keyPadDisplayHandler(keyPadInfo.display_led);
+				EventKeyPadDisplayCallback(keyPadInfo.display_led);
 			}
-			if (_keyPadLCDHandler != null)
+			if (EventKeyPadLCDCallback != null)
 			{
 				// The enum value is cast straight from alert_led and always reported as on (true);
 				// a value that matches no single ELCD member, for example two flags combined, is
 				// passed through as that raw number.
-				_keyPadLCDHandler((ELCD)keyPadInfo.alert_led, true);
+				EventKeyPadLCDCallback((ELCD)keyPadInfo.alert_led, true);
 			}
 		}
 
-		public event DE_LoadFactoryDefaultsInfo EventLoadFactoryDefaultsInfo
-		{
-			add
-			{
-				DE_LoadFactoryDefaultsInfo dE_LoadFactoryDefaultsInfo = _loadFactoryDefaultsInfoHandler;
-				DE_LoadFactoryDefaultsInfo dE_LoadFactoryDefaultsInfo2;
-				do
-				{
-					dE_LoadFactoryDefaultsInfo2 = dE_LoadFactoryDefaultsInfo;
-					DE_LoadFactoryDefaultsInfo value2 = (DE_LoadFactoryDefaultsInfo)Delegate.Combine(dE_LoadFactoryDefaultsInfo2, value);
-					dE_LoadFactoryDefaultsInfo = Interlocked.CompareExchange(ref _loadFactoryDefaultsInfoHandler, value2, dE_LoadFactoryDefaultsInfo2);
-				}
-				while ((object)dE_LoadFactoryDefaultsInfo != dE_LoadFactoryDefaultsInfo2);
-			}
-			remove
-			{
-				DE_LoadFactoryDefaultsInfo dE_LoadFactoryDefaultsInfo = _loadFactoryDefaultsInfoHandler;
-				DE_LoadFactoryDefaultsInfo dE_LoadFactoryDefaultsInfo2;
-				do
-				{
-					dE_LoadFactoryDefaultsInfo2 = dE_LoadFactoryDefaultsInfo;
-					DE_LoadFactoryDefaultsInfo value2 = (DE_LoadFactoryDefaultsInfo)Delegate.Remove(dE_LoadFactoryDefaultsInfo2, value);
-					dE_LoadFactoryDefaultsInfo = Interlocked.CompareExchange(ref _loadFactoryDefaultsInfoHandler, value2, dE_LoadFactoryDefaultsInfo2);
-				}
-				while ((object)dE_LoadFactoryDefaultsInfo != dE_LoadFactoryDefaultsInfo2);
-			}
-		}
+		public event DE_LoadFactoryDefaultsInfo EventLoadFactoryDefaultsInfo;
 
 		public void InitLoadFactoryDefaults()
 		{
@@ -1109,67 +760,15 @@ namespace VFD_API
 
 		public void SetLoadFactoryDefaultInfo(object info)
 		{
-			if (_loadFactoryDefaultsInfoHandler != null)
+			if (EventLoadFactoryDefaultsInfo != null)
 			{
-				_loadFactoryDefaultsInfoHandler(info as Info);
+				EventLoadFactoryDefaultsInfo(info as Info);
 			}
 		}
 
-		public event DE_SignalInfo EventSignalInfo
-		{
-			add
-			{
-				DE_SignalInfo dE_SignalInfo = _signalInfoHandler;
-				DE_SignalInfo dE_SignalInfo2;
-				do
-				{
-					dE_SignalInfo2 = dE_SignalInfo;
-					DE_SignalInfo value2 = (DE_SignalInfo)Delegate.Combine(dE_SignalInfo2, value);
-					dE_SignalInfo = Interlocked.CompareExchange(ref _signalInfoHandler, value2, dE_SignalInfo2);
-				}
-				while ((object)dE_SignalInfo != dE_SignalInfo2);
-			}
-			remove
-			{
-				DE_SignalInfo dE_SignalInfo = _signalInfoHandler;
-				DE_SignalInfo dE_SignalInfo2;
-				do
-				{
-					dE_SignalInfo2 = dE_SignalInfo;
-					DE_SignalInfo value2 = (DE_SignalInfo)Delegate.Remove(dE_SignalInfo2, value);
-					dE_SignalInfo = Interlocked.CompareExchange(ref _signalInfoHandler, value2, dE_SignalInfo2);
-				}
-				while ((object)dE_SignalInfo != dE_SignalInfo2);
-			}
-		}
+		public event DE_SignalInfo EventSignalInfo;
 
-		public event DE_Signal EventSignal
-		{
-			add
-			{
-				DE_Signal dE_Signal = _signalHandler;
-				DE_Signal dE_Signal2;
-				do
-				{
-					dE_Signal2 = dE_Signal;
-					DE_Signal value2 = (DE_Signal)Delegate.Combine(dE_Signal2, value);
-					dE_Signal = Interlocked.CompareExchange(ref _signalHandler, value2, dE_Signal2);
-				}
-				while ((object)dE_Signal != dE_Signal2);
-			}
-			remove
-			{
-				DE_Signal dE_Signal = _signalHandler;
-				DE_Signal dE_Signal2;
-				do
-				{
-					dE_Signal2 = dE_Signal;
-					DE_Signal value2 = (DE_Signal)Delegate.Remove(dE_Signal2, value);
-					dE_Signal = Interlocked.CompareExchange(ref _signalHandler, value2, dE_Signal2);
-				}
-				while ((object)dE_Signal != dE_Signal2);
-			}
-		}
+		public event DE_Signal EventSignal;
 
 		public void InitSignal()
 		{
@@ -1276,9 +875,9 @@ namespace VFD_API
 		/// </summary>
 		public void SetTrendValue(List<double> signal)
 		{
-			if (_signalHandler != null)
+			if (EventSignal != null)
 			{
-				_signalHandler(signal);
+				EventSignal(signal);
 			}
 		}
 
@@ -1290,17 +889,17 @@ namespace VFD_API
 
 		public void SetMonitorValue(List<double> signal)
 		{
-			if (_signalHandler != null)
+			if (EventSignal != null)
 			{
-				_signalHandler(signal);
+				EventSignal(signal);
 			}
 		}
 
 		public void SetTrendMonitorInfo(object info)
 		{
-			if (_signalInfoHandler != null)
+			if (EventSignalInfo != null)
 			{
-				_signalInfoHandler(info as Info);
+				EventSignalInfo(info as Info);
 			}
 		}
 
