@@ -212,9 +212,9 @@ namespace VFD_API
 
 		public bool IsWorkingValueCheckOK(string i_sInput)
 		{
-			// Exact, case-sensitive match against "Allow", the same text as _WORKINGVALUE_ALLOW;
-			// "allow" or " Allow" returns false.
-			return i_sInput == "Allow";
+			// Exact, case-sensitive match against _WORKINGVALUE_ALLOW ("Allow"); "allow" or
+			// " Allow" returns false.
+			return i_sInput == _WORKINGVALUE_ALLOW;
 		}
 
 		public List<byte> ReadVFDSetting(ushort m_address)
@@ -551,7 +551,6 @@ namespace VFD_API
 		public void SetAutoDetectInfo(object method_status)
 		{
 			Console.WriteLine("SetAutoDetectInfo");
-			_ = EventConfigInfo;
 		}
 
 		public void SetManuSettingInfo(object info)
@@ -883,8 +882,7 @@ namespace VFD_API
 
 		public List<TrendChannel> GetIntervalSignal(DateTime start, DateTime stop)
 		{
-			List<TrendChannel> result = Trend_Monitor_worker.GetIntervalSignal(start, stop);
-			return result;
+			return Trend_Monitor_worker.GetIntervalSignal(start, stop);
 		}
 
 		public void SetMonitorValue(List<double> signal)
@@ -910,8 +908,7 @@ namespace VFD_API
 
 		public List<TrendChannel> LoadIntervalSignal(DateTime start, DateTime stop)
 		{
-			List<TrendChannel> result = Trend_Monitor_worker.LoadIntervalSignal(start, stop);
-			return result;
+			return Trend_Monitor_worker.LoadIntervalSignal(start, stop);
 		}
 	}
 }
