@@ -1,6 +1,3 @@
-using System.Management;
-using System.Data.SQLite;
-
 namespace NorsaVan.app.models
 {
     public partial class VFD_GlobalValue

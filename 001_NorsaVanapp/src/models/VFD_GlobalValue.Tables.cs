@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
-using System.Threading;
 using System.IO.Ports;
 using static NorsaVan.app.models.VFD_DataStructure;
 
