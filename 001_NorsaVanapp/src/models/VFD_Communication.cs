@@ -655,7 +655,7 @@ namespace NorsaVan.app.models
                                     while (Packet_again.Count < 27)
                                     {
                                         long num2 = System.DateTime.Now.Ticks;
-                                        if (num2 - num1 > (long)VFD_GlobalValue.TimeOut)
+                                        if (num2 - num1 > VFD_GlobalValue.TimeOut)
                                         {
                                             Thread.Sleep(10);
                                             // If CheckConnect fails, the method returns early.

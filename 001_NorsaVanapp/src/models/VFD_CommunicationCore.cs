@@ -331,21 +331,21 @@ namespace NorsaVan.app.models
             Packet_RTU[4] = (byte)Unique_ComCode.Reserved_Bytes;
             Packet_RTU[5] = (byte)Unique_ComCode.Reserved_Bytes;
             Packet_RTU[6] = (byte)Unique_ComCode.Reserved_Bytes;
-            Packet_RTU[7] = (byte)VFD_Address;
+            Packet_RTU[7] = VFD_Address;
             Packet_RTU[8] = (byte)Unique_ComCode.Function_Code;
-            Packet_RTU[9] = (byte)Requst;
-            Packet_RTU[10] = (byte)Type;
-            Packet_RTU[11] = (byte)Mode;
+            Packet_RTU[9] = Requst;
+            Packet_RTU[10] = Type;
+            Packet_RTU[11] = Mode;
             Packet_RTU[12] = (byte)((Start_Address >> 8) & 0xFF);
             Packet_RTU[13] = (byte)((Start_Address) & 0xFF);
-            Packet_RTU[14] = (byte)Quantity;
+            Packet_RTU[14] = Quantity;
             int value_count = Value.Count;
             for (int i = 0; i < value_count; i++)
             {
                 Packet_RTU[15 + i] = Value[i];
             }
             //cal CRC
-            int wCRC = GET_UNIQUE_CRC(Packet_RTU, 16 + (int)Quantity / 2);
+            int wCRC = GET_UNIQUE_CRC(Packet_RTU, 16 + Quantity / 2);
             // The CRC and tail are placed after however many Value bytes were copied, so they sit
             // at the end only when Value.Count fits the length above.
             Packet_RTU[14 + value_count +1] = (byte)(wCRC & 0xFF);
@@ -401,12 +401,12 @@ namespace NorsaVan.app.models
             Packet_RTU[6] = (byte)((model >> 8) & 0xFF);
             Packet_RTU[7] = (byte)((model) & 0xFF);
             Packet_RTU[8] = (byte)Unique_ComCode.Function_Code;
-            Packet_RTU[9] = (byte)Requst;
-            Packet_RTU[10] = (byte)Type;
-            Packet_RTU[11] = (byte)Mode;
+            Packet_RTU[9] = Requst;
+            Packet_RTU[10] = Type;
+            Packet_RTU[11] = Mode;
             Packet_RTU[12] = (byte)((Start_Address >> 8) & 0xFF);
             Packet_RTU[13] = (byte)((Start_Address) & 0xFF);
-            Packet_RTU[14] = (byte)Quantity;
+            Packet_RTU[14] = Quantity;
             int value_count = Value.Count;
             for (int i = 0; i < value_count; i++)
             {
@@ -442,12 +442,12 @@ namespace NorsaVan.app.models
             Packet_RTU[6] = (byte)((model >> 8) & 0xFF);
             Packet_RTU[7] = (byte)((model) & 0xFF);
             Packet_RTU[8] = (byte)Unique_ComCode.Function_Code;
-            Packet_RTU[9] = (byte)Requst;
-            Packet_RTU[10] = (byte)Type;
-            Packet_RTU[11] = (byte)Mode;
+            Packet_RTU[9] = Requst;
+            Packet_RTU[10] = Type;
+            Packet_RTU[11] = Mode;
             Packet_RTU[12] = (byte)((Start_Address >> 8) & 0xFF);
             Packet_RTU[13] = (byte)((Start_Address) & 0xFF);
-            Packet_RTU[14] = (byte)Quantity;
+            Packet_RTU[14] = Quantity;
             Packet_RTU[15] = (byte)((Quantity) * 2);
             int value_count = Value.Count;
             for (int i = 0; i < value_count; i++)

@@ -32,21 +32,21 @@ namespace NorsaVan.app.models
                     List<SIGNAL> list = (List<SIGNAL>)Data;
                     for (int i = 0; i < list.Count; i++)
                     {
-                        InsertSignalValues(list[i], (int)list.Count);
+                        InsertSignalValues(list[i], list.Count);
                     }
                     break;
                 case Table.TEMP_SIGNAL:
                     List<SIGNAL> list1 = (List<SIGNAL>)Data;
                     for (int i = 0; i < list1.Count; i++)
                     {
-                        InsertTempSignal(list1[i], (int)list1.Count);
+                        InsertTempSignal(list1[i], list1.Count);
                     }
                     break;
                 case Table.CONNECTIONS:
                     List<CONNECTIONS> list3 = (List<CONNECTIONS>)Data;
                     for (int i = 0; i < list3.Count; i++)
                     {
-                        InsertConnection(list3[i], (int)list3.Count);
+                        InsertConnection(list3[i], list3.Count);
                     }
                     break;
             }

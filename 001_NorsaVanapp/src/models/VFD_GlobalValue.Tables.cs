@@ -439,12 +439,12 @@ namespace NorsaVan.app.models
         /// later user.
         /// </summary>
         public static byte[] Reserved = new byte[4] { 0x00, 0x00, 0x00, 0x00 };
-        public static byte Station_Address = (byte)1;
+        public static byte Station_Address = 1;
         /// <summary>
         /// 101 is 0x65 as a byte.
         /// </summary>
-        public static byte Function_Code = (byte)101;
-        public static byte Request_Code = (byte)00;
+        public static byte Function_Code = 101;
+        public static byte Request_Code = 00;
 
         // monitor parameter runtime
         public static Int32 VFD_RUNTIME = 60; // sec
