@@ -174,13 +174,13 @@ namespace NorsaVan.app.models
 
                             // Reads only what has already arrived. A count of 0 skips the read
                             // (Mono's Read waits for data even then) and spins the loop again.
-                            int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                            if (num1 == 0) continue;
-                            byte[] data1 = new byte[num1];
-                            VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                            for (int j = 0; j < num1; j++)
+                            int available = VFD_CommunicationCore.SPort.BytesToRead;
+                            if (available == 0) continue;
+                            byte[] data = new byte[available];
+                            VFD_CommunicationCore.SPort.Read(data, 0, available);
+                            for (int j = 0; j < available; j++)
                             {
-                                RTU_packet_again.Add(data1[j]);
+                                RTU_packet_again.Add(data[j]);
                             }
                         }
                         // Exactly 8 bytes are required. A longer burst, such as several replies,
@@ -282,13 +282,13 @@ namespace NorsaVan.app.models
                                     break;
                                 }
 
-                                int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                                if (num1 == 0) continue;
-                                byte[] data1 = new byte[num1];
-                                VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                                for (int k = 0; k < num1; k++)
+                                int available = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (available == 0) continue;
+                                byte[] data = new byte[available];
+                                VFD_CommunicationCore.SPort.Read(data, 0, available);
+                                for (int k = 0; k < available; k++)
                                 {
-                                    RTU_packet_again.Add(data1[k]);
+                                    RTU_packet_again.Add(data[k]);
                                 }
                             }
                             if (RTU_packet_again.Count == 8)//EB 0C 01 E3 00 01 00 00 00 46 BD 03 84 07 00 00 01 00 00 00 9E 5E 
@@ -396,13 +396,13 @@ namespace NorsaVan.app.models
                                     break;
                                 }
 
-                                int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                                if (num1 == 0) continue;
-                                byte[] data1 = new byte[num1];
-                                VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                                for (int k = 0; k < num1; k++)
+                                int available = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (available == 0) continue;
+                                byte[] data = new byte[available];
+                                VFD_CommunicationCore.SPort.Read(data, 0, available);
+                                for (int k = 0; k < available; k++)
                                 {
-                                    RTU_packet_again.Add(data1[k]);
+                                    RTU_packet_again.Add(data[k]);
                                 }
                             }
                             if (RTU_packet_again.Count == 8)//EB 0C 01 E3 00 01 00 00 00 46 BD 03 84 07 00 00 01 00 00 00 9E 5E 
@@ -509,13 +509,13 @@ namespace NorsaVan.app.models
                                     break;
                                 }
 
-                                int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                                if (num1 == 0) continue;
-                                byte[] data1 = new byte[num1];
-                                VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                                for (int j = 0; j < num1; j++)
+                                int available = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (available == 0) continue;
+                                byte[] data = new byte[available];
+                                VFD_CommunicationCore.SPort.Read(data, 0, available);
+                                for (int j = 0; j < available; j++)
                                 {
-                                    RTU_packet_again.Add(data1[j]);
+                                    RTU_packet_again.Add(data[j]);
                                 }
                             }
                             // The flag is cleared on every path that reaches this point, so keypad
@@ -647,15 +647,15 @@ namespace NorsaVan.app.models
                                     VFD_CommunicationCore.SPort.DiscardInBuffer();
                                     VFD_CommunicationCore.SPort.Write(buf, 0, buf.Length);
 
-                                    long num1 = System.DateTime.Now.Ticks;
+                                    long tick1 = System.DateTime.Now.Ticks;
                                     List<byte> Packet_again = new List<byte>();
                                     // Every reply to this request is 27 bytes. On timeout the link
                                     // is checked and the request resent, with the timer restarted.
                                     // The loop ends only on a full reply or a failed CheckConnect.
                                     while (Packet_again.Count < 27)
                                     {
-                                        long num2 = System.DateTime.Now.Ticks;
-                                        if (num2 - num1 > VFD_GlobalValue.TimeOut)
+                                        long tick2 = System.DateTime.Now.Ticks;
+                                        if (tick2 - tick1 > VFD_GlobalValue.TimeOut)
                                         {
                                             Thread.Sleep(10);
                                             // If CheckConnect fails, the method returns early.
@@ -669,14 +669,14 @@ namespace NorsaVan.app.models
                                             VFD_CommunicationCore.SPort.DiscardInBuffer();
                                             VFD_CommunicationCore.SPort.Write(buf, 0, buf.Length);
                                             Thread.Sleep(10);
-                                            num1 = System.DateTime.Now.Ticks; //讀不到TimeOut重傳，要把時間歸0
+                                            tick1 = System.DateTime.Now.Ticks; //讀不到TimeOut重傳，要把時間歸0
                                         }
 
-                                        int num3 = VFD_CommunicationCore.SPort.BytesToRead;
-                                        if (num3 == 0) continue;
-                                        byte[] data = new byte[num3];
-                                        VFD_CommunicationCore.SPort.Read(data, 0, num3);
-                                        for (int j = 0; j < num3; j++)
+                                        int available = VFD_CommunicationCore.SPort.BytesToRead;
+                                        if (available == 0) continue;
+                                        byte[] data = new byte[available];
+                                        VFD_CommunicationCore.SPort.Read(data, 0, available);
+                                        for (int j = 0; j < available; j++)
                                         {
                                             Packet_again.Add(data[j]);
                                         }
@@ -753,20 +753,20 @@ namespace NorsaVan.app.models
             { 
                 VFD_CommunicationCore.SPort.DiscardInBuffer();
                 VFD_CommunicationCore.SPort.Write(buf, 0, buf.Length);
-                long num1 = System.DateTime.Now.Ticks;
+                long tick1 = System.DateTime.Now.Ticks;
                 List<byte> Packet_again = new List<byte>();
                 while (Packet_again.Count < 27)
                 {
-                    long num2 = System.DateTime.Now.Ticks;
-                    if (num2 - num1 > VFD_GlobalValue.TimeOut)
+                    long tick2 = System.DateTime.Now.Ticks;
+                    if (tick2 - tick1 > VFD_GlobalValue.TimeOut)
                     {
                         return 0.0;
                     }
-                    int num3 = VFD_CommunicationCore.SPort.BytesToRead;
-                    if (num3 == 0) continue;
-                    byte[] data = new byte[num3];
-                    VFD_CommunicationCore.SPort.Read(data, 0, num3);
-                    for (int j = 0; j < num3; j++)
+                    int available = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] data = new byte[available];
+                    VFD_CommunicationCore.SPort.Read(data, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
                         Packet_again.Add(data[j]);
                     }
@@ -874,11 +874,11 @@ namespace NorsaVan.app.models
                                     break;
                                 }
 
-                                int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                                if (num1 == 0) continue;
-                                byte[] data = new byte[num1];
-                                VFD_CommunicationCore.SPort.Read(data, 0, num1);
-                                for (int j = 0; j < num1; j++)
+                                int available = VFD_CommunicationCore.SPort.BytesToRead;
+                                if (available == 0) continue;
+                                byte[] data = new byte[available];
+                                VFD_CommunicationCore.SPort.Read(data, 0, available);
+                                for (int j = 0; j < available; j++)
                                 {
                                     Packet.Add(data[j]);
                                 }
@@ -925,11 +925,11 @@ namespace NorsaVan.app.models
                     return 0xFFFFFF;
                 }
 
-                int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                if (num1 == 0) continue;
-                byte[] data = new byte[num1];
-                VFD_CommunicationCore.SPort.Read(data, 0, num1);
-                for (int j = 0; j < num1; j++)
+                int available = VFD_CommunicationCore.SPort.BytesToRead;
+                if (available == 0) continue;
+                byte[] data = new byte[available];
+                VFD_CommunicationCore.SPort.Read(data, 0, available);
+                for (int j = 0; j < available; j++)
                 {
                     Packet.Add(data[j]);
                 }
@@ -981,13 +981,13 @@ namespace NorsaVan.app.models
                     {
                         break;
                     }
-                    int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                    if (num1 == 0) continue;
-                    byte[] data1 = new byte[num1];
-                    VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                    for (int j = 0; j < num1; j++)
+                    int available = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] data = new byte[available];
+                    VFD_CommunicationCore.SPort.Read(data, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
-                        Packet_again.Add(data1[j]);
+                        Packet_again.Add(data[j]);
                     }
                 }
                 // Only the function byte is checked; the address and echoed data are not compared.
@@ -1065,11 +1065,11 @@ namespace NorsaVan.app.models
                     tick1 = System.DateTime.Now.Ticks; //讀不到TimeOut重傳，要把時間歸0
                 }
 
-                int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                if (num1 == 0) continue;
-                byte[] data = new byte[num1];
-                VFD_CommunicationCore.SPort.Read(data, 0, num1);
-                for (int j = 0; j < num1; j++)
+                int available = VFD_CommunicationCore.SPort.BytesToRead;
+                if (available == 0) continue;
+                byte[] data = new byte[available];
+                VFD_CommunicationCore.SPort.Read(data, 0, available);
+                for (int j = 0; j < available; j++)
                 {
                     Packet.Add(data[j]);
                 }
@@ -1384,13 +1384,13 @@ namespace NorsaVan.app.models
                         break;
                     }
 
-                    int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                    if (num1 == 0) continue;
-                    byte[] data1 = new byte[num1];
-                    VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                    for (int j = 0; j < num1; j++)
+                    int available = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] data = new byte[available];
+                    VFD_CommunicationCore.SPort.Read(data, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
-                        Packet_again.Add(data1[j]);
+                        Packet_again.Add(data[j]);
                     }
                 }
 
@@ -1505,13 +1505,13 @@ namespace NorsaVan.app.models
                             break;
                         }
 
-                        int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                        if (num1 == 0) continue;
-                        byte[] data1 = new byte[num1];
-                        VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                        for (int j = 0; j < num1; j++)
+                        int available = VFD_CommunicationCore.SPort.BytesToRead;
+                        if (available == 0) continue;
+                        byte[] data = new byte[available];
+                        VFD_CommunicationCore.SPort.Read(data, 0, available);
+                        for (int j = 0; j < available; j++)
                         {
-                            Packet_again.Add(data1[j]);
+                            Packet_again.Add(data[j]);
                         }
                     }
 
@@ -1623,13 +1623,13 @@ namespace NorsaVan.app.models
                     {
                         break;
                     }
-                    int num1 = VFD_CommunicationCore.SPort.BytesToRead;
-                    if (num1 == 0) continue;
-                    byte[] data1 = new byte[num1];
-                    VFD_CommunicationCore.SPort.Read(data1, 0, num1);
-                    for (int j = 0; j < num1; j++)
+                    int available = VFD_CommunicationCore.SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] data = new byte[available];
+                    VFD_CommunicationCore.SPort.Read(data, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
-                        Packet_again.Add(data1[j]);
+                        Packet_again.Add(data[j]);
                     }
                 }
                 // If fewer than 2 bytes arrive, this index throws and the catch returns the
@@ -1674,11 +1674,11 @@ namespace NorsaVan.app.models
                     {
                         return 777777.0;
                     }
-                    int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
-                    if (num1 == 0) continue;
-                    byte[] data = new byte[num1];
-                    VFD_GlobalValue.Tool_SPort.Read(data, 0, num1);
-                    for (int j = 0; j < num1; j++)
+                    int available = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] data = new byte[available];
+                    VFD_GlobalValue.Tool_SPort.Read(data, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
                         Packet_again.Add(data[j]);
                     }
@@ -1732,11 +1732,11 @@ namespace NorsaVan.app.models
                     {
                         return "TimeOut";
                     }
-                    int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
-                    if (num1 == 0) continue;
-                    byte[] data = new byte[num1];
-                    VFD_GlobalValue.Tool_SPort.Read(data, 0, num1);
-                    for (int j = 0; j < num1; j++)
+                    int available = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] data = new byte[available];
+                    VFD_GlobalValue.Tool_SPort.Read(data, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
                         Packet_again.Add(data[j]);
                     }
@@ -1836,11 +1836,11 @@ namespace NorsaVan.app.models
                     {
                         break;
                     }
-                    int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
-                    if (num1 == 0) continue;
-                    byte[] data = new byte[num1];
-                    VFD_GlobalValue.Tool_SPort.Read(data, 0, num1);
-                    for (int j = 0; j < num1; j++)
+                    int available = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] data = new byte[available];
+                    VFD_GlobalValue.Tool_SPort.Read(data, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
                         Packet_again.Add(data[j]);
                     }
@@ -1886,13 +1886,13 @@ namespace NorsaVan.app.models
                     {
                         return Packet_Again;
                     }
-                    int num1 = VFD_GlobalValue.Tool_SPort.BytesToRead;
-                    if (num1 == 0) continue;
-                    byte[] data1 = new byte[num1];
-                    VFD_GlobalValue.Tool_SPort.Read(data1, 0, num1);
-                    for (int j = 0; j < num1; j++)
+                    int available = VFD_GlobalValue.Tool_SPort.BytesToRead;
+                    if (available == 0) continue;
+                    byte[] received = new byte[available];
+                    VFD_GlobalValue.Tool_SPort.Read(received, 0, available);
+                    for (int j = 0; j < available; j++)
                     {
-                        Packet_Again.Add(data1[j]);
+                        Packet_Again.Add(received[j]);
                     }
                 }
                 if (Packet_Again[0] == 0x4C && Packet_Again[1] == 0x54)

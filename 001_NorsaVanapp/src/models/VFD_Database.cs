@@ -29,24 +29,24 @@ namespace NorsaVan.app.models
             switch (DataTableName)
             {
                 case Table.SIGNAL_VALUES:
-                    List<SIGNAL> list = (List<SIGNAL>)Data;
-                    for (int i = 0; i < list.Count; i++)
+                    List<SIGNAL> signalValues = (List<SIGNAL>)Data;
+                    for (int i = 0; i < signalValues.Count; i++)
                     {
-                        InsertSignalValues(list[i], list.Count);
+                        InsertSignalValues(signalValues[i], signalValues.Count);
                     }
                     break;
                 case Table.TEMP_SIGNAL:
-                    List<SIGNAL> list1 = (List<SIGNAL>)Data;
-                    for (int i = 0; i < list1.Count; i++)
+                    List<SIGNAL> tempSignals = (List<SIGNAL>)Data;
+                    for (int i = 0; i < tempSignals.Count; i++)
                     {
-                        InsertTempSignal(list1[i], list1.Count);
+                        InsertTempSignal(tempSignals[i], tempSignals.Count);
                     }
                     break;
                 case Table.CONNECTIONS:
-                    List<CONNECTIONS> list3 = (List<CONNECTIONS>)Data;
-                    for (int i = 0; i < list3.Count; i++)
+                    List<CONNECTIONS> connections = (List<CONNECTIONS>)Data;
+                    for (int i = 0; i < connections.Count; i++)
                     {
-                        InsertConnection(list3[i], list3.Count);
+                        InsertConnection(connections[i], connections.Count);
                     }
                     break;
             }
