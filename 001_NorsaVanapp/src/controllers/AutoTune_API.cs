@@ -446,13 +446,10 @@ namespace NorsaVan.app.controllers
             //Set--- write 0x2401 is 0x10 ----> stop tune process
             string result;
 
-            bool locked = false;
-
-            try
+            // The lock covers the restore writes and the thread aborts, so two concurrent stops
+            // cannot interleave.
+            lock (_lock)
             {
-                // The lock covers the restore writes and the thread aborts, so two concurrent
-                // stops cannot interleave.
-                System.Threading.Monitor.Enter(_lock,ref locked);
                 // The stop command is retried once. A second failure is not reported and the
                 // restore continues.
                 result = myCommunication.WriteParameter(0x2401, 16);
@@ -494,13 +491,6 @@ namespace NorsaVan.app.controllers
                     AutoTuneReceived = null;
                 }
                 
-            }
-            finally
-            {
-                if (locked)
-                {
-                    System.Threading.Monitor.Exit(_lock);
-                }
             }
 
         }

@@ -152,14 +152,8 @@ namespace NorsaVan.app.controllers
         {
             if (_UIinterface == null)
                 return;
-            // Monitor.Enter with ref gotLock lets finally release the lock only if it was actually
-            // taken.
-            bool gotLock = false;
-
-            
-            try
+            lock (_lock)
             {
-                System.Threading.Monitor.Enter(_lock, ref gotLock);
                 if (VFD_GlobalValue.useKeyPad)
                 {
                     // The keypad read is skipped while a connect, parameter read or signal read is
@@ -172,31 +166,19 @@ namespace NorsaVan.app.controllers
                     }
                 }
             }
-            finally
-            {
-                if (gotLock) System.Threading.Monitor.Exit(_lock);
-            }
         }
         /*-------------------------------------------------------------
          * This function is AccessParameter 
          *-------------------------------------------------------------*/
         public void RunKeyPadFunction(string ButtonName)
         {
-            bool gotLock = false;
-
-
-            try
+            lock (_lock)
             {
-                System.Threading.Monitor.Enter(_lock, ref gotLock);
                 VFD_GlobalValue.useKeyPad = true;
                 // A name missing from the model's map presses nothing. The shared lock keeps this
                 // write from landing in the middle of a poll.
                 if (KeyPad_Button[ButtonName] != null)
                     VFD_GlobalValue.KeyPadbtnID = (int)KeyPad_Button[ButtonName];
-            }
-            finally
-            {
-                if (gotLock) System.Threading.Monitor.Exit(_lock);
             }
         }
     }
