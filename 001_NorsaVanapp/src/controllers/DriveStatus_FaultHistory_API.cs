@@ -146,11 +146,11 @@ namespace NorsaVan.app.controllers
                 // positions 2 to 5. For example, "0x0080" parses to 128.
                 int Address = Convert.ToInt32(AddressStr.Substring(2, 4), 16);
 
-                double IdriveTraceValue = Convert.ToDouble(myCommunication.getWorkingValue(Address));
+                double IdriveTraceValue = myCommunication.getWorkingValue(Address);
 
                 String driveTraceValueStr = IdriveTraceValue.ToString();
 
-                String traceItemStr = searchResult.Rows[i]["parameter_group_code"].ToString() + " " + (string)searchResult.Rows[i]["parameter_description"].ToString() + " (" + searchResult.Rows[i]["unit"].ToString() + ")";
+                String traceItemStr = searchResult.Rows[i]["parameter_group_code"].ToString() + " " + searchResult.Rows[i]["parameter_description"].ToString() + " (" + searchResult.Rows[i]["unit"].ToString() + ")";
 
                 FTrace.Add(new FaultTrace(traceItemStr, driveTraceValueStr));
                 // The trace names and codes are recorded only on the first fill, so repeated calls

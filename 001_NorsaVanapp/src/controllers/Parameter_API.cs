@@ -204,7 +204,8 @@ namespace NorsaVan.app.controllers
                     int i = 0;
                     // tt_parameter_type holds the option text for the current value and is reset
                     // for every row, so a row whose value has no option text shows an empty cell.
-                    string tt_parameter_type = "";                    foreach (DataRow readrow in Parameters.Rows)
+                    string tt_parameter_type = "";
+                    foreach (DataRow readrow in Parameters.Rows)
                     {
                         string date_code = Convert.ToString(readrow["parameter_group_code"]);
                         if (date_code.Equals(myroengdata[i].No))
@@ -262,7 +263,8 @@ namespace NorsaVan.app.controllers
                     //mapping between address and dta in database
                     int i = 0;
                     // As in MappingParameter, the option text is reset for every row.
-                    string tt_parameter_type = "";                    foreach (DataRow readrow in Parameters.Rows)
+                    string tt_parameter_type = "";
+                    foreach (DataRow readrow in Parameters.Rows)
                     {
                         string date_code = Convert.ToString(readrow["parameter_group_code"]);
                         if (date_code.Equals(myroengdata[i].No))
@@ -335,15 +337,11 @@ namespace NorsaVan.app.controllers
             }
         }
         public DataTable GetDBParameter() {
-            DataTable Table = null;
-            Table = VFD_Database.findDBEParameter();
-            return Table;
+            return VFD_Database.findDBEParameter();
         }
         public DataTable DBE_getTableData(int mode)
         {
-            DataTable Table = null;
-            Table = VFD_Database.DBE_getTableData(mode);
-            return Table;
+            return VFD_Database.DBE_getTableData(mode);
         }
         /// <summary>
         /// Passes straight to VFD_Database, and the table editing modes are decided there.
@@ -384,9 +382,7 @@ namespace NorsaVan.app.controllers
         }
         public DataTable BURNIN_getTableData(int mode)
         {
-            DataTable Table = null;
-            Table = VFD_Database.BURNIN_getTableData(mode);
-            return Table;
+            return VFD_Database.BURNIN_getTableData(mode);
         }
         public string BURNIN_getSN(int _devid)
         {
@@ -449,7 +445,6 @@ namespace NorsaVan.app.controllers
         //get auto-tune parameters  // read a1-02 for choosing d2 or d3
         public DataTable GetAutoTuneParameter()
         {
-            DataTable result;
             //judge a1-02
             double a1_02 = myCommunication.getWorkingValue(Convert.ToInt32(VFD_Database.getAddrMapped("A1-02"), 16));
 
@@ -471,9 +466,8 @@ namespace NorsaVan.app.controllers
                 return null;
             }
             else {
-                result = ParameterAutoTune;
+                return ParameterAutoTune;
             }
-            return result;
         }
 
         //get all data and sorted by time
@@ -486,8 +480,7 @@ namespace NorsaVan.app.controllers
         /// Returns the database rows alone, with no drive read, so it works offline.
         /// </summary>
         public DataTable GetEditParameterList() {
-            DataTable Table = VFD_Database.findEditParameter();
-            return Table;
+            return VFD_Database.findEditParameter();
         }
 
         //Get Parameter Select list
@@ -1150,7 +1143,7 @@ namespace NorsaVan.app.controllers
             {
                 // Connection is checked once per block. Failing it aborts the whole read with
                 // null.
-                if (myCommunication.Unique_CheckConnect(Convert.ToInt32(VFD_GlobalValue.VFD_Address.ToString())))
+                if (myCommunication.Unique_CheckConnect(VFD_GlobalValue.VFD_Address))
                 {
                     // Up to three tries per block. A reply that is not exactly 148 bytes, or that
                     // lacks the 0x66 and 0x01 bytes at positions 8 and 9, counts as a failed try.
@@ -1425,14 +1418,14 @@ namespace NorsaVan.app.controllers
                             // Each block is read straight after the previous one, so the stream
                             // position stays in step with addr_offset.
                             _fileStream.Read(file_data, 0, 128);
-                            List<Byte> m_data = file_data.Cast<byte>().ToList();
+                            List<Byte> m_data = file_data.ToList();
                             List<Byte> m_result;
                             int tim = 0;
                             // The same block is resent up to three times. A lost connection ends the
                             // write with false.
                             while (tim < 3)
                             {
-                                if (!myCommunication.Unique_CheckConnect(Convert.ToInt32(VFD_GlobalValue.VFD_Address.ToString())))
+                                if (!myCommunication.Unique_CheckConnect(VFD_GlobalValue.VFD_Address))
                                     return false;
                                 // The first block opens the transfer and the last block (index 15 for
                                 // 1024 parameters, 7 for 512) closes it. Any other block is plain
