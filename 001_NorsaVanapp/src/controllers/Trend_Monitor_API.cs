@@ -170,7 +170,7 @@ namespace NorsaVan.app.controllers
                     value_data = myCommunication.getRTU_Rvalue(addr_ret);
                 // _pcomp is true only when the read value is exactly 1. It turns on the ×10
                 // scaling for parameters flagged in Trend_signal_parameter_comp.
-                _pcomp = value_data == 1 ? true : false;
+                _pcomp = value_data == 1;
             }
             VFD_GlobalValue.readParameter = false;
 
@@ -692,7 +692,7 @@ namespace NorsaVan.app.controllers
                 double value_data = myCommunication.getRTU_Rvalue(addr_ret);
                 if (value_data == 16777215)
                     value_data = myCommunication.getRTU_Rvalue(addr_ret);
-                _pcomp = value_data == 1 ? true : false;
+                _pcomp = value_data == 1;
             }
             VFD_GlobalValue.readParameter = false;
             ClearSignal();
