@@ -135,7 +135,6 @@ namespace vfd.app.views
         /// </summary>
         private KeyPad(string sModelName)
         {
-            this.sModelName = sModelName;
             InitializeComponent();
             this.BackColor = Color.White;
             // White is the transparency key, so every white pixel of the background picture is
@@ -154,7 +153,7 @@ namespace vfd.app.views
             {
                 string sSwitchImg = Path.Combine(sRootFolder, sModelName, "Switch.png");
                 swbmp = (Bitmap)Bitmap.FromFile(sSwitchImg, false);
-                pbSwitch.Image = (Image)swbmp;
+                pbSwitch.Image = swbmp;
                 pbSwitch.Location = new System.Drawing.Point(278, 70);
                 pbSwitch.Size = new System.Drawing.Size(136, 136);
                 pbSwitch.BackColor = Color.Transparent;
@@ -285,7 +284,7 @@ namespace vfd.app.views
         /// </summary>
         public void KeyPadLCDCallbackHandler(VFDService.ELCD i_e, bool i_bOn)
         {
-            switch (sModelName)
+            switch (ModelName)
             {
                 case "EVO8000":
                 case "EVO8002":
@@ -459,7 +458,6 @@ namespace vfd.app.views
         #region Rotary switch
 
         private Bitmap swbmp;
-        private string sModelName;
         private bool switchDown;
         private bool switchDrag;
         private Bitmap tmpMap;
@@ -500,11 +498,10 @@ namespace vfd.app.views
                 iniangle = newangle;
                 switchDrag = true;
 
-                tmpMap = swbmp;
                 // The image is always rotated from the untouched swbmp, so error does not build
                 // up. The -145 offset sets how the knob is drawn at a given angle.
-                tmpMap = Rotation(tmpMap, newangle - 145);
-                pbSwitch.Image = (Image)tmpMap;
+                tmpMap = Rotation(swbmp, newangle - 145);
+                pbSwitch.Image = tmpMap;
 
             }
         }
