@@ -93,19 +93,17 @@ namespace vfd.app.views.uicomponent
 			// _display takes the cell's size on each resize, so the digit is drawn to fit it.
 			if (null == _display)
 				return;
-			string s = string.Format("{0}", i_cInput);
-			char ch = s[0];
 			Graphics g = Graphics.FromImage(_display);
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			g.Clear(BKColor);
 			// A character not in the table leaves the cell cleared to the background and keeps the
 			// previous character as the one redrawn on resize.
-			if (lbLight.ContainsKey(ch))
+			if (lbLight.ContainsKey(i_cInput))
 			{
-				_charCur = ch;
+				_charCur = i_cInput;
 				_hasDP = bEnableDP;
 
-				int bEachBit = lbLight[ch];
+				int bEachBit = lbLight[i_cInput];
 				for (int i = 0; i < llp.Count; i++)
 					g.FillPolygon(new SolidBrush((1 << i) == (bEachBit & (1 << i)) ? FontColor : FontDarkColor), GetPosition(i));
 				float fRatioX = pictureBox1.Width / (float)baseX;
