@@ -79,8 +79,7 @@ namespace vfd.app.views
                 pmMgr = PageManager.GetPageManagerInst();
            int iWidth = pmMgr.MainForm.Width;
            int iHeight = pmMgr.MainForm.Height;
-            Bitmap bmp = null;
-           bmp = new Bitmap(iWidth, iHeight);
+           Bitmap bmp = new Bitmap(iWidth, iHeight);
            // The window as it is on screen: under Mono DrawToBitmap paints only the background.
            using (Graphics graphics = Graphics.FromImage(bmp))
                graphics.CopyFromScreen(pmMgr.MainForm.Location, Point.Empty, bmp.Size);

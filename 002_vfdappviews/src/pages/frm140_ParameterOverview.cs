@@ -340,8 +340,7 @@ namespace vfd.app.views.pages
             }
 
             bool bTypeOfEdit = supportEdit();
-            btnSave.Visible =
-                (bTypeOfEdit) ? true : false;
+            btnSave.Visible = bTypeOfEdit;
             btnSave.Enabled = false;
 
             btnDuplicate.Visible = false;
