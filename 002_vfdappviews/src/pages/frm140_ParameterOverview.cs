@@ -176,23 +176,23 @@ namespace vfd.app.views.pages
                     int org_value = Convert.ToInt32(dt.Rows[i][3].ToString());
                     // The remainder, 0 to 127, becomes the two-digit part after the dot, so 3
                     // shows as "03".
-                    int q = org_value % 128;
-                    int r = org_value / 128;
+                    int number = org_value % 128;
+                    int group = org_value / 128;
                     // A group index with no entry in Parameter_encode leaves the raw integer in
                     // the cell.
-                    if (VFD_GlobalValue.Parameter_encode.ContainsKey(r))
+                    if (VFD_GlobalValue.Parameter_encode.ContainsKey(group))
                     {
-                        dt.Rows[i][3] = VFD_GlobalValue.Parameter_encode[r] + "." + q.ToString("D2");
+                        dt.Rows[i][3] = VFD_GlobalValue.Parameter_encode[group] + "." + number.ToString("D2");
                     }
 
                     // The default column (index 5) uses the same packing, so it is decoded the
                     // same way to keep the two columns comparable.
                     org_value = Convert.ToInt32(dt.Rows[i][5].ToString());
-                    q = org_value % 128;
-                    r = org_value / 128;
-                    if (VFD_GlobalValue.Parameter_encode.ContainsKey(r))
+                    number = org_value % 128;
+                    group = org_value / 128;
+                    if (VFD_GlobalValue.Parameter_encode.ContainsKey(group))
                     {
-                        dt.Rows[i][5] = VFD_GlobalValue.Parameter_encode[r] + "." + q.ToString("D2");
+                        dt.Rows[i][5] = VFD_GlobalValue.Parameter_encode[group] + "." + number.ToString("D2");
                     }
                          
                 }
@@ -233,12 +233,12 @@ namespace vfd.app.views.pages
                     if (VFD_GlobalValue.param_value_list.ContainsValue(dt.Rows[i][3].ToString()))
                     {
                         string key = VFD_GlobalValue.param_value_list.FirstOrDefault(x => x.Value == dt.Rows[i][3].ToString()).Key;
-                        dt.Rows[i][3] = key.ToString();
+                        dt.Rows[i][3] = key;
                     }
                     if (VFD_GlobalValue.param_value_list.ContainsValue(dt.Rows[i][5].ToString()))
                     {
                         string key = VFD_GlobalValue.param_value_list.FirstOrDefault(x => x.Value == dt.Rows[i][5].ToString()).Key;
-                        dt.Rows[i][5] = key.ToString();
+                        dt.Rows[i][5] = key;
                     }
                 }
             }
