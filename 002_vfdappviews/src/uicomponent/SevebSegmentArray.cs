@@ -57,20 +57,20 @@ namespace vfd.app.views.uicomponent
             if (double.MinValue != value)
                 handleSetValue(value);
         }
-        public void SetFontColor(Color i)
+        public void SetFontColor(Color i_cColor)
         {
-            this._FontColor = i;
+            this._FontColor = i_cColor;
             foreach (SevenSegment ss in lss)
             {
-                ss.FontColor = i;
+                ss.FontColor = i_cColor;
             }
         }
-        public void SetFontDarkColor(Color i)
+        public void SetFontDarkColor(Color i_cColor)
         {
-            this._FontDarkColor = i;
+            this._FontDarkColor = i_cColor;
             foreach (SevenSegment ss in lss)
             {
-                ss.FontDarkColor = i;
+                ss.FontDarkColor = i_cColor;
             }
         }
 
@@ -95,19 +95,19 @@ namespace vfd.app.views.uicomponent
                 cutpureValue(szVal);
                 return;
             }
-            string a = szVal.Substring(0, dotPos);
-            string b = szVal.Substring(dotPos + 1);
+            string szInteger = szVal.Substring(0, dotPos);
+            string szFraction = szVal.Substring(dotPos + 1);
             if (dotPos >= nNumOfDigit)
             {
-                cutpureValue(a, lss.Count - 1);
+                cutpureValue(szInteger, lss.Count - 1);
             }
             else
             {
-                int left = a.Length;
+                int left = szInteger.Length;
                 int nDotRight = nNumOfDigit - left;
-                string c = b.Length > nDotRight ? b.Substring(0, nDotRight) : b;
+                string szKept = szFraction.Length > nDotRight ? szFraction.Substring(0, nDotRight) : szFraction;
 
-                cutpureValue(a + c, lss.Count - 1 - c.Length);
+                cutpureValue(szInteger + szKept, lss.Count - 1 - szKept.Length);
             }
         }
         /// <summary>
