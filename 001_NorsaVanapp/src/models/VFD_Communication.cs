@@ -1414,10 +1414,7 @@ namespace NorsaVan.app.models
                                 // character.
                                 for (int x = 15; x < 31; x++)
                                 {
-                                    char c = System.Convert.ToChar(Packet_again[x]);
-                                    char[] TmpArray = { c };
-                                    string s = new string(TmpArray);
-                                    VFD_GlobalValue.Model_STR += s;
+                                    VFD_GlobalValue.Model_STR += System.Convert.ToChar(Packet_again[x]);
                                 }
 
                                 // A tenth character of "F" selects the "F" variant of the model
