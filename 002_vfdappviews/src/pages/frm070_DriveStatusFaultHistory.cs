@@ -29,8 +29,8 @@ namespace vfd.app.views.pages
         }
 
         /// <summary>
-        /// Height of one text row. Row pitch is this plus a gap: 26 px for drive status lights, and
-        /// 21 + _nPaddingY = 26 px for history and trace rows.
+        /// Height of one text row. Row pitch is this plus the gap _nPaddingY: 21 + 5 = 26 px for
+        /// drive status lights and for history and trace rows.
         /// </summary>
         private const int _nTextHeight = 21;
         private const int _nPaddingY = 5;
@@ -182,7 +182,7 @@ namespace vfd.app.views.pages
             Size SIZE_LIGHT = new Size(12, 12);
             int nowY = i_start.Y;
             int nowX = i_start.X;
-            int eachRow = _nTextHeight + 5;
+            int eachRow = _nTextHeight + _nPaddingY;
 
             switch (i_com)
             {
@@ -277,7 +277,6 @@ namespace vfd.app.views.pages
             // of 0.6 put it at X 380, with Monitors 370 px wide. This uses the width before the
             // resize two lines below.
             int nValueY = (int)(pnlFaultHistory.Width * SettingService.DirectGetFloat("frm070_DriveStatusFaultHistory_FaultHistory_ValuePositionPercent"));
-            int nPaddingY = _nPaddingY;
 
             List<VFD_DataStructure.FaultHistory> l = GetVFDService().GetFaultHistoryLayout();
             pnlFaultHistory.Controls.Clear();
@@ -307,7 +306,7 @@ namespace vfd.app.views.pages
             lblValue.Size = new Size(this.pnlFaultHistory.Width - nValueY - 10, _nTextHeight);
             pnlFaultHistory.Controls.Add(lblValue);
 
-            int top = lblMonitors.Location.Y + lblMonitors.Height + nPaddingY * 2;
+            int top = lblMonitors.Location.Y + lblMonitors.Height + _nPaddingY * 2;
 
             foreach (VFD_DataStructure.FaultHistory s in l)
             {
@@ -334,14 +333,12 @@ namespace vfd.app.views.pages
                 lblValues.Size = lblValue.Size;
                 pnlFaultHistory.Controls.Add(lblValues);
 
-                top += _nTextHeight + nPaddingY;
+                top += _nTextHeight + _nPaddingY;
             }
         }
 
         private void _prepareTrace()
         {
-            int nPaddingY = _nPaddingY;
-
             List<VFD_DataStructure.FaultTrace> l = GetVFDService().GetFaultTraceLayout();
             pnlFaultTraceInner.Controls.Clear();
             pnlFaultTraceInner.Size = new Size(pnlContent.Size.Width, pnlContent.Size.Height - panel1.Height);
@@ -371,7 +368,7 @@ namespace vfd.app.views.pages
             lblValue.Size = new Size(this.pnlFaultTraceInner.Width - nValueY - 10, _nTextHeight);
             pnlFaultTraceInner.Controls.Add(lblValue);
 
-            int top = lblMonitors.Location.Y + lblMonitors.Height + nPaddingY * 2;
+            int top = lblMonitors.Location.Y + lblMonitors.Height + _nPaddingY * 2;
             // The first row's Y is stored so that each live update from _putOnFaultTrace starts
             // laying out rows from the same place.
             _faultTraceFirstY = top;
@@ -422,7 +419,6 @@ namespace vfd.app.views.pages
 
         public void _putOnFaultTrace(List<VFD_DataStructure.FaultTrace> lData)
         {
-            int nPaddingY = _nPaddingY;
             int top = _faultTraceFirstY;
 
             // Only the value rows from the last fill are removed, with the fonts made for them;
@@ -458,7 +454,7 @@ namespace vfd.app.views.pages
                 lblValues.Size = pnlFaultTraceInner.Controls["Value"].Size;
                 pnlFaultTraceInner.Controls.Add(lblValues);
 
-                top += _nTextHeight + nPaddingY;
+                top += _nTextHeight + _nPaddingY;
 
                 _lFaultTraceComponents.Add(lblItem);
                 _lFaultTraceComponents.Add(lblValues);
