@@ -140,7 +140,7 @@ namespace vfd.app.views.uicomponent
         public void Clear()
         {
             this._curMax = _maxInitPercentage;
-            this._curMin = 0;
+            this._curMin = _minInitPercentage;
             this.HasData = false;
             this._bForceClear = true;
             this._dtLastDraw = DateTime.MinValue;
