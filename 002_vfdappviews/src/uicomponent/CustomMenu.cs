@@ -135,7 +135,7 @@ namespace vfd.app.views.uicomponent {
         public void RemoveAllSubMenu() {
             foreach (Control ctrlTest in this.Controls) {
                 if (ctrlTest is CustomMenuItem) {
-                    CustomMenuItem cmiTest = (CustomMenuItem)ctrlTest as CustomMenuItem;
+                    CustomMenuItem cmiTest = (CustomMenuItem)ctrlTest;
                     cmiTest.SubMenu.CloseSubMenus(cmiTest.SubMenu);
                 }
             }
@@ -155,7 +155,7 @@ namespace vfd.app.views.uicomponent {
         protected void recusriveClose(CustomMenu cm) {
             foreach (Control ctrlTest in cm.Controls) {
                 if (ctrlTest is CustomMenuItem && ctrlTest.Visible) {
-                    CustomMenuItem cmiTest = (CustomMenuItem)ctrlTest as CustomMenuItem;
+                    CustomMenuItem cmiTest = (CustomMenuItem)ctrlTest;
                     cmiTest.SubMenu.CloseSubMenus(cmiTest.SubMenu);
                 }
             }
@@ -176,7 +176,7 @@ namespace vfd.app.views.uicomponent {
             } else if (0 != cm.Controls.Count) {
                 foreach (Control ctrlTest in cm.Controls) {
                     if (ctrlTest is CustomMenuItem && ctrlTest.Visible) {
-                        CustomMenuItem cmiTest = (CustomMenuItem)ctrlTest as CustomMenuItem;
+                        CustomMenuItem cmiTest = (CustomMenuItem)ctrlTest;
                         if (null != recusriveFind(cmiTest.SubMenu, pTest)) {
                             cmResult = cmiTest.SubMenu;
                             break;
