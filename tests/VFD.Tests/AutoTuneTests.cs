@@ -65,10 +65,39 @@ namespace VFD.Tests
             _service.SetAutoTune(MotorData());
             _service.StartAutoTune();
             Bench.Until(() => Reported(info => null == info.Information));
+
+            // An info handler holds the poller past the stop's one-second wait, as the debug
+            // panel's Invoke does, so the stop aborts it. The stop detaches the callbacks at once,
+            // so the handler holds the abort until a start has attached them again: a report from
+            // the poller's catch would then be seen.
+            System.Threading.Thread poller = null;
+            System.Threading.ManualResetEventSlim held = new System.Threading.ManualResetEventSlim();
+            System.Threading.ManualResetEventSlim restarted = new System.Threading.ManualResetEventSlim();
+            _service.EventAutoTuneInfo += info =>
+            {
+                if (null == poller)
+                {
+                    poller = System.Threading.Thread.CurrentThread;
+                    held.Set();
+                    try
+                    {
+                        System.Threading.Thread.Sleep(5000);
+                    }
+                    finally
+                    {
+                        restarted.Wait();
+                    }
+                }
+            };
+            held.Wait();
             _service.StopAutoTune();
+            _service.StartAutoTune();
+            restarted.Set();
+            poller.Join();
             Assert.Equal(0, _bench.Drive.Read(0x2490));
             Assert.Equal(0, _bench.Drive.Read(0x188C));
             Assert.False(Reported(VFDService.IsInfoComplete));
+            Assert.False(Reported(info => "Error" == info.Information));
             lock (_lamps) Assert.False(_lamps.Last(lamp => "Tuning progress" == lamp.item).light);
         }
 

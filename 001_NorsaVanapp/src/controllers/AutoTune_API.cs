@@ -579,10 +579,10 @@ namespace NorsaVan.app.controllers
                         // Lowered even after a failed read, so the next cycle can start.
                         disAutoTune = false;
                     }
-                    catch (Exception e)
+                    catch (Exception e) when (!(e is ThreadAbortException))
                     {
                         // A read that throws ends the watch and is reported, rather than retried
-                        // for ever.
+                        // for ever. The abort of a stop that outwaited this thread is no failed read.
                         Console.WriteLine(e);
                         ERROR();
                         AutoLoop = false;
